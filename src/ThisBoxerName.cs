@@ -1,0 +1,22 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ThisBoxerName : MonoBehaviour
+{
+    public bool IsLeft;
+
+    // Use this for initialization
+    void Start()
+    {
+        // The right-side name in training is fixed to one character entry.
+        if (BattleController.instance.isTraining && !IsLeft)
+        {
+            GetComponent<Text>().text = I2.Loc.LocalizationManager.GetTermTranslation("Characters/char51");
+        }
+        else
+        {
+            GetComponent<Text>().text = IsLeft ? I2.Loc.LocalizationManager.GetTermTranslation("Characters/char" + BattleController.instance.LeftBoxerSkin.ToString())
+                : I2.Loc.LocalizationManager.GetTermTranslation("Characters/char" + BattleController.instance.RightBoxerSkin.ToString());
+        }
+    }
+}
