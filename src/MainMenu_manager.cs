@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Facebook.Unity;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -245,16 +244,13 @@ public class MainMenu_manager : MonoBehaviour
                     Saver.isChampionship = false;
 
                     ++Saver.championCountKill;
+                    championCurrentRewardIndex = (int)Saver.championSetNum;
                     // championSetLeght is the number of wins needed for the cup; reaching it
                     // completes the set and unlocks the reward button.
                     if (Saver.championCountKill >= Saver.championSetLeght)
                     {//complete the set of battles 
                         //the last victory
                         FirebaseAnalytics.LogEvent("Выиграл_Турнир", "Номер_турнира", (int)Saver.championSetNum);
-                        // Taken before ResetChampionProgress, which is expected to clear
-                        // championSetNum.
-                        championCurrentRewardIndex = (int)Saver.championSetNum;
-
                         // championSetNum indexes cups directly, so it must be 0..3 here.
                         cups[(int)Saver.championSetNum].GetComponent<Image>().color = Color.white;
 
@@ -280,8 +276,6 @@ public class MainMenu_manager : MonoBehaviour
                         ActiveChampionGetReward();
                     }
 
-                    // The per-fight gold depends on championCurrentRewardIndex, which is only set
-                    // on completing a cup; before that it keeps its default 0, giving 50 coins.
                     switch (championCurrentRewardIndex)
                     {
                         //фиксированная награда в 50 монет за 1ый Рейтинговый бой и так далее

@@ -283,6 +283,7 @@ public static class Saver
                 return;
 
             ObscuredPrefs.SetBool("musicVolume", value);
+            PlayerPrefs.SetInt("MusicVolume", value ? 1 : 0);
             if (value == true)
                 AudioManager.Instance.MasterMixer.SetFloat("musicVolume", -7.77f);
             else
@@ -313,6 +314,7 @@ public static class Saver
             if (AudioManager.Instance == null)
                 return;
             ObscuredPrefs.SetBool("soundVolume", value);
+            PlayerPrefs.SetInt("SoundVolume", value ? 1 : 0);
 
 
             if (value == true)

@@ -21,3 +21,16 @@ public class SimpleMoneyDaily : SimplyReward
         Debug.Log("Reward money " + id);
     }
 }
+
+[CreateAssetMenu(menuName = "Rewards/Chest")]
+public class SimpleRouletteDaily : SimplyReward
+{
+    // Set by SimpleDailyReward.Start from its scene.
+    public static RouletteController[] roulette;
+
+    public override void ClaimReward(int id)
+    {
+        // For chest rewards, id picks the roulette to spin.
+        roulette[id].RouletteStart();
+    }
+}

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Remoting;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine.Events;
 using System;

@@ -1,0 +1,12 @@
+// Stand-in for the AppsFlyer SDK's AppsFlyerTrackerCallbacks (receipt validation answers; not available here).
+using System;
+
+public static class AppsFlyerTrackerCallbacks
+{
+    public static event Action OnValidSuccess;
+    public static event Action OnValidFailure;
+
+    /// <summary>Test-facing: AppsFlyer's answer to a validateReceipt call.</summary>
+    public static void RaiseValidSuccess() { OnValidSuccess?.Invoke(); }
+    public static void RaiseValidFailure() { OnValidFailure?.Invoke(); }
+}
