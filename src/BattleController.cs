@@ -34,12 +34,14 @@ public class BattleController : MonoBehaviour
         instance = this;
         BattleInfo info = BattleInfo.instance;
 
+        // In training the player is always on the left, facing the dummy.
+        bool playerLeft = info.PlayerIsLeft || isTraining;
         IsHotSeat = Saver.isHotSeat && !isTraining;
         IsTutorial = Saver.isFirstTime;
-        IsLeftPlayer = IsHotSeat || info.PlayerIsLeft;
-        IsRightPlayer = IsHotSeat || !info.PlayerIsLeft;
-        LeftBoxerSkin = info.PlayerIsLeft ? info.PlayerSkin : info.EnemySkin;
-        RightBoxerSkin = info.PlayerIsLeft ? info.EnemySkin : info.PlayerSkin;
+        IsLeftPlayer = IsHotSeat || playerLeft;
+        IsRightPlayer = IsHotSeat || !playerLeft;
+        LeftBoxerSkin = playerLeft ? info.PlayerSkin : info.EnemySkin;
+        RightBoxerSkin = playerLeft ? info.EnemySkin : info.PlayerSkin;
         SetSide(LeftBoxer, IsLeftPlayer);
         SetSide(RightBoxer, IsRightPlayer);
 

@@ -16,7 +16,8 @@ namespace UnityEngine
         public virtual string name { get => objName; set => objName = value ?? ""; }
         public int GetInstanceID() => id;
         public override string ToString() => name + " (" + GetType().FullName + ")";
-        public override bool Equals(object o) => o is Object other ? this == other : (o == null && destroyed);
+        // By reference (so lists find the right object), and equal to null once destroyed.
+        public override bool Equals(object o) => ReferenceEquals(this, o) || (o == null && destroyed);
         public override int GetHashCode() => id;
 
         static bool IsNull(Object o) => (object)o == null || o.destroyed;
