@@ -8,8 +8,7 @@ public class PlayerProgressTests
 {
     public PlayerProgressTests()
     {
-        EngineHost.Reset();
-        PlayerPrefs.DeleteAll();
+        Fresh.Start();
     }
 
     [Fact]
