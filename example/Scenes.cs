@@ -46,6 +46,7 @@ public static class Scenes
     public static void Build(string scene)
     {
         Built.Clear();
+        // Every scene has its camera (Camera.main: BattleFade, FistDraggable, ToothClickable, UIBattle).
         Root("Main Camera", typeof(Camera)).tag = "MainCamera";
         Built[0].transform.position = new Vector3(0, 0, -10);
         switch (scene)
@@ -131,12 +132,12 @@ public static class Scenes
         {
             GameObject panel = Go(ui, name);
             panel.SetActive(false);
-            typeof(MainMenu_manager).GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(menu, panel);
+            Set(menu, name, panel);
         }
         BattleResults results = Add<BattleResults>(menu.BattleResultsPanel);
         results.NextColumnDelay = 0.3f;
         foreach (string row in new[] { "Victory", "FirstVictory", "Fatality", "FirstHit", "HeadHit", "Combo" })
-            typeof(BattleResults).GetField(row).SetValue(results, Go(results.transform, row, typeof(Animation)));
+            Set(results, row, Go(results.transform, row, typeof(Animation)));
         var cups = new GameObject[4];
         for (int i = 0; i < cups.Length; i++) (cups[i] = Go(ui, "cup" + i, typeof(Image))).SetActive(false);
         Set(menu, "cups", cups);
@@ -267,6 +268,7 @@ public static class Scenes
         go.transform.localPosition = new Vector3(-1.6f, height, 0);
         go.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.5f);
         FistDraggable fist = Add<FistDraggable>(go);
+        fist.thisRB = go.GetComponent<Rigidbody2D>();
         fist.IsLeft = left;
         fist.thisIndicator = side;
         fist.RestPoint = Go(root, name + "Rest").transform;
@@ -276,7 +278,7 @@ public static class Scenes
         fist.ForceMult = 150;
         fist.StopVelocity = 0;
         fist.AttackCooldown = 0.12f;
-        fist.IdleMoveDirection = Vector2.up;
+        fist.IdleMoveDirection = new Vector2(0, 1);
         fist.IdleMoveForce = 2;
         fist.IdleMoveRate = 3;
         fist.IdleMoveOffset = height;
@@ -448,7 +450,7 @@ public static class Scenes
         for (Type type = c.GetType(); type != null && type.Assembly == Game; type = type.BaseType)
             foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
-                if (f.IsInitOnly || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField)))) continue;
+                if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)) || !(f.IsPublic || f.IsDefined(typeof(SerializeField)))) continue;
                 object value = f.GetValue(c);
                 if (value is UnityEngine.Object o ? o != null : value != null) continue;
                 Type ft = f.FieldType;
@@ -478,8 +480,8 @@ public static class Scenes
     }
 }
 
-// What a SpringJoint2D on the fist does in the scene: once a punch is over, the fist is pulled back
-// to its rest point (the stand-in physics has no joints, and no script moves a fist back).
+// Stands in for the joint that holds a fist in the scene: once a punch is over, the fist is pulled
+// back to its rest point (the stand-in physics has no joints, and no script moves a fist back).
 public class FistSpring : MonoBehaviour
 {
     public FistDraggable Fist;
