@@ -10,7 +10,7 @@ using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-public static class Scenes
+public static partial class Scenes
 {
     // No script names the scene the game starts in; it holds the objects kept across scenes.
     public const string First = "Start";
@@ -58,12 +58,25 @@ public static class Scenes
             case "Battle": case "BattleHotSeat": Battle(false); break;
             case "Training": Battle(true); break;
             case "Fatality": Fatality(); break;
+            case "SideChoiceOnlinePVP": SideChoiceOnline(); break;
+            case "Champion": Champion(); break;
             default: Debug.LogWarning("The example doesn't build scene " + scene); break;
         }
         foreach (GameObject root in Built) FillTree(root.transform);
         // A loaded scene's objects all exist before the first Awake; they wake root by root, in order.
         foreach (GameObject root in Built.ToArray()) root.SetActive(true);
     }
+
+    // Parts of scenes built in the other Scenes.*.cs files (left out where no file builds them).
+    static partial void SideChoiceOnline();
+    static partial void Champion();
+    static partial void MenuShop(MainMenu_manager menu);
+    static partial void MenuBonuses(MainMenu_manager menu);
+    static partial void MenuAchievements(MainMenu_manager menu);
+    static partial void MenuSettings(MainMenu_manager menu);
+    static partial void MenuChampion(MainMenu_manager menu);
+    static partial void BattleModes(BattleController battle);
+    static partial void FatalityVideo(FatalityAnimationController fatality);
 
     public static T Find<T>() where T : Component
     {
@@ -167,6 +180,11 @@ public static class Scenes
             bonuses.Bonuses[i] = new BonusManager.BonusGroup { bonusIcon = Go(bonuses.transform, "BonusIcon" + i), bonusAction = new UnityEvent() };
         Add<FreeChest>(Go(bonuses.transform, "FreeChest")).openEvery = 9;
         bonuses.fc = bonuses.GetComponentInChildren<FreeChest>(true);
+        MenuShop(menu);
+        MenuBonuses(menu);
+        MenuAchievements(menu);
+        MenuSettings(menu);
+        MenuChampion(menu);
     }
 
     static void SideChoice(bool training)
@@ -208,6 +226,7 @@ public static class Scenes
         vfx.BloodPrefab = Prefab("Blood");
         vfx.TeethPrefab = Prefab("Teeth");
         BattleSounds();
+        BattleModes(battle);
     }
 
     // A boxer facing the centre (the left one is mirrored): body and head to be hit, two fists.
@@ -345,6 +364,7 @@ public static class Scenes
         fatality.HastaLaVistaPrefab = Prefab("HastaLaVista");
         fatality.TutorialAnimation = Prefab("TapHint");
         Go(fatality.TutorialAnimation.transform, "Hand", typeof(UnityArmatureComponent));
+        FatalityVideo(fatality);
     }
 
     static FatalityAdditions[] Additions(Transform parent, string name, int count, bool active)
