@@ -14,8 +14,12 @@ public static class Program
 
     static string Scene => SceneManager.GetActiveScene().name;
 
-    static int Main()
+    // With the argument "lose" the player stands still in the fight against the computer.
+    static bool lose;
+
+    static int Main(string[] args)
     {
+        lose = Array.IndexOf(args, "lose") >= 0;
         Scenes.Install();
         PlayerPrefs.DeleteAll();
         SceneManager.sceneLoaded += (scene, mode) => Console.WriteLine("scene: " + scene.name);
@@ -33,7 +37,7 @@ public static class Program
             menu.ChoicePCMode();
             menu.To_Fight();
             int before = Saver.money;
-            WinFailStatus result = PlayFight();
+            WinFailStatus result = PlayFight(lose);
             if (result == WinFailStatus.Win)
             {
                 BattleResults results = Scenes.Find<BattleResults>();
@@ -45,7 +49,8 @@ public static class Program
             else
             {
                 Expect(MainMenu_manager.instance.LosePanel.activeSelf, "the lost fight's panel");
-                Console.WriteLine("  loss recorded: win streak " + (int)Saver.KillStreak + ", money " + (int)Saver.money);
+                Console.WriteLine("  loss recorded: win streak " + (int)Saver.KillStreak + ", money " + (int)Saver.money
+                    + " (label " + MoneyController.instance.MoneyText.text + ")");
             }
         }
         catch (StageMissed e)
@@ -68,7 +73,7 @@ public static class Program
     }
 
     // SideChoice's coin toss and VS screen, the fight to a knockout, the finishing move, back in MainMenu.
-    static WinFailStatus PlayFight()
+    static WinFailStatus PlayFight(bool standStill = false)
     {
         Expect(EngineHost.RunUntil(() => Scene == "SideChoice", 5), "the side choice");
         SideChoice side = Scenes.Find<SideChoice>();
@@ -87,7 +92,7 @@ public static class Program
         while (!knockout())
         {
             Expect(Time.time - start < 90, "a knockout");
-            Punch(punches++ % 2 == 0 ? player.LFistDraggable : player.RFistDraggable, knockout);
+            if (standStill) EngineHost.Step(); else Punch(punches++ % 2 == 0 ? player.LFistDraggable : player.RFistDraggable, knockout);
         }
         WinFailStatus result = Saver.winFailStatus;
         Console.WriteLine("  KO after " + punches + " punches by the player: left HP " + battle.L_BoxerHP.ToString("0.#")

@@ -60,6 +60,7 @@ public static partial class Scenes
             case "Fatality": Fatality(); break;
             case "SideChoiceOnlinePVP": SideChoiceOnline(); break;
             case "Champion": Champion(); break;
+            case "Achievements": AchievementsScene(); break;
             default: Debug.LogWarning("The example doesn't build scene " + scene); break;
         }
         foreach (GameObject root in Built) FillTree(root.transform);
@@ -70,6 +71,7 @@ public static partial class Scenes
     // Parts of scenes built in the other Scenes.*.cs files (left out where no file builds them).
     static partial void SideChoiceOnline();
     static partial void Champion();
+    static partial void AchievementsScene();
     static partial void MenuShop(MainMenu_manager menu);
     static partial void MenuBonuses(MainMenu_manager menu);
     static partial void MenuAchievements(MainMenu_manager menu);
@@ -154,8 +156,6 @@ public static partial class Scenes
         var cups = new GameObject[4];
         for (int i = 0; i < cups.Length; i++) (cups[i] = Go(ui, "cup" + i, typeof(Image))).SetActive(false);
         Set(menu, "cups", cups);
-        Set(menu, "championRewardsMoney", new[] { 1000, 2500, 5000, 10000 });
-        Set(menu, "championRewardsSkins", new[] { 0, 0, 0, 0 });
 
         // The fighter picker sits on the mode panel, which MainMenu_manager opens for a chosen mode.
         GameObject modePanel = Go(ui, "modeVsPcPanel");

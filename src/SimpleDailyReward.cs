@@ -306,8 +306,8 @@ public class SimpleDailyReward : MonoBehaviour
 
     //Функция, обновляющая интерфейс панели
     public void UpdateRightPart(){
-        // indexReward must be below dailyRewardsUI.Count, so PopulateRewards must have run first.
-        SimpleRewardUI currentRew = dailyRewardsUI[indexReward];
+        // PopulateRewards must have run first; past the list the grid holds the block of days around indexReward.
+        SimpleRewardUI currentRew = dailyRewardsUI[indexReward % Rewards.Count];
         imageReward.sprite = currentRew.reward.sprite;
         if (currentRew.reward.unit.Length == 0)
         {
@@ -346,7 +346,7 @@ public class SimpleDailyReward : MonoBehaviour
     //По этой функции персонаж получает награду. В зависимости от возможности иметь у награды "количество мешков", имеет смысл разделить все награды на типы
     //Для нашего проекта удобно разделить награды на монеты и обычные, дальнейшие награды содержат другую информацию и выводятся иначе
     public void GetDailyReward(int mult){
-        SimpleRewardUI currentRew = dailyRewardsUI[indexReward];
+        SimpleRewardUI currentRew = dailyRewardsUI[indexReward % Rewards.Count];
         if (CanTake()) {
             // This condition is true for every reward unit.
             if (currentRew.reward.unit != "chest" || currentRew.reward.unit == "chest")
@@ -404,7 +404,7 @@ public class SimpleDailyReward : MonoBehaviour
                 {
                     // Shown before indexReward is advanced, so the text reports the reward just
                     // claimed.
-                    textCongrats.text = (dailyRewardsUI[indexReward].id * mult * (int)Saver.SpecX2Mult).ToString();
+                    textCongrats.text = (dailyRewardsUI[indexReward % Rewards.Count].id * mult * (int)Saver.SpecX2Mult).ToString();
                     Congrats.SetActive(true);
                 }
                 indexReward++;

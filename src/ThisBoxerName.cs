@@ -8,10 +8,10 @@ public class ThisBoxerName : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        // The right-side name in training is fixed to one character entry.
+        // The right side in training is the dummy.
         if (BattleController.instance.isTraining && !IsLeft)
         {
-            GetComponent<Text>().text = I2.Loc.LocalizationManager.GetTermTranslation("Characters/char51");
+            GetComponent<Text>().text = I2.Loc.LocalizationManager.GetTermTranslation("Characters/dummy");
         }
         else
         {

@@ -36,6 +36,8 @@ namespace UnityEngine.Purchasing
     {
         /// <summary>Only a test sets this: the next InitiatePurchase is paid (then it turns false again).</summary>
         public static bool PayNextPurchase;
+        /// <summary>Only a test sets this: the next paid purchase carries this receipt instead of the store's (then it turns null again).</summary>
+        public static string NextReceipt;
         /// <summary>Prices by product id (in CurrencyCode); products not listed cost DefaultPrice.</summary>
         public static readonly Dictionary<string, decimal> Prices = new Dictionary<string, decimal>();
         public static decimal DefaultPrice = 0.99m;
@@ -159,8 +161,9 @@ namespace UnityEngine.Purchasing
             // No key exists here, so the purchase data carries no signature.
             string payload = JsonSerializer.Serialize(new Dictionary<string, string> { { "json", data }, { "signature", "" } }, json);
             product.transactionID = transaction;
-            product.receipt = JsonSerializer.Serialize(new Dictionary<string, string> {
+            product.receipt = StoreStandIn.NextReceipt ?? JsonSerializer.Serialize(new Dictionary<string, string> {
                 { "Store", "GooglePlay" }, { "TransactionID", transaction }, { "Payload", payload } }, json);
+            StoreStandIn.NextReceipt = null;
             StoreStandIn.Results.Add(listener.ProcessPurchase(new PurchaseEventArgs(product)));
         }
     }

@@ -1,0 +1,174 @@
+using System;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+// Jobs 3, 4, 5 and 9: training, two players on one device, the online fight, pausing and leaving a fight.
+public class FightModesTests
+{
+    public FightModesTests()
+    {
+        Fresh.Start();
+        UnityEngine.Random.InitState(7);
+    }
+
+    static string Scene => SceneManager.GetActiveScene().name;
+
+    static MainMenu_manager Menu()
+    {
+        Scenes.Install();
+        Saver.isFirstTime = false;
+        Scenes.Start();
+        Assert.True(EngineHost.RunUntil(() => Scene == "MainMenu", 5));
+        return MainMenu_manager.instance;
+    }
+
+    static void Reach(string scene, float seconds = 15) => Assert.True(EngineHost.RunUntil(() => Scene == scene, seconds), scene);
+
+    static BattleController Start(Action choose, string sideChoice, string battle)
+    {
+        choose();
+        MainMenu_manager.instance.To_Fight();
+        Reach(sideChoice);
+        Reach(battle);
+        EngineHost.Run(0.5f);
+        return BattleController.instance;
+    }
+
+    // The player drags the boxers' fists in turn until the fight ends.
+    static void Fight(Func<bool> over, params BoxerController[] boxers)
+    {
+        for (int i = 0; !over(); i++)
+        {
+            Assert.True(i < 400, "the fight didn't end");
+            BoxerController b = boxers[i / 2 % boxers.Length];
+            Program.Punch(i % 2 == 0 ? b.LFistDraggable : b.RFistDraggable, over);
+        }
+    }
+
+    static Transform Named(Transform t, string name)
+    {
+        if (t.name == name) return t;
+        foreach (Transform c in t) if (Named(c, name) is Transform found) return found;
+        return null;
+    }
+
+    [Fact]
+    public void TrainingPaysForKnockedOutDummiesAndTappedTimeLengthensIt()
+    {
+        MainMenu_manager menu = Menu();
+        BattleController battle = Start(menu.ChoiceTraining, "SideChoiceTraining", "Training");
+        Assert.Equal("Training dummy", Named(UIBattle.instance.transform, "R_Name").GetComponent<Text>().text);
+        Assert.False(battle.RightBoxer.IsAI);
+
+        Assert.True(EngineHost.RunUntil(() => GameObject.FindGameObjectWithTag("TimeItem") != null, 5));
+        float start = battle.startTime;
+        Program.Tap(GameObject.FindGameObjectWithTag("TimeItem"));
+        Assert.Equal(start + 1.5f, battle.startTime, 3);
+        EngineHost.Step();
+        Transform timer = Named(UIBattle.instance.transform, "TrainingTimer");
+        Assert.Equal(8 * (Time.time - battle.startTime) / battle.TrainingDuration, timer.localPosition.x, 2);
+
+        int money = 0;
+        Fight(() => { money = Saver.money; return Saver.winFailStatus == WinFailStatus.Training; }, battle.LeftBoxer);
+        Assert.True(Time.time - start >= battle.TrainingDuration + 1.5f);
+        int dummies = Saver.DummiesDestroyed;
+        Assert.InRange(dummies, 2, 6);
+        Assert.Equal(dummies, Saver.GetAchievementScore(AchievementEnum.TrainingDummies));
+
+        Reach("MainMenu");
+        int reward = new[] { 0, 25, 50, 100, 150, 200, 250 }[dummies];
+        menu = MainMenu_manager.instance;
+        Assert.True(menu.TrainingRewardPanel.activeSelf);
+        Assert.Equal("x" + dummies, menu.DummiesDestroyedText.text);
+        Assert.Equal(reward.ToString(), menu.TrainingGoldReward.text);
+        Assert.Equal(money + reward, (int)Saver.money);
+        menu.GetTrainingX2();
+        Assert.Equal((2 * reward).ToString(), menu.MoneyCongrats.text);
+        Assert.Equal(money + 2 * reward, (int)Saver.money);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void HotSeatFightEndsInFinishingMoveWithNoResultRecorded()
+    {
+        Saver.MakeAvailable(2, false);
+        MainMenu_manager menu = Menu();
+        BattleController battle = Start(() =>
+        {
+            menu.ChoiceHotSeat();
+            EngineHost.Run(0.5f);
+            CharacterSelection picker = CharacterSelection.instance;
+            Assert.True(picker.Buttons[10].activeSelf);
+            picker.SelectFirstPlayer();
+            picker.AvatarClicked(1);
+            EngineHost.Run(1);
+            Assert.True(picker.Buttons[11].activeSelf);
+            picker.SelectSecondPlayer();
+        }, "SideChoiceHotSeat", "BattleHotSeat");
+        Assert.Equal((1, 2), (battle.LeftBoxerSkin, battle.RightBoxerSkin));
+        Assert.False(Saver.BoxerIsNew(2));
+        Assert.True(battle.IsLeftPlayer && battle.IsRightPlayer);
+        Assert.False(battle.LeftBoxer.IsAI || battle.RightBoxer.IsAI);
+        Assert.False(Named(battle.LeftBoxer.transform, "YourSide").gameObject.activeSelf);
+
+        Fight(() => battle.L_BoxerHP <= 0 || battle.R_BoxerHP <= 0, battle.RightBoxer, battle.LeftBoxer, battle.RightBoxer);
+        Assert.Equal(WinFailStatus.Nothing, Saver.winFailStatus);
+        Reach("Fatality");
+        EngineHost.Step();
+        Assert.True(FatalityAnimationController.instance.IsFatality);
+        Assert.False(TeethMiniGame.instance.gameObject.activeSelf);
+
+        Reach("MainMenu", 30);
+        Assert.False(MainMenu_manager.instance.winFailePanel.activeSelf);
+        Assert.Equal(0, (int)Saver.GamesCount + Saver.WinsCount + Saver.KillStreak);
+        Assert.False(Saver.isHotSeat);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void OnlineFightCountsPvpWinAndShowsOpponentsNick()
+    {
+        MainMenu_manager menu = Menu();
+        menu.ChoiceOnlinePVP();
+        menu.To_Fight();
+        Reach("SideChoiceOnlinePVP");
+        SideChoice side = Scenes.Find<SideChoice>();
+        Assert.True(EngineHost.RunUntil(() => side.VSScreen.activeSelf, 5));
+        bool left = BattleInfo.instance.PlayerIsLeft;
+        Text number = left ? side.LookingForTextLeft : side.LookingForTextRight;
+        Assert.True((left ? side.LookingForLeft : side.LookingForRight).activeSelf);
+        EngineHost.Run(0.5f);
+        Assert.InRange(int.Parse(number.text), 1000, 9998);
+        Assert.False(Saver.IsStartedPVP);
+        Reach("Battle");
+        Assert.True(Saver.IsStartedPVP);
+        string nick = BattleInfo.instance.EnemyNick.nick;
+        Assert.Equal(nick, (left ? side.RightName : side.LeftName).text);
+        EngineHost.Run(0.5f);
+
+        UIBattle ui = UIBattle.instance;
+        Assert.True(ui.PvpName.activeSelf);
+        Assert.Equal(nick, ui.NickName.text);
+        Assert.Equal(BattleInfo.instance.EnemyNick.flag, ui.flag.sprite);
+        Assert.Equal(left ? 4 : -4, ui.PvpName.transform.position.x);
+        PauseButton pause = Scenes.Find<PauseButton>();
+        pause.ShowPauseMenu();
+        Assert.True(pause.PauseMenu.activeSelf);
+        Assert.Equal(1, Time.timeScale);
+        pause.ClosePauseMenu();
+
+        BattleController battle = BattleController.instance;
+        Fight(() => battle.L_BoxerHP <= 0 || battle.R_BoxerHP <= 0, left ? battle.LeftBoxer : battle.RightBoxer);
+        Assert.Equal(WinFailStatus.Win, Saver.winFailStatus);
+        Reach("MainMenu", 40);
+        menu = MainMenu_manager.instance;
+        Assert.Equal((1, 0), ((int)Saver.PVPWins, (int)Saver.PVPLoses));
+        Assert.True(menu.PVPStatsPanel.activeSelf);
+        Assert.Equal("1", menu.PVPWinsCount.text);
+        Assert.False(Saver.IsStartedPVP);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+}
