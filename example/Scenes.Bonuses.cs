@@ -16,7 +16,7 @@ public static partial class Scenes
         Transform ui = menu.transform;
         BonusManager bonuses = Find<BonusManager>();
         FreeChest chest = bonuses.fc;
-        RouletteController rc = Roulette(ui, "FreeChestRoulette", 1), hero = Roulette(ui, "HeroRoulette", 20);
+        RouletteController rc = Roulette(ui, "FreeChestRoulette", false), hero = Roulette(ui, "HeroRoulette", true);
         chest.rc = menu.FreeChestRoulette = rc;
         chest.rcHero = hero;
         RouletteController loot = Find<ShopManager>()?.RouletteLootBox;
@@ -75,7 +75,8 @@ public static partial class Scenes
         menu.WatchADSButton = Button(after, "ChestForAd", () => Ad(() => { rc.RouletteStart(); menu.EnableTitleScreen(); menu.BonusAfterFight(false); })).gameObject;
     }
 
-    static RouletteController Roulette(Transform ui, string name, int fighterWeight)
+    // The hero roulette's coins only fill the strip: it gives a fighter while one is left to win.
+    static RouletteController Roulette(Transform ui, string name, bool heroes)
     {
         RouletteController rc = Add<RouletteController>(Go(ui, name));
         GameObject panel = Go(rc.transform, "Panel");
@@ -88,10 +89,10 @@ public static partial class Scenes
         Set(rc, "buttonX2", Button(panel, "TakeX2", () => Ad(() => { rc.GetReward(2); rc.DisableRoulette(); })).gameObject);
         var coins = new CoinInfo[ChestCoins.Length];
         for (int i = 0; i < coins.Length; i++)
-            coins[i] = new CoinInfo { reward = ChestCoins[i], probability = 1000 / ChestCoins[i], prefab = Prefab("Coins" + ChestCoins[i], typeof(Image)) };
+            coins[i] = new CoinInfo { reward = ChestCoins[i], probability = heroes ? 0 : 1000 / ChestCoins[i], prefab = Prefab("Coins" + ChestCoins[i], typeof(Image)) };
         Set(rc, "coins", coins);
         var avatars = new AvatarInfo[ChestFighters.Length];
-        for (int i = 0; i < avatars.Length; i++) avatars[i] = new AvatarInfo { num = ChestFighters[i], probability = fighterWeight };
+        for (int i = 0; i < avatars.Length; i++) avatars[i] = new AvatarInfo { num = ChestFighters[i], probability = heroes ? 10 : 1 };
         Set(rc, "avatars", avatars);
         return rc;
     }

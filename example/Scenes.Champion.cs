@@ -8,9 +8,9 @@ using UnityEngine.UI;
 
 public static partial class Scenes
 {
-    public static readonly int[] CupPrices = { 0, 500, 1500, 3000 };
-    public static readonly int[] CupMoney = { 1000, 2500, 5000, 10000 };
-    public static readonly int[] CupHeroes = { 0, 14, 27, 40 };
+    static readonly int[] CupPrices = { 0, 500, 1500, 3000 };
+    static readonly int[] CupMoney = { 1000, 2500, 5000, 10000 };
+    static readonly int[] CupHeroes = { 0, 14, 27, 40 };
 
     // Each cup's ladder; -1 and the player's own fighter are replaced by a random opponent.
     static int[][] CupSets() => new[]

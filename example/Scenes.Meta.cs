@@ -57,7 +57,7 @@ public static partial class Scenes
         terms.locMusic = Add<Localize>(Go(Clickable(settings.transform, "Music", terms.changeTermMusic).transform, "Label", typeof(Text)));
         terms.locSound = Add<Localize>(Go(Clickable(settings.transform, "Sound", terms.changeTermSound).transform, "Label", typeof(Text)));
         menu.VolumeTexts = new List<Text> { Special(settings.transform, "SStext"), Special(settings.transform, "SMtext") };
-        LangText title = Add<LangText>(Go(settings.transform, "Title", typeof(Text)));
+        LangText title = Add<LangText>(Go(settings.transform, "SettingsTitle", typeof(Text)));
         title.eng_text = "Settings";
         title.rus_text = "Настройки";
         Button lang = Clickable(settings.transform, "Language", menu.SwitchLanguage);
@@ -66,7 +66,7 @@ public static partial class Scenes
         menu.ENGspr = new Sprite { name = "flag_eng" };
         menu.RUSspr = new Sprite { name = "flag_rus" };
         Clickable(settings.transform, "Close", menu.DisableCanvasNastroi);
-        Clickable(settings.transform, "Rate", menu.RateGame);
+        Clickable(settings.transform, "RateGame", menu.RateGame);
         Clickable(settings.transform, "DeleteAllSaves", menu.DeleteAllSaves);
         Clickable(settings.transform, "UnlockAllCharacters", menu.UnlockAllCharacters);
         Clickable(settings.transform, "AddGold", menu.AddGold);
@@ -78,11 +78,11 @@ public static partial class Scenes
             UnlockModeForWins mode = Add<UnlockModeForWins>(Clickable(ui, name, choose).gameObject);
             mode.WinsToUnlock = wins;
             Go(mode.transform, "Label", typeof(Text));
-            Go(Go(mode.transform, "Locker").transform, "Condition", typeof(Text));
+            Go(Go(mode.transform, "Locker").transform, name + "Condition", typeof(Text));
             menu.UnlockableModes.Add(mode);
         }
-        Special(Go(ui, "FighterName").transform, "lenta_charname");
-        Special(Go(ui, "FighterSubtitle").transform, "lenta_chardescr");
+        Special(ui, "lenta_charname");
+        Special(ui, "lenta_chardescr");
         menu.WinPanel = Go(ui, "WinPanel");
         Special(menu.WinPanel.transform, "lenta_winfail");
         MenuExtras(menu);

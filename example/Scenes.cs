@@ -392,7 +392,8 @@ public static partial class Scenes
         {
             var rewards = new int[levels.Length];
             for (int i = 0; i < rewards.Length; i++) rewards[i] = 50 * (i + 1);
-            data.allAchievements[(int)id] = new Achievement { ID = id, Levels = levels, Rewards = rewards };
+            // Terminator has one level: every other achievement complete.
+            data.allAchievements[(int)id] = new Achievement { ID = id, Levels = id == AchievementEnum.Terminator ? new[] { 1 } : levels, Rewards = rewards };
         }
         return data;
     }

@@ -157,9 +157,9 @@ public class BattleStats : MonoBehaviour {
     public void UpdateAchievement(AchievementEnum thisAch)
     {
         Saver.AddAchievementScore(thisAch, 1);
-        // The level index selects both the threshold and the reward, so Levels and Rewards must
-        // have an entry for the current level.
-        if (Saver.GetAchievementScore(thisAch) >= AchData.allAchievements[(int)thisAch].Levels[Saver.GetAchievementLevel(thisAch)])
+        // The level index selects both the threshold and the reward; past the last level only the
+        // score grows.
+        if (Saver.GetAchievementLevel(thisAch) < AchData.allAchievements[(int)thisAch].Levels.Length && Saver.GetAchievementScore(thisAch) >= AchData.allAchievements[(int)thisAch].Levels[Saver.GetAchievementLevel(thisAch)])
         {
             // Reporting happens before the increment, so the online service is told based on the
             // level that was just reached.
@@ -187,14 +187,16 @@ public class BattleStats : MonoBehaviour {
     public void UpdateAchievement(AchievementEnum thisAch, int value)
     {
         Saver.AddAchievementScore(thisAch, value);
-        if (Saver.GetAchievementScore(thisAch) >= AchData.allAchievements[(int)thisAch].Levels[Saver.GetAchievementLevel(thisAch)])
+        if (Saver.GetAchievementLevel(thisAch) < AchData.allAchievements[(int)thisAch].Levels.Length && Saver.GetAchievementScore(thisAch) >= AchData.allAchievements[(int)thisAch].Levels[Saver.GetAchievementLevel(thisAch)])
         {
             UpdateGooglePlayAchievements(thisAch, value);
 
             Saver.AddMoney(AchData.allAchievements[(int)thisAch].Rewards[Saver.GetAchievementLevel(thisAch)]);
             Saver.IncrementAchievementLevel(thisAch);
+            AchData.allAchievements[(int)thisAch].hasNewLevel = true;
             CheckForTerminatorAchieve();
             PlayerPrefs.SetInt("NewAchievement", 1);
+            Saver.SetNewAchieve((int)thisAch, true);
             if (MainMenu_manager.instance != null)
             {
                 MainMenu_manager.instance.AchievesNewIcon.UpdateImage();
@@ -213,11 +215,9 @@ public class BattleStats : MonoBehaviour {
         {
             return;
         }
-        // The loop also covers Terminator itself, so its own Levels length takes part in this
-        // check.
         foreach (Achievement ach in AchData.allAchievements)
         {
-            if (Saver.GetAchievementLevel(ach.ID) < ach.Levels.Length)
+            if (ach.ID != AchievementEnum.Terminator && Saver.GetAchievementLevel(ach.ID) < ach.Levels.Length)
             {
                 return;
             }

@@ -104,7 +104,7 @@ public class ChampionController : MonoBehaviour
             {
                 Random.State tmp = Random.state;
                 Random.InitState(currentSkin);
-                skin = ChooseRandomSkin(skin);
+                skin = ChooseRandomSkin(currentSkin);
                 Random.state = tmp;
                 randomEnemySkin = skin;
             }

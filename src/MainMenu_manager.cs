@@ -244,7 +244,7 @@ public class MainMenu_manager : MonoBehaviour
                     Saver.isChampionship = false;
 
                     ++Saver.championCountKill;
-                    //XX championCurrentRewardIndex = (int)Saver.championSetNum;
+                    championCurrentRewardIndex = (int)Saver.championSetNum;
                     // championSetLeght is the number of wins needed for the cup; reaching it
                     // completes the set and unlocks the reward button.
                     if (Saver.championCountKill >= Saver.championSetLeght)

@@ -20,6 +20,7 @@ public class AchievementsTests
     {
         Saver.isFirstTime = false;
         Scenes.Start();
+        EngineHost.Step();
         Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
         EngineHost.Step();
         return BattleStats.instance;
@@ -171,11 +172,8 @@ public class AchievementsTests
     [Fact]
     public void AWinAfterWinnerIsCompleteIsStillCountedAndPaid()
     {
-        AchievementsData data = null;
-        Saver.isFirstTime = false;
-        Scenes.Start();
-        data = BattleStats.instance.AchData;
-        Saver.SetAchievementLevel(AchievementEnum.Winner, data.allAchievements[0].Levels.Length);
+        BattleStats stats = Menu();
+        Saver.SetAchievementLevel(AchievementEnum.Winner, stats.AchData.allAchievements[0].Levels.Length);
         Saver.winFailStatus = WinFailStatus.Win;
         SceneManager.LoadScene("MainMenu");
         Assert.Equal(1, (int)Saver.KillStreak);

@@ -1,14 +1,18 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using I2.Loc;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
-using Xunit.Abstractions;
 
+// Jobs 12-14: the daily reward, the free chest and its roulette, the bonus rotation and its offers.
 public class BonusTests
 {
-    readonly ITestOutputHelper o;
-    public BonusTests(ITestOutputHelper o) { this.o = o; Fresh.Start(); }
+    public BonusTests() => Fresh.Start();
 
     static void Menu()
     {
@@ -19,109 +23,240 @@ public class BonusTests
         EngineHost.Run(0.5f);
     }
 
-    static System.Collections.Generic.IEnumerable<SimpleRewardUI> Tiles(SimpleDailyReward d)
+    // A new process: nothing but what is saved.
+    static void Restart()
     {
-        foreach (Transform t in d.dailyRewardsGroup.transform) yield return t.GetComponent<SimpleRewardUI>();
+        EngineHost.Reset();
+        foreach (Type type in typeof(Saver).Assembly.GetTypes())
+            type.GetField("created", BindingFlags.NonPublic | BindingFlags.Static)?.SetValue(null, false);
+        PlayerPrefs.Reload();
+        Menu();
     }
 
-    static Transform Child(Component c, string name)
+    static void Reopen()
     {
-        foreach (Transform t in c.transform) { if (t.name == name) return t; Transform f = Child(t, name); if (f != null) return f; }
+        SceneManager.LoadScene("MainMenu");
+        EngineHost.Run(0.5f);
+    }
+
+    static string Now(double hours = 0) => Convert.ToString(DateTime.Now.AddHours(hours));
+
+    // The first 4:00 after now (the daily reward unlocks at 4:00 after the claim's day, or the same day before 4:00).
+    static DateTime Next4() => DateTime.Now.Date.AddHours(DateTime.Now.Hour < 4 ? 4 : 28);
+
+    static Transform Child(Transform t, string name)
+    {
+        foreach (Transform c in t)
+        {
+            Transform found = c.name == name ? c : Child(c, name);
+            if (found != null) return found;
+        }
         return null;
     }
 
-    [Fact]
-    public void Explore()
+    static void Tap(Component parent, string button) =>
+        ExecuteEvents.Execute(Child(parent.transform, button).gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+
+    static GameObject Panel(RouletteController rc) => Child(rc.transform, "Panel").gameObject;
+
+    static string Tiles(SimpleDailyReward daily)
     {
+        EngineHost.Step();
+        return string.Join(" ", daily.dailyRewardsGroup.transform.Cast<Transform>().Select(t => t.GetComponent<SimpleRewardUI>())
+            .Select(t => t.DayText.text + ":" + t.RewardText.text));
+    }
+
+    static int[] Shown(BonusManager bonuses) =>
+        Enumerable.Range(0, bonuses.Bonuses.Length).Where(i => bonuses.Bonuses[i].bonusIcon.activeSelf).ToArray();
+
+    [Fact]
+    public void DailyMoneyRewardIsPaidAndThenLockedUntilTheNext4am()
+    {
+        Saver.isSpecX2Bought = true;
         Menu();
-        var bm = BonusManager.instance;
-        o.WriteLine("active " + bm.activeIndex + " icons " + string.Join(",", bm.Bonuses.Select(b => (b.bonusIcon.activeSelf ? "1" : "0") + (b.bonusBlocked ? "b" : ""))));
-        var d = bm.sdr;
-        bm.InvokeBonus();
-        o.WriteLine("menu " + d.RewardMenu.activeSelf + " tiles " + string.Join(" | ", Tiles(d).Select(t => t.DayText.text + ":" + t.RewardText.text + ":" + t.state)));
-        o.WriteLine("right " + d.textReward.text + " today " + d.rewardButtonsToday.activeSelf + " tomorrow " + d.rewardButtonsTomorrow.activeSelf + " wait " + d.waitButtons.activeSelf);
-        d.GetDailyReward(1); EngineHost.Step();
-        o.WriteLine("money " + (int)Saver.money + " congrats " + d.Congrats.activeSelf + " " + d.textCongrats.text + " claim " + PlayerPrefs.GetString("LastDailyClaim") + " idx " + PlayerPrefs.GetInt("IndexReward"));
-        o.WriteLine("right " + d.textReward.text + " today " + d.rewardButtonsToday.activeSelf + " tomorrow " + d.rewardButtonsTomorrow.activeSelf + " wait " + d.waitButtons.activeSelf);
-        EngineHost.Run(2.5f);
-        o.WriteLine("timer " + d.RewardTimer.text + " " + d.RewardTimer.gameObject.activeSelf + " ready " + d.RewardReady.activeSelf);
-        d.GetDailyRewardForTomorrow(); EngineHost.Step();
-        o.WriteLine("money " + (int)Saver.money + " tiles " + string.Join(" | ", Tiles(d).Select(t => t.DayText.text + ":" + t.RewardText.text + ":" + t.state)));
-        var fc = bm.fc;
-        fc.OpenChest(false);
-        var hero = fc.rcHero;
-        EngineHost.Run(6);
-        var strip = (RectTransform)Child(hero, "Strip");
-        o.WriteLine("strip at " + strip.anchoredPosition.x + " children " + strip.childCount);
-        foreach (Transform t in strip) if (Math.Abs(t.localPosition.x + strip.anchoredPosition.x) < 1) o.WriteLine("centre " + t.name + " " + t.GetComponent<UnityEngine.UI.Image>().sprite?.name + " " + (t.childCount > 0 ? t.GetChild(0).name : ""));
-        var counter = Child(hero, "Counter").GetComponent<UnityEngine.UI.Text>();
-        o.WriteLine("counter " + counter.text + " " + counter.gameObject.activeSelf);
-        Child(hero, "Take").GetComponent<UnityEngine.UI.Button>().OnPointerClick(null);
-        o.WriteLine("money " + (int)Saver.money + " skins " + string.Join(",", new[]{8,15,21,27,34,40}.Where(n => Saver.SkinIsAvailable(n))));
-        EngineHost.Run(1);
-        o.WriteLine("chest timer " + fc.RewardTimer.text + " ready " + fc.IsReady());
-        foreach (var e in EngineHost.Exceptions) o.WriteLine("EXC " + e);
+        BonusManager bonuses = BonusManager.instance;
+        SimpleDailyReward daily = bonuses.sdr;
+        Assert.Equal(new[] { 0 }, Shown(bonuses));
+        Tap(bonuses.Bonuses[0].bonusIcon.transform, "Tap");
+        Assert.True(daily.RewardMenu.activeSelf);
+        Assert.Equal("1:200 2:400 3:Chest 4:600 5:New fighter 6:1000 7:Chest", Tiles(daily));
+        Assert.True(daily.rewardTodayMoney.activeSelf);
+
+        daily.GetDailyReward(2);
+        Assert.Equal(400, (int)Saver.money);
+        Assert.True(daily.Congrats.activeSelf);
+        Assert.Equal("400", daily.textCongrats.text);
+        Assert.Equal(1, PlayerPrefs.GetInt("IndexReward"));
+        Assert.InRange((DateTime.Now - Convert.ToDateTime(PlayerPrefs.GetString("LastDailyClaim"))).TotalSeconds, 0, 2);
+        Assert.False(daily.rewardButtonsToday.activeSelf);
+        Assert.True(daily.rewardButtonsTomorrow.activeSelf);
+        daily.GetDailyReward(1);
+        Assert.Equal(400, (int)Saver.money);
+        EngineHost.Run(2);
+        Assert.InRange((Next4() - DateTime.Now - TimeSpan.Parse(daily.RewardTimer.text)).TotalSeconds, -1, 4);
+
+        // Claimed at the last 4:00: locked until the next; claimed a second before it: ready now.
+        PlayerPrefs.SetString("LastDailyClaim", Convert.ToString(Next4().AddDays(-1)));
+        Reopen();
+        Assert.False(BonusManager.instance.sdr.IsReady());
+        PlayerPrefs.SetString("LastDailyClaim", Convert.ToString(Next4().AddDays(-1).AddSeconds(-1)));
+        Reopen();
+        Assert.True(BonusManager.instance.sdr.RewardReady.activeSelf);
+        Assert.Equal(new[] { 0 }, Shown(BonusManager.instance));
+        Assert.Empty(EngineHost.Exceptions);
     }
 
     [Fact]
-    public void Explore2()
+    public void ReadyFreeChestPaysWhatTheRouletteLandedOn()
+    {
+        PlayerPrefs.SetString("LastDailyClaim", Now());
+        Saver.GamesCount = 1;
+        Menu();
+        BonusManager bonuses = BonusManager.instance;
+        FreeChest chest = bonuses.fc;
+        Assert.Equal(new[] { 1 }, Shown(bonuses));
+        Tap(bonuses.Bonuses[1].bonusIcon.transform, "Tap");
+
+        // The first chest ever spins the hero roulette.
+        RouletteController hero = chest.rcHero;
+        Assert.False(Panel(chest.rc).activeSelf);
+        Assert.True(EngineHost.RunUntil(() => Child(hero.transform, "Take").gameObject.activeSelf, 10));
+        var strip = (RectTransform)Child(hero.transform, "Strip");
+        Transform tile = strip.Cast<Transform>().Single(t => Math.Abs(t.localPosition.x + strip.anchoredPosition.x) < 1);
+        string sprite = tile.GetComponent<Image>().sprite.name;
+        int fighter = int.Parse(sprite.Substring(sprite.LastIndexOf("avatar") + 6).Replace(".png", ""));
+        Assert.False(Saver.SkinIsAvailable(fighter));
+        Assert.Equal(LocalizationManager.GetTermTranslation("Characters/char" + fighter), Child(hero.transform, "Counter").GetComponent<Text>().text);
+
+        Tap(hero, "Take");
+        Assert.True(Saver.SkinIsAvailable(fighter));
+        Assert.False(Panel(hero).activeSelf);
+        Assert.Equal(1, Saver.GetAchievementScore(AchievementEnum.OpenChests));
+        Assert.False(chest.IsReady());
+        Assert.StartsWith("08:59:5", chest.RewardTimer.text);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void RotationShowsTheStarterPackOfferAfterAFightAndSkipsItOnceBought()
+    {
+        PlayerPrefs.SetString("LastDailyClaim", Now());
+        PlayerPrefs.SetString("LastFreeChestClaim", Now());
+        Saver.GamesCount = 1;
+        Menu();
+        MainMenu_manager menu = MainMenu_manager.instance;
+        Tap(menu, "Continue");
+        Assert.Equal(new[] { 2 }, Shown(BonusManager.instance));
+        Assert.True(menu.canvStarterPack.activeSelf);
+        Tap(menu.canvStarterPack.transform, "Close");
+        Tap(menu, "Continue");
+        Assert.False(menu.canvStarterPack.activeSelf);
+
+        Saver.isStartBought = true;
+        Saver.winFailStatus = WinFailStatus.Win;
+        Reopen();
+        menu = MainMenu_manager.instance;
+        Tap(menu, "Continue");
+        Assert.Equal(new[] { 3 }, Shown(BonusManager.instance));
+        Assert.True(menu.canvSpec.activeSelf);
+        Assert.False(menu.canvStarterPack.activeSelf);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    class Weighted : IWeighted
+    {
+        public int probability { get; set; }
+    }
+
+    [Fact]
+    public void WeightedPickFollowsTheWeightsAndAnEmptyListGivesNothing()
+    {
+        Weighted never = new Weighted(), often = new Weighted { probability = 3 }, rare = new Weighted { probability = 1 };
+        var picks = new List<Weighted>();
+        UnityEngine.Random.InitState(7);
+        for (int i = 0; i < 4000; i++) picks.Add(WeightedRandomization.Choose(new List<Weighted> { never, often, rare }));
+        Assert.DoesNotContain(never, picks);
+        Assert.InRange(picks.Count(p => p == often), 2850, 3150);
+        Assert.Null(WeightedRandomization.Choose(new List<Weighted>()));
+        Assert.Same(never, WeightedRandomization.Choose(new List<Weighted> { never, new Weighted() }));
+    }
+
+    [Fact]
+    public void EarlyClaimPaysTomorrowsChestOnceAndItsTileShowsTheStandIn()
+    {
+        PlayerPrefs.SetInt("IndexReward", 2);
+        PlayerPrefs.SetString("LastDailyClaim", Now());
+        Menu();
+        SimpleDailyReward daily = BonusManager.instance.sdr;
+        daily.ShowRewardPopUp();
+        Assert.True(daily.rewardButtonsTomorrow.activeSelf);
+        daily.GetDailyRewardForTomorrow();
+        RouletteController chest = daily.roulette[0];
+        Assert.True(Panel(chest).activeSelf);
+        Assert.False(daily.RewardMenu.activeSelf);
+        Assert.True(EngineHost.RunUntil(() => Child(chest.transform, "Take").gameObject.activeSelf, 10));
+        Tap(chest, "Take");
+
+        daily.ShowRewardPopUp();
+        Assert.Equal("1:100 2:200 3:300 4:300 5:New fighter 6:500 7:Chest", Tiles(daily));
+        Assert.False(daily.rewardButtonsTomorrow.activeSelf);
+        Assert.True(daily.waitButtons.activeSelf);
+        daily.GetDailyRewardForTomorrow();
+        Assert.False(Panel(chest).activeSelf);
+
+        // The next day the tile's stand-in is what is paid.
+        PlayerPrefs.SetString("LastDailyClaim", Now(-24));
+        Restart();
+        daily = BonusManager.instance.sdr;
+        daily.ShowRewardPopUp();
+        Assert.Equal("1:100 2:200 3:300 4:300 5:New fighter 6:500 7:Chest", Tiles(daily));
+        int before = Saver.money;
+        daily.GetDailyReward(1);
+        Assert.Equal(before + 300, (int)Saver.money);
+        Assert.False(Saver.isTookForTomorrow);
+        Assert.Equal(3, PlayerPrefs.GetInt("IndexReward"));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void PastTheListTheRepeatingRewardGrowsBy50ADay()
     {
         PlayerPrefs.SetInt("IndexReward", 8);
         Menu();
-        var bm = BonusManager.instance;
-        var d = bm.sdr;
-        d.ShowRewardPopUp(); EngineHost.Step();
-        o.WriteLine("tiles " + string.Join(" | ", Tiles(d).Select(t => t.DayText.text + ":" + t.RewardText.text + ":" + t.state)));
-        d.GetDailyReward(1); EngineHost.Step();
-        o.WriteLine("money " + (int)Saver.money + " idx " + PlayerPrefs.GetInt("IndexReward") + " " + d.textReward.text);
-        foreach (var e in EngineHost.Exceptions) o.WriteLine("EXC " + e.GetType() + e.Message + e.StackTrace.Split('\n')[0]);
-        EngineHost.Exceptions.Clear();
-        Saver.GamesCount = 3; Saver.BonusToShow = 2;
-        PlayerPrefs.SetString("LastFreeChestClaim", Convert.ToString(DateTime.Now));
-        SceneManager.LoadScene("MainMenu"); EngineHost.Run(0.5f);
-        bm = BonusManager.instance;
-        o.WriteLine("active " + bm.activeIndex + " icons " + string.Join(",", bm.Bonuses.Select(b => (b.bonusIcon.activeSelf ? "1" : "0") + (b.bonusBlocked ? "b" : ""))));
-        var menu = MainMenu_manager.instance;
-        o.WriteLine("starter " + menu.canvStarterPack.activeSelf);
-        menu.BonusAfterFight(true);
-        o.WriteLine("active " + bm.activeIndex + " bts " + (int)Saver.BonusToShow + " starter " + menu.canvStarterPack.activeSelf + " spec " + menu.canvSpec.activeSelf+ " popshown " + Saver.isPopUpShowed);
-        Saver.isStartBought = true; Saver.BonusToShow = 2;
-        SceneManager.LoadScene("MainMenu"); EngineHost.Run(0.5f);
-        bm = BonusManager.instance;
-        o.WriteLine("active " + bm.activeIndex + " bts " + (int)Saver.BonusToShow + " icons " + string.Join(",", bm.Bonuses.Select(b => (b.bonusIcon.activeSelf ? "1" : "0") + (b.bonusBlocked ? "b" : ""))));
-        Saver.money = 700; Saver.isPopUpShowed = false;
-        menu = MainMenu_manager.instance;
-        menu.BuyBonusChest(); menu.BonusAfterFight(false);
-        EngineHost.Run(6);
-        o.WriteLine("money " + (int)Saver.money + " spec " + menu.canvSpec.activeSelf);
-        var rc = bm.fc.rc;
-        Child(rc, "Take").GetComponent<UnityEngine.UI.Button>().OnPointerClick(null);
-        o.WriteLine("money " + (int)Saver.money + " counter " + Child(rc, "Counter").GetComponent<UnityEngine.UI.Text>().text + " spec " + menu.canvSpec.activeSelf + " active " + bm.activeIndex);
-        foreach (var e in EngineHost.Exceptions) o.WriteLine("EXC " + e.GetType() + e.Message + e.StackTrace.Split('\n')[0]);
+        SimpleDailyReward daily = BonusManager.instance.sdr;
+        daily.ShowRewardPopUp();
+        Assert.Equal("8:550 9:600 10:650 11:700 12:750 13:800 14:850", Tiles(daily));
+        daily.GetDailyReward(1);
+        Assert.Equal(600, (int)Saver.money);
+        Assert.Equal("600", daily.textCongrats.text);
+        Assert.Equal(9, PlayerPrefs.GetInt("IndexReward"));
+        Assert.Empty(EngineHost.Exceptions);
     }
 
     [Fact]
-    public void Explore3()
+    public void ChestCooldownIsKeptAcrossARestartAndCountsDown()
     {
-        Menu();
-        var menu = MainMenu_manager.instance;
-        var loot = Scenes.Find<ShopManager>().RouletteLootBox;
         Saver.isTookRouletteHero = true;
-        UnityEngine.Advertisements.Advertisement.SetReady("rewardedVideo", UnityEngine.Advertisements.ShowResult.Finished);
-        var fc = BonusManager.instance.fc;
-        Child(BonusManager.instance.Bonuses[0].bonusIcon, "Tap").GetComponent<UnityEngine.UI.Button>().OnPointerClick(null);
-        o.WriteLine("daily popup " + BonusManager.instance.sdr.RewardMenu.activeSelf);
-        fc.OpenChest(false);
-        EngineHost.Run(6);
-        var rc = fc.rc;
-        o.WriteLine("counter " + Child(rc, "Counter").GetComponent<UnityEngine.UI.Text>().text + " x2 " + Child(rc, "TakeX2").gameObject.activeSelf + " money " + (int)Saver.money+ " ads " + Saver.isAdsEnabled);
-        Child(rc, "TakeX2").GetComponent<UnityEngine.UI.Button>().OnPointerClick(null);
-        o.WriteLine("money " + (int)Saver.money + " panel " + Child(rc, "Panel").gameObject.activeSelf);
-        loot.FreeLootBox();
-        o.WriteLine("loot " + Child(loot, "Panel").gameObject.activeSelf + " took " + Saver.isTookLootBoxFree);
-        loot.DisableRoulette(); loot.FreeLootBox();
-        o.WriteLine("loot " + Child(loot, "Panel").gameObject.activeSelf);
-        UnityEngine.Advertisements.Advertisement.ClearReady();
-        foreach (var e in EngineHost.Exceptions) o.WriteLine("EXC " + e.GetType() + e.Message + e.StackTrace.Split('\n')[0]);
+        Menu();
+        FreeChest chest = BonusManager.instance.fc;
+        chest.OpenChest(false);
+        Assert.True(Panel(chest.rc).activeSelf);
+
+        Restart();
+        chest = BonusManager.instance.fc;
+        Assert.False(chest.IsReady());
+        Assert.StartsWith("08:59:5", chest.RewardTimer.text);
+        chest.OpenChest(false);
+        Assert.False(Panel(chest.rc).activeSelf);
+
+        PlayerPrefs.SetString("LastFreeChestClaim", Now(-9 + 3 / 3600.0));
+        Restart();
+        chest = BonusManager.instance.fc;
+        Assert.False(chest.IsReady());
+        Assert.True(EngineHost.RunUntil(chest.IsReady, 5));
+        Assert.True(chest.RewardReady.activeSelf);
+        chest.OpenChest(false);
+        Assert.True(Panel(chest.rc).activeSelf);
+        Assert.Empty(EngineHost.Exceptions);
     }
 }

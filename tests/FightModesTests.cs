@@ -11,7 +11,7 @@ public class FightModesTests
     public FightModesTests()
     {
         Fresh.Start();
-        UnityEngine.Random.InitState(7);
+        UnityEngine.Random.InitState(1);
     }
 
     static string Scene => SceneManager.GetActiveScene().name;
@@ -169,6 +169,135 @@ public class FightModesTests
         Assert.True(menu.PVPStatsPanel.activeSelf);
         Assert.Equal("1", menu.PVPWinsCount.text);
         Assert.False(Saver.IsStartedPVP);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void LeavingChampionshipFightAsksThenRecordsFailAndDropsChampionship()
+    {
+        MainMenu_manager menu = Menu();
+        menu.ChoiceChampionMode();
+        menu.To_Fight();
+        Reach("Champion");
+        Scenes.Find<ChampionCupSelector>().StartChampion();
+        Reach("SideChoice", 30);
+        Reach("Battle");
+        Assert.True(Saver.isChampionship);
+
+        PauseButton pause = Scenes.Find<PauseButton>();
+        pause.ShowPauseMenu();
+        Assert.Equal(0, Time.timeScale);
+        pause.LoadMainMenu();
+        EngineHost.Step();
+        Assert.Equal("Battle", Scene);
+        Assert.True(pause.LeaveChampionshipUI.activeSelf);
+        pause.CloseChampUI();
+        pause.LoadMainMenu();
+        pause.ResetChampionship();
+        Assert.Equal(1, Time.timeScale);
+        Reach("MainMenu");
+        Assert.True(BattleInfo.instance == null && UIBattle.instance == null);
+        Assert.True(MainMenu_manager.instance.LosePanel.activeSelf);
+        Assert.False(Saver.isChampionship);
+        Assert.Equal(-1, (int)Saver.championSetNum);
+        Assert.Equal(WinFailStatus.Nothing, Saver.winFailStatus);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void HotSeatHitsDealBaseDamageBothWaysWhateverTheStreak()
+    {
+        Saver.KillStreak = 10;
+        MainMenu_manager menu = Menu();
+        BattleController battle = Start(menu.ChoiceHotSeat, "SideChoiceHotSeat", "BattleHotSeat");
+        foreach (FistDraggable fist in new[] { battle.LeftBoxer.RFistDraggable, battle.RightBoxer.LFistDraggable })
+        {
+            float hp = fist.IsLeft ? battle.R_BoxerHP : battle.L_BoxerHP;
+            Program.Punch(fist, () => false);
+            Assert.Contains(hp - (fist.IsLeft ? battle.R_BoxerHP : battle.L_BoxerHP), new[] { 7f, 10f });
+        }
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    // The fist pushed onto the opponent and let go there: no swing lands, so the punch is a miss.
+    static void Shove(FistDraggable fist)
+    {
+        Camera cam = Camera.main;
+        var data = new PointerEventData(EventSystem.current) { position = cam.WorldToScreenPoint(fist.transform.position) };
+        ExecuteEvents.Execute(fist.gameObject, data, ExecuteEvents.beginDragHandler);
+        data.position = cam.WorldToScreenPoint(fist.AimPoint.position);
+        ExecuteEvents.Execute(fist.gameObject, data, ExecuteEvents.dragHandler);
+        EngineHost.Run(0.1f);
+        ExecuteEvents.Execute(fist.gameObject, data, ExecuteEvents.endDragHandler);
+        EngineHost.Run(0.6f);
+    }
+
+    [Fact]
+    public void MissIsCountedInOrdinaryFightButNotInTraining()
+    {
+        MainMenu_manager menu = Menu();
+        BattleController battle = Start(menu.ChoiceTraining, "SideChoiceTraining", "Training");
+        Shove(battle.LeftBoxer.RFistDraggable);
+        Assert.Equal(battle.maxHP, battle.R_BoxerHP);
+        Assert.False(battle.IsLeftHit);
+        Assert.Equal(0, BattleStats.instance.MissCount);
+        Assert.Equal(0, Saver.GetAchievementScore(AchievementEnum.NonAchiever));
+
+        Scenes.Find<PauseButton>().LoadMainMenu();
+        Reach("MainMenu");
+        battle = Start(MainMenu_manager.instance.ChoicePCMode, "SideChoice", "Battle");
+        Shove(battle.IsLeftPlayer ? battle.LeftBoxer.RFistDraggable : battle.RightBoxer.LFistDraggable);
+        Assert.Equal(1, BattleStats.instance.MissCount);
+        Assert.Equal(1, Saver.GetAchievementScore(AchievementEnum.NonAchiever));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void OnlineSearchWaitsWhileThereIsNoInternet()
+    {
+        MainMenu_manager menu = Menu();
+        Application.internetReachability = NetworkReachability.NotReachable;
+        menu.ChoiceOnlinePVP();
+        menu.To_Fight();
+        Reach("SideChoiceOnlinePVP");
+        SideChoice side = Scenes.Find<SideChoice>();
+        EngineHost.Run(10);
+        bool left = BattleInfo.instance.PlayerIsLeft;
+        Assert.True((left ? side.NoInternetLeft : side.NoInternetRight).activeSelf && side.BackButton.activeSelf);
+        Assert.False(side.LookingForLeft.activeSelf || side.LookingForRight.activeSelf || Saver.IsStartedPVP);
+        Assert.Equal("SideChoiceOnlinePVP", Scene);
+
+        Application.internetReachability = NetworkReachability.ReachableViaCarrierDataNetwork;
+        EngineHost.Step();
+        Assert.False(side.BackButton.activeSelf || side.NoInternetLeft.activeSelf || side.NoInternetRight.activeSelf);
+        Assert.True((left ? side.LookingForLeft : side.LookingForRight).activeSelf);
+        Reach("Battle");
+        Assert.True(Saver.IsStartedPVP);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void LeavingOrdinaryFightGoesAtOnceButOnlineFightAsksAndCountsLoss()
+    {
+        MainMenu_manager menu = Menu();
+        Start(menu.ChoicePCMode, "SideChoice", "Battle");
+        Scenes.Find<PauseButton>().LoadMainMenu();
+        EngineHost.Step();
+        Assert.Equal("MainMenu", Scene);
+        menu = MainMenu_manager.instance;
+        Assert.False(menu.winFailePanel.activeSelf);
+        Assert.Equal(0, (int)Saver.GamesCount);
+
+        Start(menu.ChoiceOnlinePVP, "SideChoiceOnlinePVP", "Battle");
+        PauseButton pause = Scenes.Find<PauseButton>();
+        pause.LoadMainMenu();
+        EngineHost.Step();
+        Assert.True(pause.LeaveOnlinePVP.activeSelf);
+        Assert.Equal("Battle", Scene);
+        pause.ResetOnlinePVP();
+        Reach("MainMenu");
+        Assert.True(MainMenu_manager.instance.LosePanel.activeSelf);
+        Assert.Equal((0, 1), ((int)Saver.PVPWins, (int)Saver.PVPLoses));
         Assert.Empty(EngineHost.Exceptions);
     }
 }

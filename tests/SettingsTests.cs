@@ -1,11 +1,259 @@
+using System.Collections.Generic;
+using System.Reflection;
+using DragonBones;
+using UnityEngine;
+using UnityEngine.Advertisements;
+using UnityEngine.Audio;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
-// Jobs 16, 18, 19 and 22: settings, language, version check, menu extras, test-scene set-up.
+// Jobs 16, 18, 19 and 22: settings and language, the version check, menu extras, the test-scene set-up.
 public class SettingsTests
 {
     public SettingsTests()
     {
         Fresh.Start();
         Scenes.Install();
+        Saver.isFirstTime = false;
+    }
+
+    static MainMenu_manager Menu()
+    {
+        Scenes.Start();
+        EngineHost.Step();
+        Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+        EngineHost.Step();
+        return MainMenu_manager.instance;
+    }
+
+    // The game closed and started again: the saves stay, everything else starts over.
+    static MainMenu_manager Restart()
+    {
+        EngineHost.Reset();
+        PlayerPrefs.Reload();
+        foreach (var type in typeof(Saver).Assembly.GetTypes())
+            type.GetField("created", BindingFlags.NonPublic | BindingFlags.Static)?.SetValue(null, false);
+        return Menu();
+    }
+
+    static string Text(string name) => Ui.Named(name).GetComponent<Text>().text;
+
+    static string Label(string button) => Ui.Named(button).GetComponentInChildren<Text>().text;
+
+    static float Mixer(string name)
+    {
+        AudioManager.Instance.MasterMixer.GetFloat(name, out float value);
+        return value;
+    }
+
+    [Fact]
+    public void SwitchingTheLanguageTurnsTheTextsRussianAndBackAndTheChoiceOutlastsTheSystemLanguage()
+    {
+        Application.systemLanguage = SystemLanguage.Russian;
+        MainMenu_manager menu = Menu();
+        Ui.Tap("SettingsButton");
+        EngineHost.Step();
+        Assert.Equal("Музыка: вкл", Label("Music"));
+        Assert.Equal("Звук: вкл", Text("SStext"));
+        Assert.Equal("Настройки", Text("SettingsTitle"));
+        Assert.Equal("Бран Чарстон ", Text("lenta_charname"));
+        Assert.Equal("Победите ещё 3 раз, чтобы открыть", Text("OnlineModeCondition"));
+        Assert.Same(menu.RUSspr, Ui.Named("Language").GetComponent<Image>().sprite);
+
+        Ui.Tap("Language");
+        EngineHost.Step();
+        Assert.Equal("ENG", PlayerPrefs.GetString("Language"));
+        Assert.Equal("Music: on", Label("Music"));
+        Assert.Equal("Sound: on", Text("SStext"));
+        Assert.Equal("Settings", Text("SettingsTitle"));
+        Assert.Equal("Bran Charston", Text("lenta_charname"));
+        Assert.Equal("Win 3 more fights to unlock", Text("OnlineModeCondition"));
+        Assert.Same(menu.ENGspr, Ui.Named("Language").GetComponent<Image>().sprite);
+
+        Restart();
+        Assert.Equal("English", I2.Loc.LocalizationManager.CurrentLanguage);
+        Ui.Tap("SettingsButton");
+        Ui.Tap("Language");
+        EngineHost.Step();
+        Assert.Equal("Музыка: вкл", Label("Music"));
+        Assert.Equal("Настройки", Text("SettingsTitle"));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void MusicAndSoundOffMuteTheMixerShowOffAndStaySoAfterARestart()
+    {
+        Menu();
+        Assert.Equal(-7.77f, Mixer("musicVolume"));
+        Assert.Equal(0f, Mixer("soundVolume"));
+        Ui.Tap("SettingsButton");
+        Ui.Tap("Music");
+        Ui.Tap("Sound");
+        EngineHost.Step();
+        Assert.Equal(-80f, Mixer("musicVolume"));
+        Assert.Equal(-80f, Mixer("soundVolume"));
+        Assert.Equal("Music: off", Label("Music"));
+        Assert.Equal("Sound: off", Text("SStext"));
+        Assert.Equal("Music: off", Text("SMtext"));
+
+        Restart();
+        Assert.Equal(-80f, Mixer("musicVolume"));
+        Assert.Equal(-80f, Mixer("soundVolume"));
+        Ui.Tap("SettingsButton");
+        EngineHost.Step();
+        Assert.Equal("Music: off", Label("Music"));
+        Assert.Equal("Sound: off", Label("Sound"));
+        Ui.Tap("Music");
+        Assert.Equal(-7.77f, Mixer("musicVolume"));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void TheRemoteVersionReplacesTheInstalledOneOnce()
+    {
+        Application.version = "1.4";
+        Menu();
+        Assert.Equal("1.4", (string)Saver.actualVersion);
+        RemoteSettings.Apply(new Dictionary<string, string> { ["actualVersion"] = "1.5" });
+        Assert.Equal("1.5", (string)Saver.actualVersion);
+        RemoteSettings.Apply(new Dictionary<string, string> { ["actualVersion"] = "1.6" });
+        Assert.Equal("1.5", (string)Saver.actualVersion);
+        Application.version = "1.0";
+    }
+
+    [Fact]
+    public void DebugButtonsAddGoldUnlockEveryFighterWithItsPopUpAndDeleteTheSavesRatingPaysOnce()
+    {
+        MainMenu_manager menu = Menu();
+        Ui.Tap("SettingsButton");
+        Ui.Tap("AddGold");
+        Assert.Equal(5000, (int)Saver.money);
+        Ui.Tap("RateGame");
+        Ui.Tap("RateGame");
+        EngineHost.Run(1);
+        Assert.Equal(6000, (int)Saver.money);
+        Assert.Equal(2, Application.openedURLs.FindAll(u => u.Contains("com.SymeLia.Punchmasters")).Count);
+
+        Ui.Tap("UnlockAllCharacters");
+        for (int skin = 1; skin <= Saver.charsCount; skin++) Assert.True(Saver.SkinIsAvailable(skin));
+        Assert.True(menu.PopupBoxerSkin.activeSelf);
+        UnityArmatureComponent popUp = PopUpBoxer.instance.thisAnimator;
+        Assert.Same(menu.PopupBoxerSkin.transform, popUp.transform.parent.parent);
+        foreach (Transform slot in popUp.transform)
+            Assert.Equal("Assets/InBundles/boxer" + Saver.charsCount + "/" + slot.name + ".mat", slot.GetComponent<MeshRenderer>().material.name);
+
+        Ui.Tap("DeleteAllSaves");
+        EngineHost.Step();
+        Assert.Equal(0, (int)Saver.money);
+        Assert.False(Saver.SkinIsAvailable(2));
+        Assert.Equal("0", MoneyController.instance.MoneyText.text);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void OfferPanelsShowTheDancingStarterFighterItsPriceTheAdsWatchedAndTheInfoText()
+    {
+        MainMenu_manager menu = Menu();
+        menu.canvStarterPack.SetActive(true);
+        EngineHost.Step();
+        StarterPackBoxer dancer = Scenes.Find<StarterPackBoxer>();
+        UnityArmatureComponent armature = dancer.thisAnimator;
+        GameObject head = null;
+        foreach (Transform slot in armature.transform) if (slot.name == "head") head = slot.gameObject;
+        Assert.Equal(1, head.transform.childCount);
+        Assert.Equal("Assets/InBundles/boxer12/head.mat", head.GetComponent<MeshRenderer>().material.name);
+        Assert.True(EngineHost.RunUntil(() => armature.animation.isCompleted, 2.1f));
+        EngineHost.Step();
+        Assert.False(armature.animation.isCompleted);
+        Assert.Equal(CachedPrices.StarterPackPrice, Text("Price"));
+        Assert.NotEqual("", Text("Price"));
+
+        Advertisement.SetReady("rewardedVideo", ShowResult.Finished);
+        AdsManager.instance.ShowRewardedAd(null, "rewardedVideo", null, null);
+        Advertisement.ClearReady();
+        Ui.Named("AdsChestPanel").SetActive(true);
+        Assert.Equal("1 / 5", Text("AdsWatched"));
+
+        Ui.Tap("ProChestInfo");
+        InformationWindow info = Scenes.Find<InformationWindow>();
+        Assert.True(info.gameObject.activeSelf);
+        Assert.Equal("The pro chest holds more coins and rare fighters", info.infoText.text);
+        Assert.Equal(42, info.infoText.fontSize);
+        info.ShowInfo("MenuTexts/sets");
+        Assert.Equal(55, info.infoText.fontSize);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void MenuPiecesFollowTheirStateFighterSpotCupCongratsTintShaderBoundsCurtain()
+    {
+        Saver.winFailStatus = WinFailStatus.Fail;
+        MainMenu_manager menu = Menu();
+        MenuBoxerSkin skin = MenuBoxerSkin.instance;
+        Assert.Equal(skin.ResultsPosition, skin.transform.localPosition);
+        Assert.True(EngineHost.RunUntil(() => skin.thisAnimator.animation.isCompleted, 2.1f));
+        menu.EnableTitleScreen();
+        EngineHost.Run(3);
+        Assert.Equal(skin.TitlePosition, skin.transform.localPosition);
+        Assert.False(skin.thisAnimator.animation.isCompleted);
+
+        menu.champCongrats.ShowCongrats(1, 2500, 7);
+        Assert.True(menu.champCongrats.cups[1].activeSelf && menu.champCongrats.coins[1].activeSelf);
+        Assert.False(menu.champCongrats.cups[0].activeSelf);
+        Assert.Equal("Rudi Krucker", menu.champCongrats.heroText.text);
+        Assert.Equal("Assets/InBundles/avatarSelect/avatar7.png", menu.champCongrats.heroSkin.sprite.name);
+        Assert.Equal("2500 coins", menu.champCongrats.moneyText.text);
+
+        Image tinted = Ui.Named("TintedButton").GetComponent<Image>();
+        tinted.color = Color.red;
+        ShaderRect bar = Scenes.Find<ShaderRect>();
+        bar.targetRect.localPosition = new Vector3(4, 0, 0);
+        EngineHost.Step();
+        Assert.Equal(Color.red, tinted.GetComponentInChildren<Text>().color);
+        Assert.Equal(0.575f, bar.targetMat.GetFloat("_MinX"), 4);
+        Assert.Equal(0.825f, bar.targetMat.GetFloat("_MaxX"), 4);
+
+        UnityArmatureComponent curtain = BattleFade.instance.thisAnimator;
+        Assert.False(curtain.enabled);
+        BattleFade.instance.PlayCurtain();
+        Assert.True(curtain.enabled);
+        EngineHost.Run(1.6f);
+        Assert.False(curtain.enabled);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void TestSceneLoaderFixesTheFightersAndTheirBundles()
+    {
+        Menu();
+        new GameObject("BattleInfo").AddComponent<BattleInfo>();
+        BoxerSpriteInfo sprites = new GameObject("BoxerSpriteInfo").AddComponent<BoxerSpriteInfo>();
+        sprites.L_SkinNumber = 5;
+        sprites.R_SkinNumber = 9;
+        GameObject go = new GameObject("TestingBundlesLoader");
+        go.SetActive(false);
+        TestingBundlesLoader loader = go.AddComponent<TestingBundlesLoader>();
+        loader.playerSkin = 5;
+        loader.enemySkin = 9;
+        go.SetActive(true);
+        Assert.False(Saver.isRandomEnemy);
+        Assert.Equal(5, (int)Saver.baseSkinNum);
+        Assert.Equal(9, (int)Saver.EnemySkinNum);
+        BattleInfo info = BattleInfo.instance;
+        AssetBundle adds = info.PlayerSkinAdds;
+        Assert.Equal("main_boxers", AssetBundles_Manager.instance.allBoxers.name);
+        Assert.Equal("avatars", AssetBundles_Manager.instance.avatarSmall.name);
+        Assert.Equal("boxer5_adds", adds.name);
+        Assert.Equal("boxer9_adds", info.EnemySkinAdds.name);
+        Assert.Equal("fon1", info.Background.name);
+
+        SceneManager.LoadScene("Battle");
+        EngineHost.Run(0.5f);
+        BattleController battle = BattleController.instance;
+        Assert.Equal(5, battle.IsLeftPlayer ? battle.LeftBoxerSkin : battle.RightBoxerSkin);
+        Assert.Equal(9, battle.IsLeftPlayer ? battle.RightBoxerSkin : battle.LeftBoxerSkin);
+        Assert.Same(adds, info.PlayerSkinAdds);
+        Assert.Empty(EngineHost.Exceptions);
     }
 }

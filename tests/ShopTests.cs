@@ -9,18 +9,27 @@ using UnityEngine.UI;
 using Xunit;
 
 // Jobs 10 and 11: picking and unlocking fighters (CharacterSelection), the shop and in-app purchases.
-public class ShopTests
+public class ShopTests : System.IDisposable
 {
     public ShopTests()
     {
         Fresh.Start();
-        // A new process: no store set up yet and no prices seen.
+        NewStore();
+    }
+
+    // Prices set here don't reach other tests' stores.
+    public void Dispose() => NewStore();
+
+    // A new process: no store set up yet and no prices seen.
+    static void NewStore()
+    {
         foreach (string f in new[] { "m_StoreController", "m_StoreExtensionProvider" })
             typeof(Purchase).GetField(f, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         foreach (FieldInfo f in typeof(CachedPrices).GetFields()) f.SetValue(null, "");
         StoreStandIn.Prices.Clear();
         StoreStandIn.Results.Clear();
         StoreStandIn.PayNextPurchase = false;
+        StoreStandIn.NextReceipt = null;
     }
 
     static void Menu()

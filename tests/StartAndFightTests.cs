@@ -25,8 +25,8 @@ public class StartAndFightTests
         return MainMenu_manager.instance;
     }
 
-    // A fight with the player on the left against the AI on the right.
-    static BattleController Battle(bool championship = false, int streak = 0, int kills = 0)
+    // A fight against the AI, the player on the left unless told.
+    static BattleController Battle(bool championship = false, int streak = 0, int kills = 0, bool playerLeft = true)
     {
         Menu();
         Saver.isRandomEnemy = false;
@@ -36,6 +36,7 @@ public class StartAndFightTests
         Saver.KillStreak = streak;
         Saver.championCountKill = kills;
         SceneManager.LoadScene("SideChoice");
+        BattleInfo.instance.PlayerIsLeft = playerLeft;
         SceneManager.LoadScene("Battle");
         return BattleController.instance;
     }
@@ -149,8 +150,14 @@ public class StartAndFightTests
     public void AiBlowsGrowWithStreakOrChampionshipKills(bool championship, int streak, int kills, float scale)
     {
         BattleController b = Battle(championship, streak, kills);
-        var (left, _) = Blows(b, () => EngineHost.RunUntil(() => b.L_BoxerHP < 70, 30));
+        EngineHost.Run(0.5f);
+        var (left, right) = Blows(b, () =>
+        {
+            for (int i = 0; i < 30 && b.L_BoxerHP >= 70; i++) Program.Punch(i % 2 == 0 ? b.LeftBoxer.LFistDraggable : b.LeftBoxer.RFistDraggable, () => b.L_BoxerHP < 70);
+        });
         AssertBlows(left, scale);
+        // The player's own blows stay at base damage.
+        AssertBlows(right, 1);
     }
 
     [Theory]
@@ -179,17 +186,17 @@ public class StartAndFightTests
     [Fact]
     public void KnockedOutPlayerCannotPunchAndTheFightIsRecordedLost()
     {
-        BattleController b = Battle();
-        b.L_BoxerHP = 1;
-        FistDraggable fist = b.LeftBoxer.LFistDraggable;
+        BattleController b = Battle(playerLeft: false);
+        b.R_BoxerHP = 1;
+        FistDraggable fist = b.RightBoxer.LFistDraggable;
         var data = new PointerEventData(EventSystem.current) { position = Camera.main.WorldToScreenPoint(fist.transform.position) };
         ExecuteEvents.Execute(fist.gameObject, data, ExecuteEvents.beginDragHandler);
-        Assert.True(EngineHost.RunUntil(() => b.L_BoxerHP < 0, 20));
+        Assert.True(EngineHost.RunUntil(() => b.R_BoxerHP < 0, 20));
         ExecuteEvents.Execute(fist.gameObject, data, ExecuteEvents.endDragHandler);
-        Assert.False(b.IsLeftHit);
+        Assert.False(b.IsRightHit);
         Assert.True(fist.HasHit);
         EngineHost.Run(1);
-        Assert.Equal(100, b.R_BoxerHP);
+        Assert.Equal(100, b.L_BoxerHP);
         Assert.Equal(WinFailStatus.Fail, Saver.winFailStatus);
         Assert.False(BoxerSpriteInfo.instance.IsPlayerWon);
         Assert.Equal(2, BoxerSpriteInfo.instance.R_SkinNumber);

@@ -26,7 +26,20 @@ namespace GooglePlayGames
         public readonly List<KeyValuePair<string, int>> Increments = new List<KeyValuePair<string, int>>();
         public int AchievementsUIShown;
 
-        PlayGamesPlatform(PlayGamesClientConfiguration configuration) { this.configuration = configuration; }
+        PlayGamesPlatform(PlayGamesClientConfiguration configuration)
+        {
+            this.configuration = configuration;
+            EngineHost.Resetting -= Forget;
+            EngineHost.Resetting += Forget;
+        }
+
+        // A reset of the engine starts over as a new run of the game would: no platform, signed out.
+        static void Forget()
+        {
+            instance = null;
+            SignInSucceeds = false;
+            Social.Active = null;
+        }
 
         public static void InitializeInstance(PlayGamesClientConfiguration configuration)
         {
