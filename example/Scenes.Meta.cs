@@ -83,7 +83,8 @@ public static partial class Scenes
         }
         Special(ui, "lenta_charname");
         Special(ui, "lenta_chardescr");
-        menu.WinPanel = Go(ui, "WinPanel");
+        menu.winFailePanel = Go(ui, "winFailePanel");
+        menu.WinPanel = Go(menu.winFailePanel.transform, "WinPanel");
         Special(menu.WinPanel.transform, "lenta_winfail");
         MenuExtras(menu);
     }

@@ -73,6 +73,7 @@ public class AchievementsTests
         Scenes.Find<PauseButton>().LoadMainMenu();
         EngineHost.Step();
         MainMenu_manager menu = MainMenu_manager.instance;
+        Assert.Equal(new List<bool> { true, false }, PlayGamesPlatform.Instance.SignInAttempts);
         Assert.True(menu.AchievesNewIcon.GetComponent<Image>().enabled);
         Ui.Tap("AchievementsButton");
         AchievementsManager panel = menu.AchievesPanel.GetComponent<AchievementsManager>();

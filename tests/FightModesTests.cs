@@ -11,7 +11,7 @@ public class FightModesTests
     public FightModesTests()
     {
         Fresh.Start();
-        UnityEngine.Random.InitState(2);
+        UnityEngine.Random.InitState(3);
     }
 
     static string Scene => SceneManager.GetActiveScene().name;

@@ -51,7 +51,9 @@ public class SettingsTests
     public void SwitchingTheLanguageTurnsTheTextsRussianAndBackAndTheChoiceOutlastsTheSystemLanguage()
     {
         Application.systemLanguage = SystemLanguage.Russian;
+        Saver.winFailStatus = WinFailStatus.Win;
         MainMenu_manager menu = Menu();
+        Assert.Equal("ПОБЕДА", Text("lenta_winfail"));
         Ui.Tap("SettingsButton");
         EngineHost.Step();
         Assert.Equal("Музыка: вкл", Label("Music"));
@@ -69,15 +71,20 @@ public class SettingsTests
         Assert.Equal("Settings", Text("SettingsTitle"));
         Assert.Equal("Bran Charston", Text("lenta_charname"));
         Assert.Equal("Win 3 more fights to unlock", Text("OnlineModeCondition"));
+        Assert.Equal("WIN", Text("lenta_winfail"));
         Assert.Same(menu.ENGspr, Ui.Named("Language").GetComponent<Image>().sprite);
 
         Restart();
         Assert.Equal("English", I2.Loc.LocalizationManager.CurrentLanguage);
+        Saver.WinsCount = 3;
         Ui.Tap("SettingsButton");
         Ui.Tap("Language");
         EngineHost.Step();
         Assert.Equal("Музыка: вкл", Label("Music"));
         Assert.Equal("Настройки", Text("SettingsTitle"));
+        Assert.True(Ui.Named("OnlineMode").GetComponent<Button>().interactable);
+        Assert.False(Ui.Named("Locker").activeSelf);
+        Assert.Equal("Победите ещё 7 раз, чтобы открыть", Text("ChampionModeCondition"));
         Assert.Empty(EngineHost.Exceptions);
     }
 
@@ -218,6 +225,8 @@ public class SettingsTests
         Assert.False(curtain.enabled);
         BattleFade.instance.PlayCurtain();
         Assert.True(curtain.enabled);
+        SceneManager.LoadScene("MainMenu");
+        Assert.Same(curtain, BattleFade.instance.thisAnimator);
         EngineHost.Run(1.6f);
         Assert.False(curtain.enabled);
         Assert.Empty(EngineHost.Exceptions);
