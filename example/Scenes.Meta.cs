@@ -92,9 +92,12 @@ public static partial class Scenes
     static void MenuExtras(MainMenu_manager menu)
     {
         Transform ui = menu.transform;
-        PopUpBoxer popUp = Add<PopUpBoxer>(Go(menu.PopupBoxerSkin.transform, "PopUpBoxer"));
-        popUp.HelmSprite = Prefab("Helm", typeof(SpriteRenderer));
-        popUp.BodySprite = Prefab("BodyAdds", typeof(SpriteRenderer));
+        if (menu.PopupBoxerSkin.GetComponentInChildren<PopUpBoxer>(true) == null)
+        {
+            PopUpBoxer popUp = Add<PopUpBoxer>(Go(menu.PopupBoxerSkin.transform, "Boxer"));
+            popUp.HelmSprite = Prefab("Helm", typeof(SpriteRenderer));
+            popUp.BodySprite = Prefab("BodyAdds", typeof(SpriteRenderer));
+        }
 
         if (menu.canvStarterPack == null) (menu.canvStarterPack = Go(ui, "canvStarterPack")).SetActive(false);
         StarterPackBoxer dancer = Add<StarterPackBoxer>(Go(menu.canvStarterPack.transform, "StarterPackBoxer"));
@@ -103,21 +106,6 @@ public static partial class Scenes
         dancer.Scale = Vector3.one;
         dancer.HelmSprite = Prefab("StarterHelm", typeof(SpriteRenderer));
         Add<ItemPriceText>(Go(menu.canvStarterPack.transform, "Price", typeof(Text))).prodictID = "specialpack";
-
-        CongratsChamp congrats = Add<CongratsChamp>(Go(ui, "CongratsChamp"));
-        congrats.gameObject.SetActive(false);
-        congrats.cups = new GameObject[4];
-        congrats.coins = new GameObject[4];
-        for (int i = 0; i < 4; i++)
-        {
-            (congrats.cups[i] = Go(congrats.transform, "cup" + i, typeof(Image))).SetActive(false);
-            (congrats.coins[i] = Go(congrats.transform, "coins" + i, typeof(Image))).SetActive(false);
-        }
-        congrats.hero = Go(congrats.transform, "Hero");
-        congrats.heroSkin = Add<Image>(Go(congrats.hero.transform, "Avatar"));
-        congrats.heroText = Add<Text>(Go(congrats.hero.transform, "Name"));
-        congrats.moneyText = Add<Text>(Go(congrats.transform, "Money"));
-        menu.champCongrats = congrats;
 
         InformationWindow info = Add<InformationWindow>(Go(ui, "InformationWindow", typeof(Text)));
         info.infoText = info.GetComponent<Text>();

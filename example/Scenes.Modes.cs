@@ -75,6 +75,9 @@ public static partial class Scenes
         }
         if (!battle.isTraining) return;
 
+        // The dummy isn't anyone's side: no side marker over it.
+        battle.RightBoxer.LFistDraggable.thisIndicator.gameObject.SetActive(false);
+
         Add<TrainingTimer>(Go(t, "TrainingTimer", typeof(Image))).LocalOffset = new Vector3(8, 0, 0);
         TimeMiniGame times = Add<TimeMiniGame>(Root("TimeMiniGame"));
         times.BC = battle;

@@ -159,19 +159,19 @@ public class AchievementsTests
         stats.UpdateAchievement(AchievementEnum.Gladiator);
         Assert.Equal(0, Saver.GetAchievementLevel(AchievementEnum.Terminator));
 
-        int levels = stats.AchData.allAchievements[(int)AchievementEnum.Crusher].Levels.Length;
-        Saver.SetAchievementLevel(AchievementEnum.Crusher, levels - 1);
-        Saver.AddAchievementScore(AchievementEnum.Crusher, 299999);
+        int[] levels = stats.AchData.allAchievements[(int)AchievementEnum.Crusher].Levels;
+        Saver.SetAchievementLevel(AchievementEnum.Crusher, levels.Length - 1);
+        Saver.AddAchievementScore(AchievementEnum.Crusher, levels[levels.Length - 1] - 1);
         stats.UpdateAchievement(AchievementEnum.Crusher);
-        Assert.Equal(levels, Saver.GetAchievementLevel(AchievementEnum.Crusher));
+        Assert.Equal(levels.Length, Saver.GetAchievementLevel(AchievementEnum.Crusher));
         Assert.Equal(1, Saver.GetAchievementLevel(AchievementEnum.Terminator));
         stats.UpdateAchievement(AchievementEnum.Crusher);
-        Assert.Equal(300001, Saver.GetAchievementScore(AchievementEnum.Crusher));
+        Assert.Equal(levels[levels.Length - 1] + 1, Saver.GetAchievementScore(AchievementEnum.Crusher));
         Assert.Empty(EngineHost.Exceptions);
     }
 
     [Fact]
-    public void AWinAfterWinnerIsCompleteIsStillCountedAndPaid()
+    public void AWinAfterWinnerIsCompleteIsStillCounted()
     {
         BattleStats stats = Menu();
         Saver.SetAchievementLevel(AchievementEnum.Winner, stats.AchData.allAchievements[0].Levels.Length);

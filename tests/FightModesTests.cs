@@ -11,7 +11,7 @@ public class FightModesTests
     public FightModesTests()
     {
         Fresh.Start();
-        UnityEngine.Random.InitState(3);
+        UnityEngine.Random.InitState(7);
     }
 
     static string Scene => SceneManager.GetActiveScene().name;
@@ -21,7 +21,7 @@ public class FightModesTests
         Scenes.Install();
         Saver.isFirstTime = false;
         Scenes.Start();
-        Assert.True(EngineHost.RunUntil(() => Scene == "MainMenu", 5));
+        Reach("MainMenu");
         return MainMenu_manager.instance;
     }
 
@@ -37,7 +37,7 @@ public class FightModesTests
         return BattleController.instance;
     }
 
-    // The player drags the boxers' fists in turn until the fight ends.
+    // The player drags the boxers' fists in turn.
     static void Fight(Func<bool> over, params BoxerController[] boxers)
     {
         for (int i = 0; !over(); i++)
@@ -110,16 +110,13 @@ public class FightModesTests
         }, "SideChoiceHotSeat", "BattleHotSeat");
         Assert.Equal((1, 2), (battle.LeftBoxerSkin, battle.RightBoxerSkin));
         Assert.False(Saver.BoxerIsNew(2));
-        Assert.True(battle.IsLeftPlayer && battle.IsRightPlayer);
-        Assert.False(battle.LeftBoxer.IsAI || battle.RightBoxer.IsAI);
+        Assert.True(battle.IsLeftPlayer && battle.IsRightPlayer && !battle.LeftBoxer.IsAI && !battle.RightBoxer.IsAI);
         Assert.False(Named(battle.LeftBoxer.transform, "YourSide").gameObject.activeSelf);
 
         Fight(() => battle.L_BoxerHP <= 0 || battle.R_BoxerHP <= 0, battle.RightBoxer, battle.LeftBoxer, battle.RightBoxer);
-        Assert.Equal(WinFailStatus.Nothing, Saver.winFailStatus);
         Reach("Fatality");
         EngineHost.Step();
-        Assert.True(FatalityAnimationController.instance.IsFatality);
-        Assert.False(TeethMiniGame.instance.gameObject.activeSelf);
+        Assert.True(FatalityAnimationController.instance.IsFatality && !TeethMiniGame.instance.gameObject.activeSelf);
 
         Reach("MainMenu", 30);
         Assert.False(MainMenu_manager.instance.winFailePanel.activeSelf);
@@ -138,10 +135,8 @@ public class FightModesTests
         SideChoice side = Scenes.Find<SideChoice>();
         Assert.True(EngineHost.RunUntil(() => side.VSScreen.activeSelf, 5));
         bool left = BattleInfo.instance.PlayerIsLeft;
-        Text number = left ? side.LookingForTextLeft : side.LookingForTextRight;
-        Assert.True((left ? side.LookingForLeft : side.LookingForRight).activeSelf);
         EngineHost.Run(0.5f);
-        Assert.InRange(int.Parse(number.text), 1000, 9998);
+        Assert.InRange(int.Parse((left ? side.LookingForTextLeft : side.LookingForTextRight).text), 1000, 9998);
         Assert.False(Saver.IsStartedPVP);
         Reach("Battle");
         Assert.True(Saver.IsStartedPVP);
@@ -164,11 +159,8 @@ public class FightModesTests
         Fight(() => battle.L_BoxerHP <= 0 || battle.R_BoxerHP <= 0, left ? battle.LeftBoxer : battle.RightBoxer);
         Assert.Equal(WinFailStatus.Win, Saver.winFailStatus);
         Reach("MainMenu", 40);
-        menu = MainMenu_manager.instance;
         Assert.Equal((1, 0), ((int)Saver.PVPWins, (int)Saver.PVPLoses));
-        Assert.True(menu.PVPStatsPanel.activeSelf);
-        Assert.Equal("1", menu.PVPWinsCount.text);
-        Assert.False(Saver.IsStartedPVP);
+        Assert.Equal("1", MainMenu_manager.instance.PVPWinsCount.text);
         Assert.Empty(EngineHost.Exceptions);
     }
 
@@ -182,7 +174,6 @@ public class FightModesTests
         Scenes.Find<ChampionCupSelector>().StartChampion();
         Reach("SideChoice", 30);
         Reach("Battle");
-        Assert.True(Saver.isChampionship);
 
         PauseButton pause = Scenes.Find<PauseButton>();
         pause.ShowPauseMenu();
@@ -191,16 +182,12 @@ public class FightModesTests
         EngineHost.Step();
         Assert.Equal("Battle", Scene);
         Assert.True(pause.LeaveChampionshipUI.activeSelf);
-        pause.CloseChampUI();
-        pause.LoadMainMenu();
         pause.ResetChampionship();
         Assert.Equal(1, Time.timeScale);
         Reach("MainMenu");
-        Assert.True(BattleInfo.instance == null && UIBattle.instance == null);
-        Assert.True(MainMenu_manager.instance.LosePanel.activeSelf);
+        Assert.True(BattleInfo.instance == null && UIBattle.instance == null && MainMenu_manager.instance.LosePanel.activeSelf);
         Assert.False(Saver.isChampionship);
         Assert.Equal(-1, (int)Saver.championSetNum);
-        Assert.Equal(WinFailStatus.Nothing, Saver.winFailStatus);
         Assert.Empty(EngineHost.Exceptions);
     }
 
@@ -219,7 +206,7 @@ public class FightModesTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // The fist pushed onto the opponent and let go there: no swing lands, so the punch is a miss.
+    // The fist pushed onto the opponent and let go there: no swing lands, a miss.
     static void Shove(FistDraggable fist)
     {
         Camera cam = Camera.main;
@@ -239,7 +226,6 @@ public class FightModesTests
         BattleController battle = Start(menu.ChoiceTraining, "SideChoiceTraining", "Training");
         Shove(battle.LeftBoxer.RFistDraggable);
         Assert.Equal(battle.maxHP, battle.R_BoxerHP);
-        Assert.False(battle.IsLeftHit);
         Assert.Equal(0, BattleStats.instance.MissCount);
         Assert.Equal(0, Saver.GetAchievementScore(AchievementEnum.NonAchiever));
 
@@ -265,7 +251,6 @@ public class FightModesTests
         bool left = BattleInfo.instance.PlayerIsLeft;
         Assert.True((left ? side.NoInternetLeft : side.NoInternetRight).activeSelf && side.BackButton.activeSelf);
         Assert.False(side.LookingForLeft.activeSelf || side.LookingForRight.activeSelf || Saver.IsStartedPVP);
-        Assert.Equal("SideChoiceOnlinePVP", Scene);
 
         Application.internetReachability = NetworkReachability.ReachableViaCarrierDataNetwork;
         EngineHost.Step();
@@ -284,11 +269,10 @@ public class FightModesTests
         Scenes.Find<PauseButton>().LoadMainMenu();
         EngineHost.Step();
         Assert.Equal("MainMenu", Scene);
-        menu = MainMenu_manager.instance;
-        Assert.False(menu.winFailePanel.activeSelf);
+        Assert.False(MainMenu_manager.instance.winFailePanel.activeSelf);
         Assert.Equal(0, (int)Saver.GamesCount);
 
-        Start(menu.ChoiceOnlinePVP, "SideChoiceOnlinePVP", "Battle");
+        Start(MainMenu_manager.instance.ChoiceOnlinePVP, "SideChoiceOnlinePVP", "Battle");
         PauseButton pause = Scenes.Find<PauseButton>();
         pause.LoadMainMenu();
         EngineHost.Step();

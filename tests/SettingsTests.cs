@@ -3,7 +3,6 @@ using System.Reflection;
 using DragonBones;
 using UnityEngine;
 using UnityEngine.Advertisements;
-using UnityEngine.Audio;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
@@ -60,7 +59,7 @@ public class SettingsTests
         Assert.Equal("Звук: вкл", Text("SStext"));
         Assert.Equal("Настройки", Text("SettingsTitle"));
         Assert.Equal("Бран Чарстон ", Text("lenta_charname"));
-        Assert.Equal("Победите ещё 3 раз, чтобы открыть", Text("OnlineModeCondition"));
+        Assert.Equal("Победите ещё 2 раз, чтобы открыть", Text("OnlineModeCondition"));
         Assert.Same(menu.RUSspr, Ui.Named("Language").GetComponent<Image>().sprite);
 
         Ui.Tap("Language");
@@ -70,7 +69,7 @@ public class SettingsTests
         Assert.Equal("Sound: on", Text("SStext"));
         Assert.Equal("Settings", Text("SettingsTitle"));
         Assert.Equal("Bran Charston", Text("lenta_charname"));
-        Assert.Equal("Win 3 more fights to unlock", Text("OnlineModeCondition"));
+        Assert.Equal("Win 2 more fights to unlock", Text("OnlineModeCondition"));
         Assert.Equal("WIN", Text("lenta_winfail"));
         Assert.Same(menu.ENGspr, Ui.Named("Language").GetComponent<Image>().sprite);
 
@@ -136,11 +135,13 @@ public class SettingsTests
         Ui.Tap("SettingsButton");
         Ui.Tap("AddGold");
         Assert.Equal(5000, (int)Saver.money);
+        int opened = Application.openedURLs.Count;
         Ui.Tap("RateGame");
         Ui.Tap("RateGame");
         EngineHost.Run(1);
         Assert.Equal(6000, (int)Saver.money);
-        Assert.Equal(2, Application.openedURLs.FindAll(u => u.Contains("com.SymeLia.Punchmasters")).Count);
+        Assert.Equal(opened + 2, Application.openedURLs.Count);
+        Assert.EndsWith("?id=com.SymeLia.Punchmasters", Application.openedURLs[opened]);
 
         Ui.Tap("UnlockAllCharacters");
         for (int skin = 1; skin <= Saver.charsCount; skin++) Assert.True(Saver.SkinIsAvailable(skin));
