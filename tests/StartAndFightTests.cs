@@ -87,6 +87,7 @@ public class StartAndFightTests
         Saver.money = 420;
         MainMenu_manager menu = Menu();
         Assert.Equal("420", MoneyController.instance.MoneyText.text);
+        Assert.True(EngineHost.RunUntil(() => AudioPlayerMusic.Instance.GetComponent<AudioSource>().isPlaying, 3));
         menu.ChoicePCMode();
         EngineHost.Step();
         Transform content = CharacterSelection.instance.GetComponent<UnityEngine.UI.ScrollRect>().content;
@@ -136,7 +137,8 @@ public class StartAndFightTests
         Assert.True(EngineHost.RunUntil(() => results.NextButton.interactable, 10));
         Assert.True(results.FirstVictory.activeSelf);
         Assert.False(results.Victory.activeSelf);
-        Assert.True(results.reward >= 150);
+        BattleStats s = BattleStats.instance;
+        Assert.Equal(150 + (s.hasFatality ? 50 : 0) + (s.hasFirstHit ? 30 : 0) + (s.hasHeadHit ? 15 : 0) + 5 * s.hasCombo, results.reward);
         Assert.Equal(before + results.reward, (int)Saver.money);
         Assert.Equal(Saver.money.ToString(), MoneyController.instance.MoneyText.text);
         Assert.Equal(1, (int)Saver.WinsCount);
