@@ -1,45 +1,27 @@
 using System.Collections.Generic;
 using GooglePlayGames;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Fresh;
 
 // Jobs 15 and 17: achievements (levels, coins, pop-ups, new marks, Terminator) and Play Games sign-in.
 public class AchievementsTests
 {
-    public AchievementsTests()
-    {
-        Fresh.Start();
-        Scenes.Install();
-    }
+    public AchievementsTests() => Fresh.Start();
 
-    // A returning player's game: the menu opens from the first scene.
     static BattleStats Menu()
     {
-        Saver.isFirstTime = false;
-        Scenes.Start();
-        EngineHost.Step();
-        Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
-        EngineHost.Step();
+        Fresh.Menu();
         return BattleStats.instance;
-    }
-
-    // The coins every reached level paid.
-    static int Paid(BattleStats stats)
-    {
-        int coins = 0;
-        foreach (Achievement a in stats.AchData.allAchievements)
-            for (int l = 0; l < Saver.GetAchievementLevel(a.ID); l++) coins += a.Rewards[l];
-        return coins;
     }
 
     [Fact]
     public void FirstHitOfTheTutorialReachesCrusherPaysQueuesItsPopUpAndMarksItNew()
     {
         Scenes.Start();
-        Assert.True(EngineHost.RunUntil(() => SceneManager.GetActiveScene().name == "Battle", 10));
+        Reach("Battle", 10);
         BattleStats stats = BattleStats.instance;
         BattleController battle = BattleController.instance;
         BoxerController player = battle.IsLeftPlayer ? battle.LeftBoxer : battle.RightBoxer;
@@ -47,7 +29,7 @@ public class AchievementsTests
         for (int i = 0; Saver.GetAchievementLevel(AchievementEnum.Crusher) == 0 && i < 20; i++)
             Program.Punch(i % 2 == 0 ? player.LFistDraggable : player.RFistDraggable, () => false);
         Assert.Equal(1, Saver.GetAchievementLevel(AchievementEnum.Crusher));
-        Assert.Equal(money + Paid(stats), (int)Saver.money);
+        Assert.Equal(money + Paid(), (int)Saver.money);
         Assert.True(PlayerPrefs.HasKey("NewAchievement"));
         Assert.Equal('1', ((string)Saver.achievesNew)[(int)AchievementEnum.Crusher]);
 
@@ -75,7 +57,7 @@ public class AchievementsTests
         MainMenu_manager menu = MainMenu_manager.instance;
         Assert.Equal(new List<bool> { true, false }, PlayGamesPlatform.Instance.SignInAttempts);
         Assert.True(menu.AchievesNewIcon.GetComponent<Image>().enabled);
-        Ui.Tap("AchievementsButton");
+        Click("AchievementsButton");
         AchievementsManager panel = menu.AchievesPanel.GetComponent<AchievementsManager>();
         Assert.True(panel.gameObject.activeInHierarchy);
         int row = (int)AchievementEnum.Crusher;
@@ -86,9 +68,9 @@ public class AchievementsTests
 
         // Leaving the Achievements scene counts the news as seen.
         SceneManager.LoadScene("Achievements");
-        Ui.Tap("Back");
+        Click("Back");
         EngineHost.Step();
-        Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+        Assert.Equal("MainMenu", SceneName);
         Assert.False(MainMenu_manager.instance.AchievesNewIcon.GetComponent<Image>().enabled);
         Assert.Empty(EngineHost.Exceptions);
     }
@@ -98,17 +80,17 @@ public class AchievementsTests
     {
         BattleStats stats = Menu();
         PlayGamesPlatform games = PlayGamesPlatform.Instance;
-        Image button = Ui.Named("GpsLogIn").GetComponent<Image>();
+        Image button = Named("GpsLogIn").GetComponent<Image>();
         Assert.Equal(new List<bool> { true }, games.SignInAttempts);
         Assert.Equal(Color.white, button.color);
-        Assert.False(Ui.Named("GoogleAchievements").GetComponent<Button>().interactable);
+        Assert.False(Named("GoogleAchievements").GetComponent<Button>().interactable);
 
         PlayGamesPlatform.SignInSucceeds = true;
-        Ui.Tap("GpsLogIn");
+        Click("GpsLogIn");
         EngineHost.Step();
         Assert.Equal(new List<bool> { true, false }, games.SignInAttempts);
         Assert.Equal((Color)new Color32(142, 214, 86, 255), button.color);
-        Ui.Tap("GoogleAchievements");
+        Click("GoogleAchievements");
         Assert.Equal(1, games.AchievementsUIShown);
         stats.UpdateAchievement(AchievementEnum.Champion4);
         stats.UpdateAchievement(AchievementEnum.Dominator);
@@ -182,32 +164,4 @@ public class AchievementsTests
         Assert.Equal(WinFailStatus.Nothing, Saver.winFailStatus);
         Assert.Empty(EngineHost.Exceptions);
     }
-}
-
-// The player's taps on the scene's buttons, found by name.
-static class Ui
-{
-    public static GameObject Named(string name)
-    {
-        foreach (GameObject root in Scenes.Built)
-        {
-            Transform found = Named(root.transform, name);
-            if (found != null) return found.gameObject;
-        }
-        return null;
-    }
-
-    static Transform Named(Transform t, string name)
-    {
-        if (t.name == name) return t;
-        foreach (Transform child in t)
-        {
-            Transform found = Named(child, name);
-            if (found != null) return found;
-        }
-        return null;
-    }
-
-    public static void Tap(string name) =>
-        ExecuteEvents.Execute(Named(name), new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
 }

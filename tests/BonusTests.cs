@@ -1,37 +1,17 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using I2.Loc;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Fresh;
 
 // Jobs 12-14: the daily reward, the free chest and its roulette, the bonus rotation and its offers.
 public class BonusTests
 {
     public BonusTests() => Fresh.Start();
-
-    static void Menu()
-    {
-        Saver.isFirstTime = false;
-        Scenes.Install();
-        Scenes.Start();
-        Assert.True(EngineHost.RunUntil(() => SceneManager.GetActiveScene().name == "MainMenu", 3));
-        EngineHost.Run(0.5f);
-    }
-
-    // A new process: nothing but what is saved.
-    static void Restart()
-    {
-        EngineHost.Reset();
-        foreach (Type type in typeof(Saver).Assembly.GetTypes())
-            type.GetField("created", BindingFlags.NonPublic | BindingFlags.Static)?.SetValue(null, false);
-        PlayerPrefs.Reload();
-        Menu();
-    }
 
     static void Reopen()
     {
@@ -44,20 +24,7 @@ public class BonusTests
     // The first 4:00 after now (the daily reward unlocks at 4:00 after the claim's day, or the same day before 4:00).
     static DateTime Next4() => DateTime.Now.Date.AddHours(DateTime.Now.Hour < 4 ? 4 : 28);
 
-    static Transform Child(Transform t, string name)
-    {
-        foreach (Transform c in t)
-        {
-            Transform found = c.name == name ? c : Child(c, name);
-            if (found != null) return found;
-        }
-        return null;
-    }
-
-    static void Tap(Component parent, string button) =>
-        ExecuteEvents.Execute(Child(parent.transform, button).gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
-
-    static GameObject Panel(RouletteController rc) => Child(rc.transform, "Panel").gameObject;
+    static GameObject Panel(RouletteController rc) => Named(rc.transform, "Panel").gameObject;
 
     static string Tiles(SimpleDailyReward daily)
     {
@@ -77,7 +44,7 @@ public class BonusTests
         BonusManager bonuses = BonusManager.instance;
         SimpleDailyReward daily = bonuses.sdr;
         Assert.Equal(new[] { 0 }, Shown(bonuses));
-        Tap(bonuses.Bonuses[0].bonusIcon.transform, "Tap");
+        Click(bonuses.Bonuses[0].bonusIcon.transform, "Tap");
         Assert.True(daily.RewardMenu.activeSelf);
         Assert.Equal("1:200 2:400 3:Chest 4:600 5:New fighter 6:1000 7:Chest", Tiles(daily));
         Assert.True(daily.rewardTodayMoney.activeSelf);
@@ -115,20 +82,20 @@ public class BonusTests
         BonusManager bonuses = BonusManager.instance;
         FreeChest chest = bonuses.fc;
         Assert.Equal(new[] { 1 }, Shown(bonuses));
-        Tap(bonuses.Bonuses[1].bonusIcon.transform, "Tap");
+        Click(bonuses.Bonuses[1].bonusIcon.transform, "Tap");
 
         // The first chest ever spins the hero roulette.
         RouletteController hero = chest.rcHero;
         Assert.False(Panel(chest.rc).activeSelf);
-        Assert.True(EngineHost.RunUntil(() => Child(hero.transform, "Take").gameObject.activeSelf, 10));
-        var strip = (RectTransform)Child(hero.transform, "Strip");
+        Assert.True(EngineHost.RunUntil(() => Named(hero.transform, "Take").gameObject.activeSelf, 10));
+        var strip = (RectTransform)Named(hero.transform, "Strip");
         Transform tile = strip.Cast<Transform>().Single(t => Math.Abs(t.localPosition.x + strip.anchoredPosition.x) < 1);
         string sprite = tile.GetComponent<Image>().sprite.name;
         int fighter = int.Parse(sprite.Substring(sprite.LastIndexOf("avatar") + 6).Replace(".png", ""));
         Assert.False(Saver.SkinIsAvailable(fighter));
-        Assert.Equal(LocalizationManager.GetTermTranslation("Characters/char" + fighter), Child(hero.transform, "Counter").GetComponent<Text>().text);
+        Assert.Equal(LocalizationManager.GetTermTranslation("Characters/char" + fighter), Named(hero.transform, "Counter").GetComponent<Text>().text);
 
-        Tap(hero, "Take");
+        Click(hero, "Take");
         Assert.True(Saver.SkinIsAvailable(fighter));
         Assert.False(Panel(hero).activeSelf);
         Assert.Equal(1, Saver.GetAchievementScore(AchievementEnum.OpenChests));
@@ -143,20 +110,19 @@ public class BonusTests
         PlayerPrefs.SetString("LastDailyClaim", Now());
         PlayerPrefs.SetString("LastFreeChestClaim", Now());
         Saver.GamesCount = 1;
-        Menu();
-        MainMenu_manager menu = MainMenu_manager.instance;
-        Tap(menu, "Continue");
+        MainMenu_manager menu = Menu();
+        Click(menu, "Continue");
         Assert.Equal(new[] { 2 }, Shown(BonusManager.instance));
         Assert.True(menu.canvStarterPack.activeSelf);
-        Tap(menu.canvStarterPack.transform, "Close");
-        Tap(menu, "Continue");
+        Click(menu.canvStarterPack.transform, "Close");
+        Click(menu, "Continue");
         Assert.False(menu.canvStarterPack.activeSelf);
 
         Saver.isStartBought = true;
         Saver.winFailStatus = WinFailStatus.Win;
         Reopen();
         menu = MainMenu_manager.instance;
-        Tap(menu, "Continue");
+        Click(menu, "Continue");
         Assert.Equal(new[] { 3 }, Shown(BonusManager.instance));
         Assert.True(menu.canvSpec.activeSelf);
         Assert.False(menu.canvStarterPack.activeSelf);
@@ -194,8 +160,8 @@ public class BonusTests
         RouletteController chest = daily.roulette[0];
         Assert.True(Panel(chest).activeSelf);
         Assert.False(daily.RewardMenu.activeSelf);
-        Assert.True(EngineHost.RunUntil(() => Child(chest.transform, "Take").gameObject.activeSelf, 10));
-        Tap(chest, "Take");
+        Assert.True(EngineHost.RunUntil(() => Named(chest.transform, "Take").gameObject.activeSelf, 10));
+        Click(chest, "Take");
 
         daily.ShowRewardPopUp();
         Assert.Equal("1:100 2:200 3:300 4:300 5:New fighter 6:500 7:Chest", Tiles(daily));

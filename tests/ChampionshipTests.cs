@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Fresh;
 
 // Job 6: the championship, from MainMenu through the cup choice, the ladder and the fights.
 public class ChampionshipTests
@@ -13,50 +14,33 @@ public class ChampionshipTests
     {
         Fresh.Start();
         UnityEngine.Random.InitState(5);
-        Scenes.Install();
     }
-
-    static string Scene => SceneManager.GetActiveScene().name;
 
     static T Field<T>(object o, string name) =>
         (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
-
-    static MainMenu_manager Menu()
-    {
-        Saver.isFirstTime = false;
-        Scenes.Start();
-        Assert.True(EngineHost.RunUntil(() => Scene == "MainMenu", 1));
-        return MainMenu_manager.instance;
-    }
 
     static ChampionCupSelector CupChoice(MainMenu_manager menu)
     {
         menu.ChoiceChampionMode();
         menu.To_Fight();
-        Assert.True(EngineHost.RunUntil(() => Scene == "Champion", 5));
+        Reach("Champion", 5);
         return Scenes.Find<ChampionCupSelector>();
     }
 
     // Money less the achievement rewards paid so far.
-    static int Gold()
-    {
-        int gold = Saver.money;
-        foreach (Achievement a in BattleStats.instance.AchData.allAchievements)
-            for (int l = 0; l < Saver.GetAchievementLevel(a.ID); l++) gold -= a.Rewards[l];
-        return gold;
-    }
+    static int Gold() => Saver.money - Paid();
 
     // From the ladder through the fight (won by drags, or lost standing still) back to MainMenu.
     static void Fight(bool win)
     {
-        Assert.True(EngineHost.RunUntil(() => Scene == "Battle", 20));
+        Reach("Battle", 20);
         EngineHost.Run(0.5f);
         BattleController b = BattleController.instance;
         Func<bool> ko = () => b.L_BoxerHP <= 0 || b.R_BoxerHP <= 0;
         for (int i = 0; i < 60 && win && !ko(); i++) Program.Punch(i % 2 == 0 ? b.LeftBoxer.LFistDraggable : b.LeftBoxer.RFistDraggable, ko);
         Assert.True(EngineHost.RunUntil(ko, 120));
         Assert.Equal(win, b.R_BoxerHP <= 0);
-        Assert.True(EngineHost.RunUntil(() => Scene == "MainMenu", 60));
+        Reach("MainMenu", 60);
     }
 
     [Fact]
@@ -86,7 +70,7 @@ public class ChampionshipTests
                 Assert.Equal("Silver Cup", popup.ChampName.text);
                 Assert.Equal("Fight " + (fight + 1), popup.FightCount.text);
                 menu.nextChampion();
-                Assert.True(EngineHost.RunUntil(() => Scene == "Champion", 5));
+                Reach("Champion", 5);
                 Assert.False(Scenes.Find<ChampionCupSelector>().CupsPanel.activeSelf);
             }
             ChampionController ladder = ChampionController.instance;
@@ -126,7 +110,7 @@ public class ChampionshipTests
         cups.ToRight();
         cups.StartChampion();
         EngineHost.Run(6);
-        Assert.Equal("Champion", Scene);
+        Assert.Equal("Champion", SceneName);
         Assert.Equal(499, (int)Saver.money);
         Assert.Equal(-1, (int)Saver.championSetNum);
         Assert.True(cups.CupsPanel.activeSelf);
@@ -137,7 +121,7 @@ public class ChampionshipTests
         Assert.True(Field<GameObject>(cups, "prevMessage").activeSelf);
 
         cups.BackButton();
-        Assert.True(EngineHost.RunUntil(() => Scene == "MainMenu", 3));
+        Reach("MainMenu", 3);
         Assert.Equal(-1, (int)Saver.championSkinNum);
         Assert.Empty(EngineHost.Exceptions);
     }
@@ -188,7 +172,7 @@ public class ChampionshipTests
             Assert.DoesNotContain(-1, set);
             Assert.Equal(set.Length, set.Distinct().Count());
         }
-        Assert.True(EngineHost.RunUntil(() => Scene == "SideChoice", 10));
+        Reach("SideChoice", 10);
         Assert.Equal(50, BattleInfo.instance.PlayerSkin);
         Assert.Equal(ChampionController.instance.championSets[3].set[1], BattleInfo.instance.EnemySkin);
         Assert.Empty(EngineHost.Exceptions);

@@ -1,27 +1,14 @@
-using System;
 using System.IO;
 using UnityEngine;
 using UnityEngine.Advertisements;
-using UnityEngine.EventSystems;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Fresh;
 
 // Jobs 7 and 8: the finishing-move scene (phases, teeth mini-game, endings, ads after the fight) and its video.
-public class FatalityTests : IDisposable
+public class FatalityTests
 {
-    public FatalityTests()
-    {
-        Fresh.Start();
-        Scenes.Install();
-        Advertisement.ClearReady();
-        Advertisement.Shown.Clear();
-        NativeShare.Shared.Clear();
-    }
-
-    public void Dispose() => Advertisement.ClearReady();
-
-    static string Scene => SceneManager.GetActiveScene().name;
+    public FatalityTests() => Fresh.Start();
 
     // A fight as the player starts it (the tutorial from a new save, else from MainMenu), ended by
     // the last punch, up to the finishing-move scene the battle loads (built, not yet started).
@@ -30,11 +17,7 @@ public class FatalityTests : IDisposable
         if (Saver.isFirstTime) Scenes.Start();
         else
         {
-            if (MainMenu_manager.instance == null)
-            {
-                Scenes.Start();
-                Assert.True(EngineHost.RunUntil(() => Scene == "MainMenu", 5));
-            }
+            if (MainMenu_manager.instance == null) Menu();
             if (hotSeat) MainMenu_manager.instance.ChoiceHotSeat(); else MainMenu_manager.instance.ChoicePCMode();
             MainMenu_manager.instance.To_Fight();
         }
@@ -42,7 +25,7 @@ public class FatalityTests : IDisposable
         EngineHost.Step();
         BattleController battle = BattleController.instance;
         if (playerWins == battle.IsLeftPlayer) battle.R_BoxerHP = 0; else battle.L_BoxerHP = 0;
-        Assert.True(EngineHost.RunUntil(() => Scene == "Fatality", 5));
+        Reach("Fatality", 5);
         return Scenes.Find<FatalityAnimationController>();
     }
 
@@ -65,7 +48,7 @@ public class FatalityTests : IDisposable
         bool move = false, shown = false;
         Assert.True(EngineHost.RunUntil(() =>
         {
-            if (Scene != "Fatality") return Scene == "MainMenu";
+            if (SceneName != "Fatality") return SceneName == "MainMenu";
             move |= fatality.FatalityAnimator != null && fatality.FatalityAnimator.gameObject.activeSelf;
             shown |= panel.activeSelf;
             return false;
@@ -135,13 +118,13 @@ public class FatalityTests : IDisposable
         Assert.True(vc.shareButton.interactable);
         Assert.True(vc.videoPlayer.isPlaying);
         Assert.Same(vc.videoPlayer.targetTexture, image.texture);
-        Assert.Equal("Fatality", Scene);
+        Assert.Equal("Fatality", SceneName);
 
-        ExecuteEvents.Execute(vc.shareButton.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+        Click(vc.shareButton.gameObject);
         NativeShare shared = Assert.Single(NativeShare.Shared);
         Assert.Equal(new[] { file }, shared.Files);
         Assert.Contains("play.google.com", shared.Text);
-        Assert.True(EngineHost.RunUntil(() => Scene == "MainMenu", 5));
+        Reach("MainMenu", 5);
         Assert.Empty(EngineHost.Exceptions);
     }
 

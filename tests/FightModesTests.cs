@@ -1,31 +1,14 @@
 using System;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Fresh;
 
 // Jobs 3, 4, 5 and 9: training, two players on one device, the online fight, pausing and leaving a fight.
 public class FightModesTests
 {
-    public FightModesTests()
-    {
-        Fresh.Start();
-        UnityEngine.Random.InitState(7);
-    }
-
-    static string Scene => SceneManager.GetActiveScene().name;
-
-    static MainMenu_manager Menu()
-    {
-        Scenes.Install();
-        Saver.isFirstTime = false;
-        Scenes.Start();
-        Reach("MainMenu");
-        return MainMenu_manager.instance;
-    }
-
-    static void Reach(string scene, float seconds = 15) => Assert.True(EngineHost.RunUntil(() => Scene == scene, seconds), scene);
+    public FightModesTests() => Fresh.Start();
 
     static BattleController Start(Action choose, string sideChoice, string battle)
     {
@@ -46,13 +29,6 @@ public class FightModesTests
             BoxerController b = boxers[i / 2 % boxers.Length];
             Program.Punch(i % 2 == 0 ? b.LFistDraggable : b.RFistDraggable, over);
         }
-    }
-
-    static Transform Named(Transform t, string name)
-    {
-        if (t.name == name) return t;
-        foreach (Transform c in t) if (Named(c, name) is Transform found) return found;
-        return null;
     }
 
     [Fact]
@@ -180,7 +156,7 @@ public class FightModesTests
         Assert.Equal(0, Time.timeScale);
         pause.LoadMainMenu();
         EngineHost.Step();
-        Assert.Equal("Battle", Scene);
+        Assert.Equal("Battle", SceneName);
         Assert.True(pause.LeaveChampionshipUI.activeSelf);
         pause.ResetChampionship();
         Assert.Equal(1, Time.timeScale);
@@ -268,7 +244,7 @@ public class FightModesTests
         Start(menu.ChoicePCMode, "SideChoice", "Battle");
         Scenes.Find<PauseButton>().LoadMainMenu();
         EngineHost.Step();
-        Assert.Equal("MainMenu", Scene);
+        Assert.Equal("MainMenu", SceneName);
         Assert.False(MainMenu_manager.instance.winFailePanel.activeSelf);
         Assert.Equal(0, (int)Saver.GamesCount);
 
@@ -277,7 +253,7 @@ public class FightModesTests
         pause.LoadMainMenu();
         EngineHost.Step();
         Assert.True(pause.LeaveOnlinePVP.activeSelf);
-        Assert.Equal("Battle", Scene);
+        Assert.Equal("Battle", SceneName);
         pause.ResetOnlinePVP();
         Reach("MainMenu");
         Assert.True(MainMenu_manager.instance.LosePanel.activeSelf);

@@ -1,44 +1,20 @@
 using System.Collections.Generic;
-using System.Reflection;
 using DragonBones;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Fresh;
 
 // Jobs 16, 18, 19 and 22: settings and language, the version check, menu extras, the test-scene set-up.
 public class SettingsTests
 {
-    public SettingsTests()
-    {
-        Fresh.Start();
-        Scenes.Install();
-        Saver.isFirstTime = false;
-    }
+    public SettingsTests() => Fresh.Start();
 
-    static MainMenu_manager Menu()
-    {
-        Scenes.Start();
-        EngineHost.Step();
-        Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
-        EngineHost.Step();
-        return MainMenu_manager.instance;
-    }
+    static string Text(string name) => Named(name).GetComponent<Text>().text;
 
-    // The game closed and started again: the saves stay, everything else starts over.
-    static MainMenu_manager Restart()
-    {
-        EngineHost.Reset();
-        PlayerPrefs.Reload();
-        foreach (var type in typeof(Saver).Assembly.GetTypes())
-            type.GetField("created", BindingFlags.NonPublic | BindingFlags.Static)?.SetValue(null, false);
-        return Menu();
-    }
-
-    static string Text(string name) => Ui.Named(name).GetComponent<Text>().text;
-
-    static string Label(string button) => Ui.Named(button).GetComponentInChildren<Text>().text;
+    static string Label(string button) => Named(button).GetComponentInChildren<Text>().text;
 
     static float Mixer(string name)
     {
@@ -53,16 +29,16 @@ public class SettingsTests
         Saver.winFailStatus = WinFailStatus.Win;
         MainMenu_manager menu = Menu();
         Assert.Equal("ПОБЕДА", Text("lenta_winfail"));
-        Ui.Tap("SettingsButton");
+        Click("SettingsButton");
         EngineHost.Step();
         Assert.Equal("Музыка: вкл", Label("Music"));
         Assert.Equal("Звук: вкл", Text("SStext"));
         Assert.Equal("Настройки", Text("SettingsTitle"));
         Assert.Equal("Бран Чарстон ", Text("lenta_charname"));
         Assert.Equal("Победите ещё 2 раз, чтобы открыть", Text("OnlineModeCondition"));
-        Assert.Same(menu.RUSspr, Ui.Named("Language").GetComponent<Image>().sprite);
+        Assert.Same(menu.RUSspr, Named("Language").GetComponent<Image>().sprite);
 
-        Ui.Tap("Language");
+        Click("Language");
         EngineHost.Step();
         Assert.Equal("ENG", PlayerPrefs.GetString("Language"));
         Assert.Equal("Music: on", Label("Music"));
@@ -71,18 +47,18 @@ public class SettingsTests
         Assert.Equal("Bran Charston", Text("lenta_charname"));
         Assert.Equal("Win 2 more fights to unlock", Text("OnlineModeCondition"));
         Assert.Equal("WIN", Text("lenta_winfail"));
-        Assert.Same(menu.ENGspr, Ui.Named("Language").GetComponent<Image>().sprite);
+        Assert.Same(menu.ENGspr, Named("Language").GetComponent<Image>().sprite);
 
         Restart();
         Assert.Equal("English", I2.Loc.LocalizationManager.CurrentLanguage);
         Saver.WinsCount = 3;
-        Ui.Tap("SettingsButton");
-        Ui.Tap("Language");
+        Click("SettingsButton");
+        Click("Language");
         EngineHost.Step();
         Assert.Equal("Музыка: вкл", Label("Music"));
         Assert.Equal("Настройки", Text("SettingsTitle"));
-        Assert.True(Ui.Named("OnlineMode").GetComponent<Button>().interactable);
-        Assert.False(Ui.Named("Locker").activeSelf);
+        Assert.True(Named("OnlineMode").GetComponent<Button>().interactable);
+        Assert.False(Named("Locker").activeSelf);
         Assert.Equal("Победите ещё 7 раз, чтобы открыть", Text("ChampionModeCondition"));
         Assert.Empty(EngineHost.Exceptions);
     }
@@ -93,9 +69,9 @@ public class SettingsTests
         Menu();
         Assert.Equal(-7.77f, Mixer("musicVolume"));
         Assert.Equal(0f, Mixer("soundVolume"));
-        Ui.Tap("SettingsButton");
-        Ui.Tap("Music");
-        Ui.Tap("Sound");
+        Click("SettingsButton");
+        Click("Music");
+        Click("Sound");
         EngineHost.Step();
         Assert.Equal(-80f, Mixer("musicVolume"));
         Assert.Equal(-80f, Mixer("soundVolume"));
@@ -106,11 +82,11 @@ public class SettingsTests
         Restart();
         Assert.Equal(-80f, Mixer("musicVolume"));
         Assert.Equal(-80f, Mixer("soundVolume"));
-        Ui.Tap("SettingsButton");
+        Click("SettingsButton");
         EngineHost.Step();
         Assert.Equal("Music: off", Label("Music"));
         Assert.Equal("Sound: off", Label("Sound"));
-        Ui.Tap("Music");
+        Click("Music");
         Assert.Equal(-7.77f, Mixer("musicVolume"));
         Assert.Empty(EngineHost.Exceptions);
     }
@@ -125,25 +101,24 @@ public class SettingsTests
         Assert.Equal("1.5", (string)Saver.actualVersion);
         RemoteSettings.Apply(new Dictionary<string, string> { ["actualVersion"] = "1.6" });
         Assert.Equal("1.5", (string)Saver.actualVersion);
-        Application.version = "1.0";
     }
 
     [Fact]
     public void DebugButtonsAddGoldUnlockEveryFighterWithItsPopUpAndDeleteTheSavesRatingPaysOnce()
     {
         MainMenu_manager menu = Menu();
-        Ui.Tap("SettingsButton");
-        Ui.Tap("AddGold");
+        Click("SettingsButton");
+        Click("AddGold");
         Assert.Equal(5000, (int)Saver.money);
         int opened = Application.openedURLs.Count;
-        Ui.Tap("RateGame");
-        Ui.Tap("RateGame");
+        Click("RateGame");
+        Click("RateGame");
         EngineHost.Run(1);
         Assert.Equal(6000, (int)Saver.money);
         Assert.Equal(opened + 2, Application.openedURLs.Count);
         Assert.EndsWith("?id=com.SymeLia.Punchmasters", Application.openedURLs[opened]);
 
-        Ui.Tap("UnlockAllCharacters");
+        Click("UnlockAllCharacters");
         for (int skin = 1; skin <= Saver.charsCount; skin++) Assert.True(Saver.SkinIsAvailable(skin));
         Assert.True(menu.PopupBoxerSkin.activeSelf);
         UnityArmatureComponent popUp = PopUpBoxer.instance.thisAnimator;
@@ -151,7 +126,7 @@ public class SettingsTests
         foreach (Transform slot in popUp.transform)
             Assert.Equal("Assets/InBundles/boxer" + Saver.charsCount + "/" + slot.name + ".mat", slot.GetComponent<MeshRenderer>().material.name);
 
-        Ui.Tap("DeleteAllSaves");
+        Click("DeleteAllSaves");
         EngineHost.Step();
         Assert.Equal(0, (int)Saver.money);
         Assert.False(Saver.SkinIsAvailable(2));
@@ -180,10 +155,10 @@ public class SettingsTests
         Advertisement.SetReady("rewardedVideo", ShowResult.Finished);
         AdsManager.instance.ShowRewardedAd(null, "rewardedVideo", null, null);
         Advertisement.ClearReady();
-        Ui.Named("AdsChestPanel").SetActive(true);
+        Named("AdsChestPanel").SetActive(true);
         Assert.Equal("1 / 5", Text("AdsWatched"));
 
-        Ui.Tap("ProChestInfo");
+        Click("ProChestInfo");
         InformationWindow info = Scenes.Find<InformationWindow>();
         Assert.True(info.gameObject.activeSelf);
         Assert.Equal("The pro chest holds more coins and rare fighters", info.infoText.text);
@@ -213,7 +188,7 @@ public class SettingsTests
         Assert.Equal("Assets/InBundles/avatarSelect/avatar7.png", menu.champCongrats.heroSkin.sprite.name);
         Assert.Equal("2500 coins", menu.champCongrats.moneyText.text);
 
-        Image tinted = Ui.Named("TintedButton").GetComponent<Image>();
+        Image tinted = Named("TintedButton").GetComponent<Image>();
         tinted.color = Color.red;
         ShaderRect bar = Scenes.Find<ShaderRect>();
         bar.targetRect.localPosition = new Vector3(4, 0, 0);

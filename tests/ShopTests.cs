@@ -1,45 +1,16 @@
 using System.Linq;
-using System.Reflection;
 using I2.Loc;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.Purchasing;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Fresh;
 
 // Jobs 10 and 11: picking and unlocking fighters (CharacterSelection), the shop and in-app purchases.
-public class ShopTests : System.IDisposable
+public class ShopTests
 {
-    public ShopTests()
-    {
-        Fresh.Start();
-        NewStore();
-    }
-
-    // Prices set here don't reach other tests' stores.
-    public void Dispose() => NewStore();
-
-    // A new process: no store set up yet and no prices seen.
-    static void NewStore()
-    {
-        foreach (string f in new[] { "m_StoreController", "m_StoreExtensionProvider" })
-            typeof(Purchase).GetField(f, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        foreach (FieldInfo f in typeof(CachedPrices).GetFields()) f.SetValue(null, "");
-        StoreStandIn.Prices.Clear();
-        StoreStandIn.Results.Clear();
-        StoreStandIn.PayNextPurchase = false;
-        StoreStandIn.NextReceipt = null;
-    }
-
-    static void Menu()
-    {
-        Saver.isFirstTime = false;
-        Scenes.Install();
-        Scenes.Start();
-        Assert.True(EngineHost.RunUntil(() => SceneManager.GetActiveScene().name == "MainMenu", 3));
-        EngineHost.Run(0.5f);
-    }
+    public ShopTests() => Fresh.Start();
 
     static CharacterSelection Picker(bool hotSeat = false)
     {

@@ -4,26 +4,12 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Fresh;
 
 // Jobs 1 and 2: the start, a fight against the computer, and the fight's rules.
 public class StartAndFightTests
 {
-    public StartAndFightTests()
-    {
-        Fresh.Start();
-        UnityEngine.Random.InitState(7);
-        Scenes.Install();
-    }
-
-    static string Scene => SceneManager.GetActiveScene().name;
-
-    static MainMenu_manager Menu()
-    {
-        Saver.isFirstTime = false;
-        Scenes.Start();
-        Assert.True(EngineHost.RunUntil(() => Scene == "MainMenu", 1));
-        return MainMenu_manager.instance;
-    }
+    public StartAndFightTests() => Fresh.Start();
 
     // A fight against the AI, the player on the left unless told.
     static BattleController Battle(bool championship = false, int streak = 0, int kills = 0, bool playerLeft = true)
@@ -70,11 +56,11 @@ public class StartAndFightTests
     {
         Scenes.Start();
         EngineHost.Step();
-        Assert.Equal("SideChoice", Scene);
+        Assert.Equal("SideChoice", SceneName);
         Assert.True(BattleInfo.instance.IsRandomEnemy);
         Assert.NotEqual(BattleInfo.instance.PlayerSkin, BattleInfo.instance.EnemySkin);
         Assert.Equal("main_boxers", AssetBundles_Manager.instance.allBoxers.name);
-        Assert.True(EngineHost.RunUntil(() => Scene == "Battle", 10));
+        Reach("Battle", 10);
         Assert.True(BattleController.instance.IsTutorial);
         Assert.NotNull(BattleStats.instance);
         Assert.NotNull(AudioPlayerMusic.Instance);
@@ -84,7 +70,7 @@ public class StartAndFightTests
     [Fact]
     public void ReturningSaveStartsInMainMenuWithFightersFromTheAvatarsBundle()
     {
-        Saver.money = 420;
+        Saver.AddMoney(420);
         MainMenu_manager menu = Menu();
         Assert.Equal("420", MoneyController.instance.MoneyText.text);
         Assert.True(EngineHost.RunUntil(() => AudioPlayerMusic.Instance.GetComponent<AudioSource>().isPlaying, 3));
@@ -107,7 +93,7 @@ public class StartAndFightTests
         MainMenu_manager menu = Menu();
         menu.ChoicePCMode();
         menu.To_Fight();
-        Assert.True(EngineHost.RunUntil(() => Scene == "Battle", 10));
+        Reach("Battle", 10);
         EngineHost.Run(0.5f);
         BattleController b = BattleController.instance;
         BoxerController player = b.IsLeftPlayer ? b.LeftBoxer : b.RightBoxer;
@@ -125,12 +111,12 @@ public class StartAndFightTests
         Assert.Equal(BattleInfo.instance.PlayerSkin, BoxerSpriteInfo.instance.R_SkinNumber);
         Assert.Equal(BattleInfo.instance.EnemySkin, BoxerSpriteInfo.instance.L_SkinNumber);
 
-        Assert.True(EngineHost.RunUntil(() => Scene == "Fatality", 5));
+        Reach("Fatality", 5);
         Assert.True(EngineHost.RunUntil(() =>
         {
             GameObject tooth = Program.Tooth();
             if (tooth != null && Time.frameCount % 10 == 0) Program.Tap(tooth);
-            return Scene == "MainMenu";
+            return SceneName == "MainMenu";
         }, 60));
         int before = Saver.money;
         BattleResults results = Scenes.Find<BattleResults>();
@@ -235,7 +221,7 @@ public class StartAndFightTests
         Saver.LastDayWin = firstToday ? 0 : DateTime.Today.Day;
         Saver.winFailStatus = WinFailStatus.Win;
         EngineHost.Step();
-        Assert.Equal("MainMenu", Scene);
+        Assert.Equal("MainMenu", SceneName);
         int before = Saver.money;
         BattleResults results = Scenes.Find<BattleResults>();
         Assert.True(EngineHost.RunUntil(() => results.NextButton.interactable, 10));

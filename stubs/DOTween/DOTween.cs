@@ -9,7 +9,7 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum Ease { Unset = 0, Linear = 1, InSine = 2, OutSine = 3, InOutSine = 4, InQuad = 5, OutQuad = 6, InOutQuad = 7, InCubic = 8, OutCubic = 9, InOutCubic = 10 }
+    public enum Ease { Linear = 1, OutQuad = 6, InOutQuad = 7 }
 
     public abstract class Tween
     {
@@ -25,18 +25,10 @@ namespace DG.Tweening
 
         internal static float Evaluate(Ease ease, float p)
         {
-            const float Pi = (float)Math.PI;
             switch (ease)
             {
                 case Ease.Linear: return p;
-                case Ease.InSine: return 1 - (float)Math.Cos(p * Pi / 2);
-                case Ease.OutSine: return (float)Math.Sin(p * Pi / 2);
-                case Ease.InOutSine: return -((float)Math.Cos(Pi * p) - 1) / 2;
-                case Ease.InQuad: return p * p;
                 case Ease.InOutQuad: return p < 0.5f ? 2 * p * p : 1 - (2 - 2 * p) * (2 - 2 * p) / 2;
-                case Ease.InCubic: return p * p * p;
-                case Ease.OutCubic: return 1 - (1 - p) * (1 - p) * (1 - p);
-                case Ease.InOutCubic: return p < 0.5f ? 4 * p * p * p : 1 - (2 - 2 * p) * (2 - 2 * p) * (2 - 2 * p) / 2;
                 default: return 1 - (1 - p) * (1 - p); // OutQuad, DOTween's default ease
             }
         }

@@ -62,8 +62,6 @@ namespace GooglePlayGames
             callback?.Invoke(user.authenticated);
         }
 
-        public void SignOut() { user.SetAuthenticated(false); }
-
         public void ReportProgress(string achievementID, double progress, Action<bool> callback)
         {
             if (user.authenticated) ReportedProgress.Add(new KeyValuePair<string, double>(achievementID, progress));
