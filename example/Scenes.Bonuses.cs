@@ -106,12 +106,7 @@ public static partial class Scenes
         return reward;
     }
 
-    static Button Button(GameObject parent, string name, UnityAction onClick)
-    {
-        Button button = Go(parent.transform, name, typeof(Button)).GetComponent<Button>();
-        button.onClick.AddListener(onClick);
-        return button;
-    }
+    static Button Button(GameObject parent, string name, UnityAction onClick) => Clickable(parent.transform, name, onClick);
 
     // A rewarded video first; the action runs only when the video was watched to the end.
     static void Ad(UnityAction then)

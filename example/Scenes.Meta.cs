@@ -92,14 +92,7 @@ public static partial class Scenes
     static void MenuExtras(MainMenu_manager menu)
     {
         Transform ui = menu.transform;
-        if (menu.PopupBoxerSkin.GetComponentInChildren<PopUpBoxer>(true) == null)
-        {
-            PopUpBoxer popUp = Add<PopUpBoxer>(Go(menu.PopupBoxerSkin.transform, "Boxer"));
-            popUp.HelmSprite = Prefab("Helm", typeof(SpriteRenderer));
-            popUp.BodySprite = Prefab("BodyAdds", typeof(SpriteRenderer));
-        }
-
-        if (menu.canvStarterPack == null) (menu.canvStarterPack = Go(ui, "canvStarterPack")).SetActive(false);
+        // The new-fighter pop-up (MenuShop) and the starter-pack offer (MenuBonuses) are built already.
         StarterPackBoxer dancer = Add<StarterPackBoxer>(Go(menu.canvStarterPack.transform, "StarterPackBoxer"));
         dancer.skinNum = 12;
         dancer.danceNumber = 1;

@@ -47,12 +47,9 @@ public static partial class Scenes
         CharacterSelection picker = Find<CharacterSelection>();
         Go(picker.AvatarPrefab.transform, "Tap", typeof(Button), typeof(SendSiblingIndexToCharSelector));
 
-        if (menu.PopupBoxerSkin.GetComponentInChildren<PopUpBoxer>(true) == null)
-        {
-            PopUpBoxer popUp = Add<PopUpBoxer>(Go(menu.PopupBoxerSkin.transform, "Boxer"));
-            MenuBoxerSkin menuBoxer = Find<MenuBoxerSkin>();
-            popUp.HelmSprite = menuBoxer.HelmSprite;
-            popUp.BodySprite = menuBoxer.BodySprite;
-        }
+        PopUpBoxer popUp = Add<PopUpBoxer>(Go(menu.PopupBoxerSkin.transform, "Boxer"));
+        MenuBoxerSkin menuBoxer = Find<MenuBoxerSkin>();
+        popUp.HelmSprite = menuBoxer.HelmSprite;
+        popUp.BodySprite = menuBoxer.BodySprite;
     }
 }
