@@ -68,9 +68,9 @@ public static partial class Scenes
         foreach (BonusManager.BonusGroup group in bonuses.Bonuses) Button(group.bonusIcon, "Tap", bonuses.InvokeBonus);
 
         menu.surprize = Add<NewSurprize>(Go(ui, "NewSurprize"));
-        // After a fight: back to the menu (offers pop up now), or a chest for gold (offers after the roulette).
+        // After a fight: back to the menu without an ad (offers pop up now), or a chest for gold (offers after the roulette).
         GameObject after = Go(ui, "AfterFight");
-        Button(after, "Continue", () => { menu.EnableTitleScreen(); menu.BonusAfterFight(true); });
+        Button(after, "Continue", () => { menu.IncAdsCounter(); menu.EnableTitleScreen(); menu.BonusAfterFight(true); });
         menu.PayGoldButton = Button(after, "ChestForGold", () => { menu.BuyBonusChest(); menu.BonusAfterFight(false); }).gameObject;
         menu.WatchADSButton = Button(after, "ChestForAd", () => Ad(() => { rc.RouletteStart(); menu.EnableTitleScreen(); menu.BonusAfterFight(false); })).gameObject;
     }

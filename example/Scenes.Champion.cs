@@ -79,9 +79,14 @@ public static partial class Scenes
         Set(menu, "championRewardsMoney", (int[])CupMoney.Clone());
         Set(menu, "championRewardsSkins", (int[])CupHeroes.Clone());
         Add<ContinueChampPopup>((GameObject)Get(menu, "championExitPanel"));
+        // The panel after a championship fight is part of the win/fail screen; the reward button waits for the last fight.
         Transform after = ((GameObject)Get(menu, "championPanel")).transform;
-        foreach (string button in new[] { "championNextButton", "championRewardButton", "championSkipButton" })
+        after.SetParent(menu.winFailePanel.transform, false);
+        foreach (string button in new[] { "championNextButton", "championSkipButton" })
             Set(menu, button, Go(after, button, typeof(Button)));
+        GameObject reward = Clickable(after, "championRewardButton", menu.ChampionGetReward).gameObject;
+        reward.SetActive(false);
+        Set(menu, "championRewardButton", reward);
 
         CongratsChamp congrats = Add<CongratsChamp>(Go(menu.transform, "CongratsChamp"));
         congrats.gameObject.SetActive(false);

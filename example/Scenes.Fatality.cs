@@ -1,4 +1,4 @@
-// The finishing-move scene's video part (VideoLoader, the panel's share button) and the timed extras
+// The finishing-move scene's video part (VideoLoader, the panel's share and close buttons) and the timed extras
 // of the pre-finish and finishing moves (FatalityAdditions targets, SoundAdditions, PrefatalityHitSound).
 using System.Collections.Generic;
 using UnityEngine;
@@ -14,6 +14,7 @@ public static partial class Scenes
         share.interactable = false;
         share.onClick.AddListener(vc.ShareVideo);
         vc.shareButton = share;
+        Clickable(vc.transform.parent, "CloseButton", fatality.EndScene);
         Add<VideoLoader>(Go(t, "VideoLoader")).vc = vc;
 
         foreach (FatalityAdditions adds in fatality.PreFatalityStartAddon) Extra(adds, "Sweat", 0.5f);

@@ -1,4 +1,4 @@
-// The menu's achievements, Play Games sign-in, settings, language and extras; the old Achievements scene.
+// The menu's achievements, Play Games sign-in, settings, language and extras.
 using System;
 using System.Collections.Generic;
 using I2.Loc;
@@ -23,18 +23,10 @@ public static partial class Scenes
         google.googleAchieves = Clickable(google.transform, null, google.ShowGoogleAchievesUI);
     }
 
-    // The scene the achievements lived in before the menu's panel: the panel and the way back.
-    static partial void AchievementsScene()
-    {
-        GameObject canvas = Root("Canvas", typeof(Canvas));
-        AchievementsPanel(Go(canvas.transform, "AchievesPanel"));
-        Clickable(canvas.transform, "Back", Add<LoadMainScene>(canvas).LoadMainMenu);
-    }
-
     static void AchievementsPanel(GameObject panel)
     {
         AchievementsManager manager = Add<AchievementsManager>(panel);
-        manager.AchData = BattleStats.instance != null ? BattleStats.instance.AchData : Achievements();
+        manager.AchData = BattleStats.instance.AchData;
         manager.LevelTexts = new List<Text>();
         manager.ProgressTexts = new List<Text>();
         manager.NewMarks = new List<GameObject>();

@@ -32,8 +32,8 @@ public static partial class Scenes
         Set(box, "panel", boxPanel);
         Set(box, "parent", Go(boxPanel.transform, "Strip", typeof(RectTransform)).transform);
         Set(box, "counter", Go(boxPanel.transform, "Counter", typeof(Text)).GetComponent<Text>());
-        Set(box, "button", Go(boxPanel.transform, "TakeButton", typeof(Button)));
-        Set(box, "buttonX2", Go(boxPanel.transform, "TakeX2Button", typeof(Button)));
+        Set(box, "button", Button(boxPanel, "TakeButton", () => { box.GetReward(); box.DisableRoulette(); }).gameObject);
+        Set(box, "buttonX2", Button(boxPanel, "TakeX2Button", () => Ad(() => { box.GetReward(2); box.DisableRoulette(); })).gameObject);
         Set(box, "redBack", Prefab("RouletteTile", typeof(RectTransform), typeof(Image)));
         int[] gold = { 1000, 2500, 5000 };
         var coins = new CoinInfo[gold.Length];

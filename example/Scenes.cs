@@ -60,7 +60,6 @@ public static partial class Scenes
             case "Fatality": Fatality(); break;
             case "SideChoiceOnlinePVP": SideChoiceOnline(); break;
             case "Champion": Champion(); break;
-            case "Achievements": AchievementsScene(); break;
             default: Debug.LogWarning("The example doesn't build scene " + scene); break;
         }
         foreach (GameObject root in Built) FillTree(root.transform);
@@ -71,7 +70,6 @@ public static partial class Scenes
     // Parts of scenes built in the other Scenes.*.cs files (left out where no file builds them).
     static partial void SideChoiceOnline();
     static partial void Champion();
-    static partial void AchievementsScene();
     static partial void MenuShop(MainMenu_manager menu);
     static partial void MenuBonuses(MainMenu_manager menu);
     static partial void MenuAchievements(MainMenu_manager menu);

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The achievements panel: each achievement's level and progress (lists indexed by
-/// AchievementEnum); new levels are marked once and then count as seen.
+/// AchievementEnum); new levels are marked once and then count as seen, and the menu's mark goes.
 /// </summary>
 public class AchievementsManager : MonoBehaviour
 {
@@ -32,5 +32,8 @@ public class AchievementsManager : MonoBehaviour
                 ach.hasNewLevel = false;
             }
         }
+        // Shown: the news counts as seen, as leaving the Achievements scene (LoadMainScene) does.
+        PlayerPrefs.DeleteKey("NewAchievement");
+        MainMenu_manager.instance.AchievesNewIcon.UpdateImage();
     }
 }

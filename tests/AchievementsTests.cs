@@ -65,13 +65,12 @@ public class AchievementsTests
         Assert.Equal(Saver.GetAchievementScore(AchievementEnum.Crusher) + " / 3", panel.ProgressTexts[row].text);
         Assert.True(panel.NewMarks[row].activeSelf);
         Assert.Equal('0', ((string)Saver.achievesNew)[row]);
+        Assert.False(menu.AchievesNewIcon.GetComponent<Image>().enabled);
+        Assert.False(PlayerPrefs.HasKey("NewAchievement"));
 
-        // Leaving the Achievements scene counts the news as seen.
-        SceneManager.LoadScene("Achievements");
-        Click("Back");
-        EngineHost.Step();
-        Assert.Equal("MainMenu", SceneName);
-        Assert.False(MainMenu_manager.instance.AchievesNewIcon.GetComponent<Image>().enabled);
+        // The next new level marks it again.
+        stats.UpdateAchievement(AchievementEnum.Gladiator);
+        Assert.True(menu.AchievesNewIcon.GetComponent<Image>().enabled);
         Assert.Empty(EngineHost.Exceptions);
     }
 

@@ -85,11 +85,15 @@ public class ChampionshipTests
             menu = MainMenu_manager.instance;
             Assert.Equal(100, Gold() - gold);
             Assert.Equal((fight + 1) % 3, (int)Saver.championCountKill);
+            // Next and skip after each fight, the reward button only after the last.
+            Assert.Equal(fight == 2, Named("championRewardButton").activeInHierarchy);
+            Assert.Equal(fight < 2, Named("championNextButton").activeInHierarchy && Named("championSkipButton").activeInHierarchy);
         }
 
-        Assert.True(Field<GameObject>(menu, "championRewardButton").activeSelf);
         int before = Gold();
-        menu.ChampionGetReward();
+        Click("championRewardButton");
+        Click("championRewardButton");
+        Assert.False(Named("championRewardButton").activeInHierarchy);
         Assert.Equal(2500, Gold() - before);
         Assert.True(Saver.SkinIsAvailable(14));
         Assert.Equal(2, (int)Saver.availableCup);

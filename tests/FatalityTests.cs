@@ -100,31 +100,34 @@ public class FatalityTests
     }
 
     [Fact]
-    public void DownloadedVideoPlaysAndSharingItEndsTheScene()
+    public void DownloadedVideoPlaysAndSharingOrClosingItEndsTheScene()
     {
         Saver.isFirstTime = false;
-        FatalityAnimationController fatality = KnockOut(true);
         string file = Path.Combine(Path.GetTempPath(), "fatality-test.mp4");
         File.WriteAllBytes(file, new byte[64]);
-        VideoController vc = Scenes.Find<VideoLoader>().vc;
-        EngineHost.Step();
-        vc.Load(file); // VideoLoader's hand-off once its download is done
-        PlayTeeth(int.MaxValue);
+        foreach (bool share in new[] { true, false })
+        {
+            KnockOut(true);
+            VideoController vc = Scenes.Find<VideoLoader>().vc;
+            EngineHost.Step();
+            vc.Load(file); // VideoLoader's hand-off once its download is done
+            PlayTeeth(int.MaxValue);
 
-        GameObject panel = vc.transform.parent.gameObject;
-        Assert.True(EngineHost.RunUntil(() => panel.activeSelf, 15));
-        RawImage image = vc.GetComponent<RawImage>();
-        Assert.True(EngineHost.RunUntil(() => image.color.a > 0.9f, 2));
-        Assert.True(vc.shareButton.interactable);
-        Assert.True(vc.videoPlayer.isPlaying);
-        Assert.Same(vc.videoPlayer.targetTexture, image.texture);
-        Assert.Equal("Fatality", SceneName);
+            GameObject panel = vc.transform.parent.gameObject;
+            Assert.True(EngineHost.RunUntil(() => panel.activeSelf, 15));
+            RawImage image = vc.GetComponent<RawImage>();
+            Assert.True(EngineHost.RunUntil(() => image.color.a > 0.9f, 2));
+            Assert.True(vc.shareButton.interactable);
+            Assert.True(vc.videoPlayer.isPlaying);
+            Assert.Same(vc.videoPlayer.targetTexture, image.texture);
+            Assert.Equal("Fatality", SceneName);
 
-        Click(vc.shareButton.gameObject);
+            Click(share ? vc.shareButton.gameObject : Named(panel.transform, "CloseButton").gameObject);
+            Reach("MainMenu", 5);
+        }
         NativeShare shared = Assert.Single(NativeShare.Shared);
         Assert.Equal(new[] { file }, shared.Files);
         Assert.Contains("play.google.com", shared.Text);
-        Reach("MainMenu", 5);
         Assert.Empty(EngineHost.Exceptions);
     }
 
@@ -195,23 +198,24 @@ public class FatalityTests
     public void WinAdsComeByTheirCountersWhenReadyAndResetThem()
     {
         Saver.isFirstTime = false;
+        // Three wins left by the after-fight Continue (no ad) count in all three counters; the fourth finds no ad ready.
+        for (int fight = 1; fight <= 4; fight++)
+        {
+            ToMainMenu(KnockOut(true));
+            if (fight < 4) Click(MainMenu_manager.instance, "Continue");
+        }
+        Assert.Empty(Advertisement.Shown);
+        Assert.Equal(new[] { 3, 3, 3 }, new[] { (int)Saver.AllSkippedAfterFight, (int)Saver.Ads15SkippedAfterFight, (int)Saver.Ads30SkippedAfterFight });
+
+        // 7 for "rewardedVideo" first; then 3 for "video15".
         Saver.Ads30SkippedAfterFight = 7;
-        Saver.Ads15SkippedAfterFight = 3;
         Advertisement.SetReady("rewardedVideo", ShowResult.Skipped);
         Advertisement.SetReady("video15", ShowResult.Finished);
-        // 7 for "rewardedVideo" first; then 3 for "video15"; then nothing is due, or nothing is ready.
-        for (int fight = 1; fight <= 3; fight++)
-        {
-            if (fight == 3)
-            {
-                Advertisement.ClearReady();
-                Saver.Ads15SkippedAfterFight = 3;
-            }
-            ToMainMenu(KnockOut(true));
-        }
+        ToMainMenu(KnockOut(true));
+        ToMainMenu(KnockOut(true));
         Assert.Equal(new[] { "rewardedVideo", "video15" }, Advertisement.Shown);
         Assert.Equal(0, (int)Saver.Ads30SkippedAfterFight);
-        Assert.Equal(3, (int)Saver.Ads15SkippedAfterFight);
+        Assert.Equal(0, (int)Saver.Ads15SkippedAfterFight);
         Assert.Equal(1, (int)Saver.AdsWatched);
         Assert.Empty(EngineHost.Exceptions);
     }

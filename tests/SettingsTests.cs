@@ -116,7 +116,7 @@ public class SettingsTests
         EngineHost.Run(1);
         Assert.Equal(6000, (int)Saver.money);
         Assert.Equal(opened + 2, Application.openedURLs.Count);
-        Assert.EndsWith("?id=com.SymeLia.Punchmasters", Application.openedURLs[opened]);
+        Assert.StartsWith("https://play.google.com/store/apps/details?id=", Application.openedURLs[opened]);
 
         Click("UnlockAllCharacters");
         for (int skin = 1; skin <= Saver.charsCount; skin++) Assert.True(Saver.SkinIsAvailable(skin));

@@ -150,6 +150,16 @@ public class ShopTests
         Assert.False(Saver.isStartBought || Saver.isSpecX2Bought || Saver.isLadiesBought || Saver.isAllCharsBought);
         Assert.False(shop.RouletteLootBox.transform.GetChild(0).gameObject.activeSelf);
         Assert.False(MainMenu_manager.instance.PopupBoxerSkin.activeSelf);
+
+        // The rotation's loot box offer, free once: Take pays the drawn tile and closes the panel.
+        RouletteController box = shop.RouletteLootBox;
+        MainMenu_manager.instance.canvLootBox.SetActive(true);
+        Click(MainMenu_manager.instance.canvLootBox.transform, "Free");
+        Assert.True(EngineHost.RunUntil(() => Named(box.transform, "TakeButton").gameObject.activeInHierarchy, 10));
+        Click(box, "TakeButton");
+        Assert.False(box.transform.GetChild(0).gameObject.activeSelf);
+        Assert.True(Saver.money > 0 || Saver.unlockedSkinsCount > 1);
+        Assert.Equal(1, Saver.GetAchievementScore(AchievementEnum.OpenChests));
     }
 
     [Fact]
