@@ -17,7 +17,6 @@ public class FatalityAdditions : MonoBehaviour
         public GameObject Target;
     }
 
-    public float GlobalOffset;
     public List<ObjectInTime> ObjectsToShow;
 
     float startTime;
@@ -29,7 +28,7 @@ public class FatalityAdditions : MonoBehaviour
 
         for (int i = 0; i < ObjectsToShow.Count; i++)
         {
-            if (!ObjectsToShow[i].IsUsed && ObjectsToShow[i].ShowAt < Time.time - startTime + GlobalOffset)
+            if (!ObjectsToShow[i].IsUsed && ObjectsToShow[i].ShowAt < Time.time - startTime)
             {
                 ObjectsToShow[i].Target.SetActive(true);
                 ObjectsToShow[i].IsUsed = true;

@@ -3,8 +3,5 @@
 /// </summary>
 public enum StatisticsEnum
 {
-    headHit = 0,
-    firstHit = 1,
-    combo = 2,
     fatality = 3
 }

@@ -17,9 +17,8 @@ namespace UnityEngine.Advertisements
         static readonly Dictionary<string, ShowResult> ready = new Dictionary<string, ShowResult>();
         /// <summary>Placements shown, in order (ready or not).</summary>
         public static readonly List<string> Shown = new List<string>();
-        public static bool isInitialized { get; private set; }
 
-        public static void Initialize(string gameId, bool testMode = false) { isInitialized = true; }
+        public static void Initialize(string gameId, bool testMode = false) { }
 
         public static bool IsReady(string placementId) { return placementId != null && ready.ContainsKey(placementId); }
 

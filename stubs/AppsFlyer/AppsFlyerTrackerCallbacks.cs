@@ -5,8 +5,4 @@ public static class AppsFlyerTrackerCallbacks
 {
     public static event Action OnValidSuccess;
     public static event Action OnValidFailure;
-
-    /// <summary>Test-facing: AppsFlyer's answer to a validateReceipt call.</summary>
-    public static void RaiseValidSuccess() { OnValidSuccess?.Invoke(); }
-    public static void RaiseValidFailure() { OnValidFailure?.Invoke(); }
 }

@@ -14,7 +14,6 @@ namespace DG.Tweening
     public abstract class Tween
     {
         internal float duration, elapsed;
-        internal bool nested;
         internal Ease ease = Ease.OutQuad;
         internal UnityEngine.Object target;
 
@@ -65,7 +64,6 @@ namespace DG.Tweening
 
         public Sequence Append(Tween t)
         {
-            t.nested = true;
             DOTween.Remove(t);
             entries.Add(new Entry { start = duration, tween = t });
             duration += t.duration;

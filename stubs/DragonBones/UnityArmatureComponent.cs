@@ -14,7 +14,6 @@ namespace DragonBones
         [NonSerialized] internal ArmatureData armatureData;
         private ArmatureAnimation _animation;
         private int _sortingOrder;
-        private bool closeCombineMeshs;
 
         public ArmatureAnimation animation
         {
@@ -27,13 +26,11 @@ namespace DragonBones
             set
             {
                 _sortingOrder = value;
-                foreach (Transform slot in transform)
-                    if (slot.GetComponent<MeshRenderer>() is MeshRenderer r) r.sortingOrder = value;
             }
         }
 
         // Keeps each slot's own mesh (the real runtime may otherwise merge them into one).
-        public void CloseCombineMeshs() { closeCombineMeshs = true; }
+        public void CloseCombineMeshs() { }
 
         private void OnEnable() { Track(); }
 

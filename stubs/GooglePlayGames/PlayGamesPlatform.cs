@@ -18,7 +18,6 @@ namespace GooglePlayGames
 
         public static PlayGamesPlatform Instance { get { return instance ?? (instance = new PlayGamesPlatform(new PlayGamesClientConfiguration())); } }
 
-        public readonly PlayGamesClientConfiguration configuration;
         readonly LocalUser user = new LocalUser();
         /// <summary>Sign-in attempts in order: true for a silent one.</summary>
         public readonly List<bool> SignInAttempts = new List<bool>();
@@ -28,7 +27,6 @@ namespace GooglePlayGames
 
         PlayGamesPlatform(PlayGamesClientConfiguration configuration)
         {
-            this.configuration = configuration;
             EngineHost.Resetting -= Forget;
             EngineHost.Resetting += Forget;
         }

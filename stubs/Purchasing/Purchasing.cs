@@ -8,10 +8,10 @@ using System.Text.Json;
 
 namespace UnityEngine.Purchasing
 {
-    public enum ProductType { Consumable, NonConsumable, Subscription }
-    public enum PurchaseProcessingResult { Complete, Pending }
-    public enum PurchaseFailureReason { PurchasingUnavailable, ProductUnavailable, UserCancelled }
-    public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable }
+    public enum ProductType { Consumable }
+    public enum PurchaseProcessingResult { Complete }
+    public enum PurchaseFailureReason { ProductUnavailable, UserCancelled }
+    public enum InitializationFailureReason { NoProductsAvailable }
 
     public interface IStoreListener
     {
@@ -67,8 +67,7 @@ namespace UnityEngine.Purchasing
     public class ProductDefinition
     {
         public readonly string id, storeSpecificId;
-        public readonly ProductType type;
-        public ProductDefinition(string id, ProductType type) { this.id = id; storeSpecificId = id; this.type = type; }
+        public ProductDefinition(string id, ProductType type) { this.id = id; storeSpecificId = id; }
     }
 
     public class ProductMetadata
@@ -89,7 +88,6 @@ namespace UnityEngine.Purchasing
         public ProductMetadata metadata { get; }
         public bool availableToPurchase { get; }
         public string receipt { get; internal set; }
-        public string transactionID { get; internal set; }
         internal Product(ProductDefinition definition, ProductMetadata metadata)
         {
             this.definition = definition;
@@ -159,7 +157,6 @@ namespace UnityEngine.Purchasing
                 { "purchaseTime", DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() }, { "purchaseToken", transaction } }, json);
             // No key exists here, so the purchase data carries no signature.
             string payload = JsonSerializer.Serialize(new Dictionary<string, string> { { "json", data }, { "signature", "" } }, json);
-            product.transactionID = transaction;
             product.receipt = StoreStandIn.NextReceipt ?? JsonSerializer.Serialize(new Dictionary<string, string> {
                 { "Store", "GooglePlay" }, { "TransactionID", transaction }, { "Payload", payload } }, json);
             StoreStandIn.NextReceipt = null;

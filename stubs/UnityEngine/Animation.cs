@@ -21,10 +21,8 @@ namespace UnityEngine
         public void Play(string stateName) => state = stateName;
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo(state);
         public void SetBool(string name, bool value) => bools[name] = value;
-        public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
         public void SetTrigger(string name) => bools[name] = true;
         public void SetFloat(string name, float value) => floats[name] = value;
-        public float GetFloat(string name) => floats.TryGetValue(name, out float v) ? v : 0f;
     }
 
     public class AnimationState
@@ -47,8 +45,6 @@ namespace UnityEngine
             set { baseTime = Now; baseAt = Time.time; rate = value; }
         }
 
-        internal bool playing => enabled && Now < length;
-
         internal void Start()
         {
             float t = Now;
@@ -70,11 +66,6 @@ namespace UnityEngine
                 if (!states.TryGetValue(name, out AnimationState s)) { states[name] = s = new AnimationState(); first ??= name; }
                 return s;
             }
-        }
-
-        public bool isPlaying
-        {
-            get { foreach (AnimationState s in states.Values) if (s.playing) return true; return false; }
         }
 
         public bool Play() => Play(first ?? "default");

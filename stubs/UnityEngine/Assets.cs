@@ -12,11 +12,9 @@ namespace UnityEngine
         readonly byte[] data;
 
         public TextAsset() : this(new byte[0]) { }
-        public TextAsset(string text) : this(System.Text.Encoding.UTF8.GetBytes(text ?? "")) { }
         TextAsset(byte[] data) { this.data = data; }
 
         public string text => System.Text.Encoding.UTF8.GetString(data);
-        public byte[] bytes => data;
 
         internal static TextAsset FromFile(string file) => new TextAsset(File.ReadAllBytes(file));
     }

@@ -8,7 +8,6 @@ namespace UnityEngine
         static readonly bool on = Environment.GetEnvironmentVariable("UNITY_LOG") == "1";
         static void Write(string level, object message) { if (on) Console.WriteLine(level + (message ?? "Null")); }
         public static void Log(object message) => Write("", message);
-        public static void Log(object message, Object context) => Write("", message);
         public static void LogWarning(object message) => Write("Warning: ", message);
         public static void LogError(object message) => Write("Error: ", message);
         public static void LogException(Exception e) => Write("Exception: ", e);

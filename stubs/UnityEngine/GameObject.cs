@@ -36,7 +36,6 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public string tag { get => tagValue; set => tagValue = value ?? "Untagged"; }
         public int layer { get => layerValue; set => layerValue = value; }
-        public bool CompareTag(string t) => tagValue == t;
         public bool activeSelf => selfActive;
         public bool activeInHierarchy => selfActive && !destroyed && (tr.parent == null || tr.parent.gameObject.activeInHierarchy);
 

@@ -55,12 +55,6 @@ namespace UnityEngine
         internal override Vector2 HalfSize(Vector3 s) => new Vector2(0.5f * size.x * Math.Abs(s.x), 0.5f * size.y * Math.Abs(s.y));
     }
 
-    public sealed class CircleCollider2D : Collider2D
-    {
-        public float radius = 0.5f;
-        internal override Vector2 HalfSize(Vector3 s) { float r = radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y)); return new Vector2(r, r); }
-    }
-
     public struct ContactPoint2D
     {
         public Vector2 point { get; internal set; }

@@ -6,18 +6,12 @@ namespace UnityEngine
 {
     public class Texture : Object
     {
-        public int width, height;
     }
 
     public class RenderTexture : Texture
     {
-        public int depth;
-
         public RenderTexture(int width, int height, int depth)
         {
-            this.width = width;
-            this.height = height;
-            this.depth = depth;
         }
     }
 
@@ -38,7 +32,6 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public Material material;
-        public int sortingOrder;
     }
 
     public class MeshRenderer : Renderer

@@ -1,7 +1,5 @@
 // Stand-in for UnityEngine's Social and UnityEngine.SocialPlatforms (Unity isn't available here).
 // Without a platform (Play Games' Activate sets Social.Active) the local user is not signed in.
-using System;
-
 namespace UnityEngine.SocialPlatforms
 {
     public interface ILocalUser
@@ -12,7 +10,6 @@ namespace UnityEngine.SocialPlatforms
     public interface ISocialPlatform
     {
         ILocalUser localUser { get; }
-        void ReportProgress(string achievementID, double progress, Action<bool> callback);
     }
 }
 
@@ -34,7 +31,6 @@ namespace UnityEngine
         class NoPlatform : ISocialPlatform
         {
             public ILocalUser localUser { get; } = new SocialPlatforms.Impl.LocalUser();
-            public void ReportProgress(string achievementID, double progress, Action<bool> callback) => callback?.Invoke(false);
         }
 
         static ISocialPlatform active;

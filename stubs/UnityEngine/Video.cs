@@ -5,7 +5,7 @@ using System.IO;
 
 namespace UnityEngine.Video
 {
-    public enum VideoRenderMode { CameraFarPlane, CameraNearPlane, RenderTexture, MaterialOverride, APIOnly }
+    public enum VideoRenderMode { RenderTexture }
 
     public class VideoPlayer : Behaviour
     {
