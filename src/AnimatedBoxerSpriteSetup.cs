@@ -101,8 +101,8 @@ public class AnimatedBoxerSpriteSetup : MonoBehaviour
 
     /// <summary>
     /// This is the same as Start, but it fetches the armature again and leaves the animation time
-    /// scale untouched. It can be used to dress the figure again after the fight data changes. Each
-    /// run adds one more body-extras object under "body".
+    /// scale untouched. It can be used to dress the figure again after the fight data changes; the
+    /// body extras of the earlier run are replaced.
     /// </summary>
     public void ReStart()
     {
@@ -153,13 +153,15 @@ public class AnimatedBoxerSpriteSetup : MonoBehaviour
 
     /// <summary>
     /// Win_Skin dresses the ordinary pieces and Lose_Skin dresses the pieces whose names start with
-    /// 2, 3 or 4. Which bundle each side's materials fall back to depends on whether the winning
-    /// skin is PlayerSkin. Damage renderers are collected by exact child name, and both the
-    /// "2damage?1" and "3damage?" names fill the same third set, so whichever child comes later in
-    /// the hierarchy wins.
+    /// 2, 3 or 4. Which bundle the winning pieces fall back to depends on whether the winning
+    /// skin is PlayerSkin; the losing pieces fall back to their own skin's side. Damage renderers
+    /// are collected by exact child name, and both the "2damage?1" and "3damage?" names fill the
+    /// same third set, so whichever child comes later in the hierarchy wins.
     /// </summary>
     private void Setup(int Win_Skin, int Lose_Skin)
     {
+        // The losing skin's extra pieces come from the bundle of the side that skin belongs to.
+        AssetBundle LoseAdds = Lose_Skin == BattleInfo.instance.PlayerSkin ? BattleInfo.instance.PlayerSkinAdds : BattleInfo.instance.EnemySkinAdds;
         foreach (Transform child in transform)
         {
             string name = child.name;
@@ -245,11 +247,11 @@ public class AnimatedBoxerSpriteSetup : MonoBehaviour
                                     .allBoxers.LoadAsset<Material>("Assets/InBundles/boxer" + Lose_Skin + "/" +
                                         name + ".mat");
                             }
-                            else if (BattleInfo.instance.EnemySkinAdds
+                            else if (LoseAdds
                                          .LoadAsset<Material>("Assets/InBundles/boxer" + Lose_Skin + "/" +
                                              name + ".mat") != null)
                             {
-                                child.GetComponent<MeshRenderer>().material = BattleInfo.instance.EnemySkinAdds
+                                child.GetComponent<MeshRenderer>().material = LoseAdds
                                     .LoadAsset<Material>("Assets/InBundles/boxer" + Lose_Skin + "/" + name + ".mat");
                             }
                         }
@@ -375,14 +377,19 @@ public class AnimatedBoxerSpriteSetup : MonoBehaviour
     }
 
     /// <summary>
-    /// Extras are only added while a FatalityAnimationController exists. Each call instantiates a
-    /// new copy under the body without removing the earlier one.
+    /// Extras are only added while a FatalityAnimationController exists. Each call replaces the
+    /// copy that the earlier call put under the body.
     /// </summary>
     private void CheckForBodyAdds(Transform child, int skin)
     {
         if (FatalityAnimationController.instance == null)
         {
             return;
+        }
+
+        if (BodyAddsInstance != null)
+        {
+            Destroy(BodyAddsInstance);
         }
 
         BodyAddsInstance =
@@ -402,9 +409,10 @@ public class AnimatedBoxerSpriteSetup : MonoBehaviour
     /// <summary>
     /// Each damage slot is a block of 8 material indices: nose 0-7, right eye 8-15, left eye 16-23,
     /// mouth 24-31, body 32-39. A level that lands on a block start (level 0 plus its offset) means
-    /// no damage, so the renderer is hidden instead of getting a material. Example: mouth level 3
-    /// gives 24 + 3 = 27, loading damage_27.mat, while mouth level 0 gives 24 and disables the
-    /// mouth renderer. A level of 8 or more would spill into the next slot's block.
+    /// no damage, so the renderer is hidden instead of getting a material (and shown again once it
+    /// gets one). Example: mouth level 3 gives 24 + 3 = 27, loading damage_27.mat, while mouth
+    /// level 0 gives 24 and disables the mouth renderer. A level of 8 or more would spill into the
+    /// next slot's block.
     /// </summary>
     private void SetDamageSprite(int skinNo, int damageAmount, MeshRenderer targetRenderer)
     {
@@ -425,6 +433,7 @@ public class AnimatedBoxerSpriteSetup : MonoBehaviour
                 targetRenderer.material = BattleInfo.instance.PlayerSkinAdds
                     .LoadAsset<Material>("Assets/InBundles/boxer" + skinNo +
                         "/damage_" + damageAmount + ".mat");
+                targetRenderer.enabled = true;
             }
             else
             {
@@ -438,6 +447,7 @@ public class AnimatedBoxerSpriteSetup : MonoBehaviour
                 targetRenderer.material =
                     BattleInfo.instance.EnemySkinAdds.LoadAsset<Material>("Assets/InBundles/boxer" + skinNo +
                         "/damage_" + damageAmount + ".mat");
+                targetRenderer.enabled = true;
             }
             else
             {

@@ -42,11 +42,10 @@ public class BattleResults : MonoBehaviour
             X2ButtonGO.SetActive(false);
         }
 
-        // Only the day of the month is compared, so a win on the same day number of another month
-        // counts as already won today.
-        if (System.DateTime.Today.Day != Saver.LastDayWin)
+        // The whole date is compared, as a count of days.
+        if (System.DateTime.Today.Subtract(System.DateTime.MinValue).Days != Saver.LastDayWin)
         {
-            Saver.LastDayWin = System.DateTime.Today.Day;
+            Saver.LastDayWin = System.DateTime.Today.Subtract(System.DateTime.MinValue).Days;
             Victory.SetActive (false);
 			FirstVictory.SetActive (true);
             // The first win of a day gives 150 instead of 100.

@@ -92,12 +92,13 @@ public class FatalityAnimationController : MonoBehaviour
 
         // These checks run in order and later ones win: a hot-seat game always ends with the
         // finishing move even if the player lost, while a loss outside hot seat cancels the one
-        // set by SkipToFatality.
+        // set by SkipToFatality and plays the ending from the start.
         if (!BoxerSpriteInfo.instance.IsPlayerWon)
         {
             Minigame.SetActive(false);
             MinigameUI.SetActive(false);
             IsFatality = false;
+            if (!BoxerSpriteInfo.instance.IsHotSeat) { phase = 0; }
         }
 
         if (BoxerSpriteInfo.instance.IsHotSeat)

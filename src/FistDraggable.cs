@@ -58,8 +58,8 @@ public class FistDraggable : MonoBehaviour, IDragHandler, IBeginDragHandler, IEn
         if (transform.childCount > 1)
         {
             // Child 1 is the tutorial hint; it is shown again only once the fist has nearly
-            // stopped (speed under about 9, since 9 squared is 81).
-            if (!isDragging && !transform.GetChild(1).gameObject.activeSelf)
+            // stopped (speed under about 9, since 9 squared is 81) and neither fist is dragged.
+            if (!isDragging && !pairedFist.isDragging && !transform.GetChild(1).gameObject.activeSelf)
             {
                 if (thisRB.velocity.sqrMagnitude < 80)
                 {

@@ -438,7 +438,7 @@ public class MainMenu_manager : MonoBehaviour
 
         // Shows the first-victory-of-the-day bonus: 150 times the SpecX2Mult multiplier, e.g. 300
         // with a multiplier of 2.
-        if((System.DateTime.Today.Day != (int)Saver.LastDayWin) && firstVictoryMoney != null)
+        if((System.DateTime.Today.Subtract(System.DateTime.MinValue).Days != (int)Saver.LastDayWin) && firstVictoryMoney != null)
         {
             firstVictoryMoney.text = (150 * (int)Saver.SpecX2Mult).ToString();
             firstVictoryIcon.SetActive(true);

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -21,6 +22,7 @@ public class TeethMiniGame : MonoBehaviour
 
     float lastToothTime;
     int teethCount;
+    List<GameObject> teeth = new List<GameObject>();
     bool isEnded;
 
     public static TeethMiniGame instance;
@@ -45,16 +47,16 @@ public class TeethMiniGame : MonoBehaviour
 
     void Update()
     {
-        if (!isEnded && Time.time > lastToothTime + ToothCooldown)
+        if (!isEnded && teethCount < TotalTeeth && Time.time > lastToothTime + ToothCooldown)
         {
-            Instantiate(ToothPrefab, StartPos + (Vector3.right * Random.Range(-XOffset, XOffset)), Quaternion.identity);
+            teeth.Add(Instantiate(ToothPrefab, StartPos + (Vector3.right * Random.Range(-XOffset, XOffset)), Quaternion.identity));
             lastToothTime = Time.time;
             teethCount++;
         }
 
-        // Ends on reaching the goal or once the last tooth has spawned, even while it is still
+        // Ends on reaching the goal or once the last tooth has spawned and no tooth is left
         // falling.
-        if (HitCount >= TeethNeeded || teethCount >= TotalTeeth)
+        if (HitCount >= TeethNeeded || (teethCount >= TotalTeeth && teeth.TrueForAll(tooth => tooth == null)))
         {
             Final();
         }

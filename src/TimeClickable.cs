@@ -13,6 +13,7 @@ public class TimeClickable : MonoBehaviour, IPointerClickHandler, IPointerDownHa
     Vector3 direction;
     float dirChange;
     float border;
+    bool isClicked;
 
     void Start()
     {
@@ -54,8 +55,8 @@ public class TimeClickable : MonoBehaviour, IPointerClickHandler, IPointerDownHa
     }
 
     /// <summary>
-    /// Pressing and then releasing can call Clicked twice in one frame, since Destroy takes effect
-    /// only at the end of the frame.
+    /// Pressing and then releasing can reach Clicked twice in one frame, since Destroy takes effect
+    /// only at the end of the frame; the item counts once.
     /// </summary>
     public void OnPointerDown(PointerEventData eventData)
     {
@@ -64,6 +65,8 @@ public class TimeClickable : MonoBehaviour, IPointerClickHandler, IPointerDownHa
 
     void Clicked()
     {
+        if (isClicked) { return; }
+        isClicked = true;
         // Moving the timer's start later gives the player more time.
         TimeMiniGame.instance.BC.startTime += 1.5f;
         Destroy(gameObject);

@@ -13,6 +13,7 @@ public class ToothClickable : MonoBehaviour, IPointerClickHandler, IPointerDownH
     Vector3 direction;
     float dirChange;
     float border;
+    bool isClicked;
 
     void Start()
     {
@@ -57,6 +58,9 @@ public class ToothClickable : MonoBehaviour, IPointerClickHandler, IPointerDownH
 
     void Clicked()
     {
+        // Press and release can both arrive before the end-of-frame destroy; the tooth counts once.
+        if (isClicked) { return; }
+        isClicked = true;
         // Icons are lit only up to the goal; extra hits still count.
         if (TeethMiniGame.instance.HitCount < TeethMiniGame.instance.TeethNeeded)
         {

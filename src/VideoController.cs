@@ -76,6 +76,7 @@ public class VideoController : MonoBehaviour
 
     private void Start()
     {
+        img = GetComponent<RawImage>();
         StartCoroutine(FadeIn());
         Debug.Log("playVideo");
     }

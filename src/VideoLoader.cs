@@ -40,6 +40,7 @@ public class VideoLoader : MonoBehaviour
     /// </summary>
     private void DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
     {
+        ((WebClient)sender).Dispose();
         if (e.Error == null)
         {
             downloaded = true;

@@ -100,6 +100,35 @@ public class FatalityTests
     }
 
     [Fact]
+    public void WhenEveryToothIsNeededTheGameWaitsForTheLastOneToFall()
+    {
+        Saver.isFirstTime = false;
+        FatalityAnimationController fatality = KnockOut(true);
+        TeethMiniGame game = Scenes.Find<TeethMiniGame>();
+        game.toothNeededRotation = game.toothTotalRotation = new[] { 3 };
+        PlayTeeth(int.MaxValue);
+        Assert.Equal(3, game.HitCount);
+        Assert.True(fatality.IsFatality);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void DressingTheFigureAgainShowsTheDamageDoneSince()
+    {
+        Saver.isFirstTime = false;
+        FatalityAnimationController fatality = KnockOut(true);
+        EngineHost.Step();
+        EngineHost.Step();
+        AnimatedBoxerSpriteSetup figure = fatality.PreFatalityAnimator.GetComponent<AnimatedBoxerSpriteSetup>();
+        MeshRenderer nose = Named(figure.transform, "damageU").GetComponent<MeshRenderer>();
+        Assert.False(nose.enabled);
+        BoxerSpriteInfo.instance.R_Nose = 2;
+        figure.ReStart();
+        Assert.True(nose.enabled);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
     public void DownloadedVideoPlaysAndSharingOrClosingItEndsTheScene()
     {
         Saver.isFirstTime = false;

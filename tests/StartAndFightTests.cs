@@ -218,7 +218,7 @@ public class StartAndFightTests
         stats.hasFirstHit = firstHit;
         stats.hasHeadHit = headHit;
         stats.hasCombo = combo;
-        Saver.LastDayWin = firstToday ? 0 : DateTime.Today.Day;
+        Saver.LastDayWin = firstToday ? 0 : DateTime.Today.Subtract(DateTime.MinValue).Days;
         Saver.winFailStatus = WinFailStatus.Win;
         EngineHost.Step();
         Assert.Equal("MainMenu", SceneName);
@@ -233,6 +233,6 @@ public class StartAndFightTests
         Assert.Equal(firstHit, results.FirstHit.activeSelf);
         Assert.Equal(headHit, results.HeadHit.activeSelf);
         Assert.True(results.Combo.activeSelf);
-        Assert.Equal(DateTime.Today.Day, (int)Saver.LastDayWin);
+        Assert.Equal(DateTime.Today.Subtract(DateTime.MinValue).Days, (int)Saver.LastDayWin);
     }
 }
