@@ -19,16 +19,14 @@ public class CongratsChamp : MonoBehaviour
     {
         for (int i = 0; i < cups.Length; i++)
         {
-            // Earlier cups are not hidden here, so ones shown by a previous call stay active.
-            if(i == index)
-            {
-                cups[index].SetActive(true);
-                coins[index].SetActive(true);
-            }
+            // Only this index's cup and coins show; those of a previous call are hidden.
+            cups[i].SetActive(i == index);
+            coins[i].SetActive(i == index);
         }
         if (heroId == 0) hero.SetActive(false);
         else
         {
+            hero.SetActive(true);
             heroText.text = LocalizationManager.GetTermTranslation("Characters/char" + heroId);
             heroSkin.sprite = AssetBundles_Manager.instance.avatarSelect.LoadAsset<Sprite>("Assets/InBundles/avatarSelect/avatar" + heroId + ".png");
         }

@@ -181,9 +181,12 @@ public class SettingsTests
         Assert.Equal(skin.TitlePosition, skin.transform.localPosition);
         Assert.False(skin.thisAnimator.animation.isCompleted);
 
+        // A cup with no hero, then the next one with a hero: only the last cup and its hero show.
+        menu.champCongrats.ShowCongrats(0, 50);
         menu.champCongrats.ShowCongrats(1, 2500, 7);
         Assert.True(menu.champCongrats.cups[1].activeSelf && menu.champCongrats.coins[1].activeSelf);
-        Assert.False(menu.champCongrats.cups[0].activeSelf);
+        Assert.False(menu.champCongrats.cups[0].activeSelf || menu.champCongrats.coins[0].activeSelf);
+        Assert.True(menu.champCongrats.hero.activeSelf);
         Assert.Equal("Rudi Krucker", menu.champCongrats.heroText.text);
         Assert.Equal("Assets/InBundles/avatarSelect/avatar7.png", menu.champCongrats.heroSkin.sprite.name);
         Assert.Equal("2500 coins", menu.champCongrats.moneyText.text);
