@@ -3,6 +3,7 @@ using UnityEngine.UI;
 using UnityEngine.Advertisements;
 using Firebase.Analytics;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Free timed chest: after a claim the chest stays locked for openEvery hours, with the claim time
@@ -20,6 +21,7 @@ public class FreeChest : MonoBehaviour
     public int openEvery; //minimum hours diff to take reward
 
     System.TimeSpan difference;
+    System.DateTime unlockTime;
     bool ready = false;
 
     public void ChestReady(bool status)
@@ -37,10 +39,9 @@ public class FreeChest : MonoBehaviour
             if (Advertisement.IsReady("rewardedVideo") || !requireAds)
             {
                 System.DateTime t = (System.DateTime.Now);
-                // Stored in the current culture's format and read back by Convert.ToDateTime, so a
-                // change of device locale between saves can make the parse throw or misread the
-                // date.
-                string s = System.Convert.ToString(t); //Сохранения времени взятия XD
+                // Stored in the invariant format and read back in it, so a change of device
+                // locale between saves doesn't change the date.
+                string s = System.Convert.ToString(t, CultureInfo.InvariantCulture); //Сохранения времени взятия XD
                 PlayerPrefs.SetString("LastFreeChestClaim", s);
 
                 FirebaseAnalytics.LogEvent("Получил_бесплатный_сундук");
@@ -58,6 +59,7 @@ public class FreeChest : MonoBehaviour
                 mm.EnableTitleScreen();
 
                 System.DateTime dt = minTakeTime(t, openEvery);
+                unlockTime = dt;
                 // Starts the countdown at the full cooldown, so with openEvery 24 the timer shows
                 // 24:00:00.
                 difference = dt.Subtract(t);
@@ -82,7 +84,7 @@ public class FreeChest : MonoBehaviour
         if (PlayerPrefs.HasKey("LastFreeChestClaim"))
         {
             string s = PlayerPrefs.GetString("LastFreeChestClaim");
-            System.DateTime lastClaim = System.Convert.ToDateTime(s);
+            System.DateTime lastClaim = System.Convert.ToDateTime(s, CultureInfo.InvariantCulture);
 
             System.DateTime lastMinLimit = minTakeTime(lastClaim, openEvery);
 
@@ -111,7 +113,7 @@ public class FreeChest : MonoBehaviour
         if (PlayerPrefs.HasKey("LastFreeChestClaim"))
         {
             string s = PlayerPrefs.GetString("LastFreeChestClaim");
-            System.DateTime lastClaim = System.Convert.ToDateTime(s);
+            System.DateTime lastClaim = System.Convert.ToDateTime(s, CultureInfo.InvariantCulture);
 
             System.DateTime lastMinLimit = minTakeTime(lastClaim, openEvery);
 
@@ -124,6 +126,7 @@ public class FreeChest : MonoBehaviour
             else
             {
                 ready = false;
+                unlockTime = lastMinLimit;
                 difference = lastMinLimit.Subtract(currTime);
 
                 ChestReady(ready);
@@ -149,14 +152,14 @@ public class FreeChest : MonoBehaviour
 
     void FixedUpdate()
     {
-        // Ticks about once a second of game time; the countdown subtracts one second per tick, so
-        // it drifts if the game is paused or frames stall.
+        // Ticks about once a second of game time; the countdown is read off the clock, so time
+        // spent paused or in the background counts too.
         if (startRewardTimer <= Time.time)
         {
             if (!ready)
             {
                 RewardTimer.text = TimeLeft(difference);
-                difference = difference.Subtract(new System.TimeSpan(0, 0, 1));
+                difference = unlockTime.Subtract(System.DateTime.Now);
 
                 if (difference <= System.TimeSpan.Zero)
                 {
@@ -186,7 +189,7 @@ public class FreeChest : MonoBehaviour
         if (PlayerPrefs.HasKey("LastFreeChestClaim"))
         {
             string s = PlayerPrefs.GetString("LastFreeChestClaim");
-            System.DateTime lastClaim = System.Convert.ToDateTime(s);
+            System.DateTime lastClaim = System.Convert.ToDateTime(s, CultureInfo.InvariantCulture);
 
             System.DateTime currTime = (System.DateTime.Now);
             Debug.Log("LastDay: " + lastClaim);

@@ -172,6 +172,7 @@ public class RouletteController : MonoBehaviour
         }
 
         parent.anchoredPosition = Vector2.zero;
+        lastStep = Vector2.zero;
         Create();
         panel.SetActive(true);
         ChosePointAnim();
@@ -335,7 +336,10 @@ public class RouletteController : MonoBehaviour
     private void ChosePointAnim()
     {
         button.SetActive(false);
-        buttonX2.SetActive(false);
+        if (buttonX2 != null)
+        {
+            buttonX2.SetActive(false);
+        }
         var pointId = length - 5;
         // Moving the strip left by pointId*distance centres slot pointId; e.g. length 30, distance
         // 300 gives -7500.
@@ -355,7 +359,7 @@ public class RouletteController : MonoBehaviour
         else
         {
             string term = LocalizationManager.GetTermTranslation("Characters/char" + currentReward.num.ToString());
-            counter.DOText(term, .5f, scrambleMode: ScrambleMode.All);
+            seq.Append(counter.DOText(term, .5f, scrambleMode: ScrambleMode.All));
         }
 
         seq.AppendCallback(() => { button.SetActive(true); });

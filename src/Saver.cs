@@ -18,14 +18,17 @@ public static class Saver
         {
             // Inc runs when the new total is above the stored one, otherwise Dec, so setting the
             // same amount also goes through Dec. Both receive the new total, not the difference.
-            // The controller is used without a null check, unlike in AddMoney.
-            if (value > money)
+            // As in AddMoney, the controller is optional: the money UI may not exist yet.
+            if (MoneyController.instance != null)
             {
-                MoneyController.instance.Inc(value);
-            }
-            else
-            {
-                MoneyController.instance.Dec(value);
+                if (value > money)
+                {
+                    MoneyController.instance.Inc(value);
+                }
+                else
+                {
+                    MoneyController.instance.Dec(value);
+                }
             }
             
             // The controller is told before the value is stored, so it reads the new total from
@@ -859,10 +862,9 @@ public static class Saver
     public static void DebugSkins()
     {
         string debugstring = string.Empty;
-        for (int i = 0; i < charsCount; i++)
+        for (int i = 1; i <= charsCount; i++)
         {
-            // i starts at 0, which SkinIsAvailable treats as shift -1. So the output is offset by
-            // one against 1-based skin numbers.
+            // Skin numbers are 1-based, as SkinIsAvailable takes them.
             debugstring +=  SkinIsAvailable(i) ? "1" : "0";
         }
         Debug.Log(debugstring);

@@ -2,6 +2,7 @@ using Firebase.Analytics;
 using I2.Loc;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -37,6 +38,7 @@ public class SimpleDailyReward : MonoBehaviour
 
     //Здесь рассчитывается разница между текущим временем и временем, через которое можно будет вновь забрать награду
     TimeSpan difference;
+    DateTime unlockTime;
 
     //Награда готова к использованию или нет
     bool ready = false;
@@ -70,18 +72,17 @@ public class SimpleDailyReward : MonoBehaviour
         SimplyReward rew = Rewards[index].Reward;
         int id = Rewards[index].id;
         // When today's non-money reward has already been taken early, the tile shows the previous
-        // day's reward with id + 100. This needs index >= 1; at index 0 it reads Rewards[-1] and
-        // throws.
+        // day's reward with id + 100; before the first day comes the last one.
         if (indexReward == index && tookForTomorrow && Rewards[index].Reward.unit.Length != 0)
         {
-            rew = Rewards[index - 1].Reward;
-            id = Rewards[index - 1].id + 100;
+            rew = Rewards[(index + Rewards.Count - 1) % Rewards.Count].Reward;
+            id = Rewards[(index + Rewards.Count - 1) % Rewards.Count].id + 100;
         }
-        // A hero the player already owns is swapped the same way, again reading index - 1.
+        // A hero the player already owns is swapped the same way.
         if(rew.unit == "hero" && Saver.SkinIsAvailable(id))
         {
-            rew = Rewards[index - 1].Reward;
-            id = Rewards[index - 1].id + 100;
+            rew = Rewards[(index + Rewards.Count - 1) % Rewards.Count].Reward;
+            id = Rewards[(index + Rewards.Count - 1) % Rewards.Count].id + 100;
         }
         dailyRewardsUI[index].id = id;
         dailyRewardsUI[index].reward = rew;
@@ -103,13 +104,13 @@ public class SimpleDailyReward : MonoBehaviour
                 int id = Rewards[i].id;
                 if (indexReward == i && tookForTomorrow && Rewards[i].Reward.unit.Length != 0)
                 {
-                    rew = Rewards[i - 1].Reward;
-                    id = Rewards[i - 1].id + 100;
+                    rew = Rewards[(i + Rewards.Count - 1) % Rewards.Count].Reward;
+                    id = Rewards[(i + Rewards.Count - 1) % Rewards.Count].id + 100;
                 }
                 if (rew.unit == "hero" && Saver.SkinIsAvailable(id))
                 {
-                    rew = Rewards[i - 1].Reward;
-                    id = Rewards[i - 1].id + 100;
+                    rew = Rewards[(i + Rewards.Count - 1) % Rewards.Count].Reward;
+                    id = Rewards[(i + Rewards.Count - 1) % Rewards.Count].id + 100;
                 }
                 GameObject ui = Instantiate(dailyRewardPrefab);
                 SimpleRewardUI uiCom = ui.GetComponent<SimpleRewardUI>();
@@ -232,9 +233,10 @@ public class SimpleDailyReward : MonoBehaviour
             }
 
             //Здесь прогружается время следующего получения награды
-            DateTime oldDate = Convert.ToDateTime(savedDate);
+            DateTime oldDate = Convert.ToDateTime(savedDate, CultureInfo.InvariantCulture);
             DateTime currentNow = DateTime.Now;
             DateTime newTime = minTakeTime(oldDate);
+            unlockTime = newTime;
 
             //Разность этого времени и текущего
             difference = newTime.Subtract(currentNow);
@@ -288,12 +290,12 @@ public class SimpleDailyReward : MonoBehaviour
     //Обновляет таймер каждую секунду
     void FixedUpdate()
     {
-        // Runs at most once per RewardTimerUpdate seconds of game time, so the display counts down
-        // in whole seconds.
+        // Runs at most once per RewardTimerUpdate seconds of game time; the countdown is read off
+        // the clock, so time spent paused or in the background counts too.
         if (startRewardTimer <= Time.time && !ready)
         {
             RewardTimer.text = TimeLeft(difference);
-            difference = difference.Subtract(new TimeSpan(0,0,1));
+            difference = unlockTime.Subtract(DateTime.Now);
             if (difference <= TimeSpan.Zero)
             {
                 ready = true;
@@ -353,8 +355,8 @@ public class SimpleDailyReward : MonoBehaviour
             {
                 FirebaseAnalytics.LogEvent("Получил_дейли_бонус");
                 DateTime newTime = DateTime.Now;
-                // Stored as a culture-formatted string, and read back with Convert.ToDateTime.
-                string strNewtime = Convert.ToString(newTime);
+                // Stored in the invariant format, and read back in it with Convert.ToDateTime.
+                string strNewtime = Convert.ToString(newTime, CultureInfo.InvariantCulture);
                 PlayerPrefs.SetString("LastDailyClaim", strNewtime);
                 bool claimNow = true;
                 if (indexReward < Rewards.Count)
@@ -390,6 +392,7 @@ public class SimpleDailyReward : MonoBehaviour
                 Saver.isTookForTomorrow = false;
                 DateTime oldDate = newTime;
                 DateTime newTime2 = minTakeTime(oldDate);
+                unlockTime = newTime2;
                 // Restarts the countdown from the claim moment to the next 4:00.
                 difference = newTime2.Subtract(newTime);
 
@@ -513,8 +516,7 @@ public class SimpleDailyReward : MonoBehaviour
     public bool CanTake(){
         if (PlayerPrefs.HasKey("LastDailyClaim")){
             string savedDate = PlayerPrefs.GetString("LastDailyClaim");
-            // Throws FormatException if the saved string cannot be parsed in the current culture.
-            DateTime oldDate = Convert.ToDateTime(savedDate);
+            DateTime oldDate = Convert.ToDateTime(savedDate, CultureInfo.InvariantCulture);
             DateTime currentNow = DateTime.Now;
             DateTime newTime = minTakeTime(oldDate);
             TimeSpan difference = newTime.Subtract(currentNow);
@@ -548,6 +550,8 @@ public class SimpleDailyReward : MonoBehaviour
     {
         PlayerPrefs.DeleteKey("LastDailyClaim");
         PlayerPrefs.DeleteKey("IndexReward");
+        tookForTomorrow = false;
+        Saver.isTookForTomorrow = false;
         Start();
         Refresh();
     }

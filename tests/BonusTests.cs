@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
 using I2.Loc;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -19,7 +22,7 @@ public class BonusTests
         EngineHost.Run(0.5f);
     }
 
-    static string Now(double hours = 0) => Convert.ToString(DateTime.Now.AddHours(hours));
+    static string Now(double hours = 0) => Convert.ToString(DateTime.Now.AddHours(hours), CultureInfo.InvariantCulture);
 
     // The first 4:00 after now (the daily reward unlocks at 4:00 after the claim's day, or the same day before 4:00).
     static DateTime Next4() => DateTime.Now.Date.AddHours(DateTime.Now.Hour < 4 ? 4 : 28);
@@ -82,10 +85,11 @@ public class BonusTests
         BonusManager bonuses = BonusManager.instance;
         FreeChest chest = bonuses.fc;
         Assert.Equal(new[] { 1 }, Shown(bonuses));
-        Click(bonuses.Bonuses[1].bonusIcon.transform, "Tap");
 
-        // The first chest ever spins the hero roulette.
+        // The first chest ever spins the hero roulette, here one with no double-reward button.
         RouletteController hero = chest.rcHero;
+        typeof(RouletteController).GetField("buttonX2", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(hero, null);
+        Click(bonuses.Bonuses[1].bonusIcon.transform, "Tap");
         Assert.False(Panel(chest.rc).activeSelf);
         Assert.True(EngineHost.RunUntil(() => Named(hero.transform, "Take").gameObject.activeSelf, 10));
         var strip = (RectTransform)Named(hero.transform, "Strip");
@@ -181,6 +185,36 @@ public class BonusTests
         Assert.Equal(before + 300, (int)Saver.money);
         Assert.False(Saver.isTookForTomorrow);
         Assert.Equal(3, PlayerPrefs.GetInt("IndexReward"));
+
+        // The player changes the device's date format: the claim still reads as today's.
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        Restart();
+        Assert.False(BonusManager.instance.sdr.IsReady());
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void OnTheFirstDayTheStandInIsTheLastDaysReward()
+    {
+        Saver.MakeAvailable(21, false);
+        Menu();
+        SimpleDailyReward daily = BonusManager.instance.sdr;
+        // Day 1 is the fighter the player owns and day 7 pays 100 coins: day 1 shows 200 coins.
+        SimpleDailyReward.RewardStruct chest = daily.Rewards[6];
+        daily.Rewards[6] = daily.Rewards[0];
+        daily.Rewards[0] = daily.Rewards[4];
+        daily.ShowRewardPopUp();
+        Assert.StartsWith("1:200 ", Tiles(daily));
+
+        // Day 1 is a chest taken early: the same stand-in shows, also once the panel is rebuilt.
+        daily.Rewards[0] = chest;
+        PlayerPrefs.SetString("LastDailyClaim", Now());
+        daily.ShowRewardPopUp();
+        daily.GetDailyRewardForTomorrow();
+        Assert.True(Panel(daily.roulette[1]).activeSelf);
+        Assert.StartsWith("1:200 ", Tiles(daily));
+        daily.ShowRewardPopUp();
+        Assert.StartsWith("1:200 ", Tiles(daily));
         Assert.Empty(EngineHost.Exceptions);
     }
 
@@ -208,6 +242,8 @@ public class BonusTests
         chest.OpenChest(false);
         Assert.True(Panel(chest.rc).activeSelf);
 
+        // The player changes the device's date format before the next start.
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         Restart();
         chest = BonusManager.instance.fc;
         Assert.False(chest.IsReady());
@@ -219,7 +255,10 @@ public class BonusTests
         Restart();
         chest = BonusManager.instance.fc;
         Assert.False(chest.IsReady());
-        Assert.True(EngineHost.RunUntil(chest.IsReady, 5));
+        // The game waits in the background: the clock runs on with no frames.
+        Thread.Sleep(3000);
+        EngineHost.Run(1);
+        Assert.True(chest.IsReady());
         Assert.True(chest.RewardReady.activeSelf);
         chest.OpenChest(false);
         Assert.True(Panel(chest.rc).activeSelf);

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.Advertisements;
@@ -21,6 +22,7 @@ static class Fresh
         UnityEngine.Random.InitState(7);
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         Application.systemLanguage = SystemLanguage.English;
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Application.version = "1.0";
         Advertisement.ClearReady();
         Advertisement.Shown.Clear();

@@ -18,12 +18,14 @@ public class PlayerProgressTests
         Saver.isSpecX2Bought = true;
         Saver.AddMoney(30);
         Assert.Equal(160, (int)Saver.money);
+        // Spent before any scene shows the money.
+        Saver.money -= 60;
 
         Assert.False(Saver.SkinIsAvailable(30));
         Saver.MakeAvailable(30, false);
 
         PlayerPrefs.Reload();
-        Assert.Equal(160, (int)Saver.money);
+        Assert.Equal(100, (int)Saver.money);
         Assert.True(Saver.SkinIsAvailable(30));
         Assert.Equal(2, (int)Saver.unlockedSkinsCount);
         Assert.Equal(1, Saver.GetSkinInSortPosition(0));
