@@ -234,7 +234,7 @@ public class BonusTests
     }
 
     [Fact]
-    public void ChestCooldownIsKeptAcrossARestartAndCountsDown()
+    public void ChestCooldownIsKeptAcrossARestartAndALocaleChangeAndRunsOnInTheBackground()
     {
         Saver.isTookRouletteHero = true;
         Menu();
