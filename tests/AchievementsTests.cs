@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Fresh;
 
-// Jobs 15 and 17: achievements (levels, coins, pop-ups, new marks, Terminator) and Play Games sign-in.
+// Achievements (levels, coins, pop-ups, new marks, Terminator) and Play Games sign-in.
 public class AchievementsTests
 {
     public AchievementsTests() => Fresh.Start();

@@ -11,7 +11,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Fresh;
 
-// Jobs 12-14: the daily reward, the free chest and its roulette, the bonus rotation and its offers.
+// The daily reward, the free chest and its roulette, the bonus rotation and its offers.
 public class BonusTests
 {
     public BonusTests() => Fresh.Start();

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Fresh;
 
-// Job 6: the championship, from MainMenu through the cup choice, the ladder and the fights.
+// The championship, from MainMenu through the cup choice, the ladder and the fights.
 public class ChampionshipTests
 {
     public ChampionshipTests()

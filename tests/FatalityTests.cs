@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Fresh;
 
-// Jobs 7 and 8: the finishing-move scene (phases, teeth mini-game, endings, ads after the fight) and its video.
+// The finishing-move scene (phases, teeth mini-game, endings, ads after the fight) and its video.
 public class FatalityTests
 {
     public FatalityTests() => Fresh.Start();

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Fresh;
 
-// Jobs 3, 4, 5 and 9: training, two players on one device, the online fight, pausing and leaving a fight.
+// Training, two players on one device, the online fight, pausing and leaving a fight.
 public class FightModesTests
 {
     public FightModesTests() => Fresh.Start();

@@ -3,7 +3,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Job 21: player progress kept by Saver over ObscuredPrefs.
+// Player progress kept by Saver over ObscuredPrefs.
 public class PlayerProgressTests
 {
     public PlayerProgressTests()

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Fresh;
 
-// Jobs 16, 18, 19 and 22: settings and language, the version check, menu extras, the test-scene set-up.
+// Settings and language, the version check, menu extras, the test-scene set-up.
 public class SettingsTests
 {
     public SettingsTests() => Fresh.Start();

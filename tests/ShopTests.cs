@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Fresh;
 
-// Jobs 10 and 11: picking and unlocking fighters (CharacterSelection), the shop and in-app purchases.
+// Picking and unlocking fighters (CharacterSelection), the shop and in-app purchases.
 public class ShopTests
 {
     public ShopTests() => Fresh.Start();

@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using static Fresh;
 
-// Jobs 1 and 2: the start, a fight against the computer, and the fight's rules.
+// The start, a fight against the computer, and the fight's rules.
 public class StartAndFightTests
 {
     public StartAndFightTests() => Fresh.Start();
