@@ -38,11 +38,11 @@ public class BattleInfo : MonoBehaviour {
 
             if (Saver.isChampionship)
             {
-                PlayerSkin = (int)Saver.championSkinNum;
+                PlayerSkin = Saver.championSkinNum;
             }
             else
             {
-                PlayerSkin = (int)Saver.baseSkinNum;
+                PlayerSkin = Saver.baseSkinNum;
             }
             if (IsRandomEnemy)
             {
@@ -51,14 +51,14 @@ public class BattleInfo : MonoBehaviour {
             }
             else
             {
-                EnemySkin = (int)Saver.EnemySkinNum;
+                EnemySkin = Saver.EnemySkinNum;
             }
             // Hot seat overrides both skins after the random or saved enemy choice, so that choice
             // is discarded here.
             if (Saver.isHotSeat)
             {
-                PlayerSkin = (int)Saver.LeftPlayerSkin;
-                EnemySkin = (int)Saver.RightPlayerSkin;
+                PlayerSkin = Saver.LeftPlayerSkin;
+                EnemySkin = Saver.RightPlayerSkin;
                 Saver.RemoveNewSign(PlayerSkin);
                 Saver.RemoveNewSign(EnemySkin);
             }
@@ -79,9 +79,9 @@ public class BattleInfo : MonoBehaviour {
     /// </summary>
     public int ChooseRandomSkin(int playerSkin)
     {
-        int rnd = UnityEngine.Random.Range(1, (int)Saver.charsCount + 1);
+        int rnd = UnityEngine.Random.Range(1, Saver.charsCount + 1);
         
-        if (rnd == playerSkin || rnd == (int)Saver.lastEnemySkin)
+        if (rnd == playerSkin || rnd == Saver.lastEnemySkin)
         {
             rnd = ChooseRandomSkin(playerSkin);
         }

@@ -105,11 +105,11 @@ public class BoxerController : MonoBehaviour {
         {
             // The win streak shortens the cooldown by 3% per win, down to a floor of 30%. Example:
             // a streak of 10 gives 0.7, and from 24 on the multiplier stays at 0.3.
-            currentCooldown = Random.Range(minCooldown, maxCooldown) * Mathf.Max(0.3f, 1 - (int)Saver.KillStreak * 0.03f);
+            currentCooldown = Random.Range(minCooldown, maxCooldown) * Mathf.Max(0.3f, 1 - Saver.KillStreak * 0.03f);
         }
         else
         {
-            currentCooldown = Random.Range(minCooldown, maxCooldown) * Mathf.Max(0.3f, 1 - (int)Saver.championCountKill * 0.03f);
+            currentCooldown = Random.Range(minCooldown, maxCooldown) * Mathf.Max(0.3f, 1 - Saver.championCountKill * 0.03f);
         }
         currentStrength = Random.Range(minStrength, maxStrength);
         currentDuration = Random.Range(minDuration, maxDuration);

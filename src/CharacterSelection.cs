@@ -52,7 +52,7 @@ public class CharacterSelection : MonoBehaviour, IDragHandler, IEndDragHandler, 
         content = thisScroll.content;
         LeftPlayerSelected = false;
         RightPlayerSelected = false;
-        UpdateName((int)Saver.baseSkinNum);
+        UpdateName(Saver.baseSkinNum);
     }
 
     public void RebuildCharSelection()
@@ -66,9 +66,9 @@ public class CharacterSelection : MonoBehaviour, IDragHandler, IEndDragHandler, 
     {
         // closestAvatarInt is a sort position among the children, not a skin number; Saver maps
         // between the two.
-        closestAvatarInt = Saver.GetSortingPositionForChar((int)Saver.baseSkinNum);
+        closestAvatarInt = Saver.GetSortingPositionForChar(Saver.baseSkinNum);
         // id_char is zero-based while skin numbers start at 1.
-        if (MainMenu_manager.instance != null) MainMenu_manager.instance.id_char = (int)Saver.baseSkinNum - 1;
+        if (MainMenu_manager.instance != null) MainMenu_manager.instance.id_char = Saver.baseSkinNum - 1;
         currentAvatarScript = content.GetChild(closestAvatarInt).GetComponent<SelectorAvatar>();
         contentRect = content.GetComponent<RectTransform>();
         contentRect.anchoredPosition = new Vector2(contentRect.anchoredPosition.x, 0);
@@ -122,7 +122,7 @@ public class CharacterSelection : MonoBehaviour, IDragHandler, IEndDragHandler, 
             if(!Saver.SkinIsAvailable(Saver.GetSkinInSortPosition(closestAvatarInt)))
             {
                 int newSkin = 1;
-                for (int i = 0; i < (int)Saver.charsCount; i++)
+                for (int i = 0; i < Saver.charsCount; i++)
                 {
                     if (Saver.SkinIsAvailable(Saver.GetSkinInSortPosition(i)))
                     {
@@ -138,7 +138,7 @@ public class CharacterSelection : MonoBehaviour, IDragHandler, IEndDragHandler, 
             }
             // Spacing between avatars in world units; 5 fighters from x 0 to 8 give a step of 2.
             // Needs at least two fighters or this divides by zero.
-            step = (LastAvatar.position.x - FirstAvatar.position.x) / ((int)Saver.charsCount - 1);          
+            step = (LastAvatar.position.x - FirstAvatar.position.x) / (Saver.charsCount - 1);          
             // Content moves left by one step per slot, less Offset, so the target avatar lands at
             // the centre.
             content.position = new Vector3(-step * targetClosestAvatar - Offset, content.position.y, content.position.z);
@@ -147,10 +147,10 @@ public class CharacterSelection : MonoBehaviour, IDragHandler, IEndDragHandler, 
 
         if (!IsAnimating)
         {
-            step = (LastAvatar.position.x - FirstAvatar.position.x) / ((int)Saver.charsCount - 1);
+            step = (LastAvatar.position.x - FirstAvatar.position.x) / (Saver.charsCount - 1);
             // Nearest slot is the CenterPoint's distance from the first avatar in steps, rounded
             // and clamped to the valid range.
-            closestAvatarInt = Mathf.Clamp(Mathf.RoundToInt((CenterPoint.position.x - FirstAvatar.position.x) / step), 0, (int)Saver.charsCount - 1);
+            closestAvatarInt = Mathf.Clamp(Mathf.RoundToInt((CenterPoint.position.x - FirstAvatar.position.x) / step), 0, Saver.charsCount - 1);
         }
 
         if (closestAvatarInt != lastIndex)
@@ -173,7 +173,7 @@ public class CharacterSelection : MonoBehaviour, IDragHandler, IEndDragHandler, 
 
         // Arrows hide one slot before each end, not only at the ends.
         Arrow_L.SetActive(closestAvatarInt > 1);
-        Arrow_R.SetActive(closestAvatarInt < (int)Saver.charsCount-2);
+        Arrow_R.SetActive(closestAvatarInt < Saver.charsCount-2);
 
         // Snapping starts only once a fling has slowed below MinVelocitySquared and no drag is in
         // progress; Lerp at 0.2 per frame eases toward the slot.
@@ -352,9 +352,9 @@ public class CharacterSelection : MonoBehaviour, IDragHandler, IEndDragHandler, 
         var script = content.GetChild(from).GetComponent<SelectorAvatar>();
         // The avatar is moved to the end of the unlocked group, so unlocked fighters stay in front
         // of locked ones.
-        script.transform.SetSiblingIndex((int)Saver.unlockedSkinsCount - 1);
+        script.transform.SetSiblingIndex(Saver.unlockedSkinsCount - 1);
 
-        lastIndex = (int)Saver.unlockedSkinsCount - 1;
+        lastIndex = Saver.unlockedSkinsCount - 1;
         script.PurchasedImage.gameObject.SetActive(Saver.SkinIsAvailable(script.skinNo));
         SetButtons(script.skinNo);
         UpdateName(script.skinNo);
@@ -376,10 +376,10 @@ public class CharacterSelection : MonoBehaviour, IDragHandler, IEndDragHandler, 
         if (LastAvatar != null)
         {
             FirstAvatar = content.GetChild(0);
-            LastAvatar = content.GetChild((int)Saver.charsCount - 1);
+            LastAvatar = content.GetChild(Saver.charsCount - 1);
             return;
         }
-        for (int i = 0; i < (int)Saver.charsCount; i++)
+        for (int i = 0; i < Saver.charsCount; i++)
         {
             var newAvatar = Instantiate(AvatarPrefab, thisScroll.content);
             var script = newAvatar.GetComponent<SelectorAvatar>();
@@ -394,7 +394,7 @@ public class CharacterSelection : MonoBehaviour, IDragHandler, IEndDragHandler, 
             {
                 FirstAvatar = newAvatar.transform;
             }
-            if (i == (int)Saver.charsCount-1)
+            if (i == Saver.charsCount-1)
             {
                 LastAvatar = newAvatar.transform;
             }

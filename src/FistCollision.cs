@@ -53,11 +53,11 @@ public class FistCollision : MonoBehaviour {
                     {
                         // Damage grows 7% per KillStreak win: streak 10 gives HeadDamage x 1.7. In
                         // championships the step is 4% per championCountKill, so 10 gives x 1.4.
-                        BattleController.instance.R_BoxerHP -= HeadDamage * (1 + (float)Saver.KillStreak * DifficultyStep);
+                        BattleController.instance.R_BoxerHP -= HeadDamage * (1 + Saver.KillStreak * DifficultyStep);
                     }
                     else
                     {
-                        BattleController.instance.R_BoxerHP -= HeadDamage * (1 + (float)Saver.championCountKill * ChampDifficultyStep);
+                        BattleController.instance.R_BoxerHP -= HeadDamage * (1 + Saver.championCountKill * ChampDifficultyStep);
                     }
                 }
 
@@ -92,11 +92,11 @@ public class FistCollision : MonoBehaviour {
                 {
                     if (!Saver.isChampionship)
                     {
-                        BattleController.instance.R_BoxerHP -= BodyDamage * (1 + (float)Saver.KillStreak * DifficultyStep);
+                        BattleController.instance.R_BoxerHP -= BodyDamage * (1 + Saver.KillStreak * DifficultyStep);
                     }
                     else
                     {
-                        BattleController.instance.R_BoxerHP -= BodyDamage * (1 + (float)Saver.championCountKill * ChampDifficultyStep);
+                        BattleController.instance.R_BoxerHP -= BodyDamage * (1 + Saver.championCountKill * ChampDifficultyStep);
                     }
                 }
 
@@ -157,11 +157,11 @@ public class FistCollision : MonoBehaviour {
                 {
                     if (!Saver.isChampionship)
                     {
-                        BattleController.instance.L_BoxerHP -= HeadDamage * (1 + (float)Saver.KillStreak * DifficultyStep);
+                        BattleController.instance.L_BoxerHP -= HeadDamage * (1 + Saver.KillStreak * DifficultyStep);
                     }
                     else
                     {
-                        BattleController.instance.L_BoxerHP -= HeadDamage * (1 + (float)Saver.championCountKill * ChampDifficultyStep);
+                        BattleController.instance.L_BoxerHP -= HeadDamage * (1 + Saver.championCountKill * ChampDifficultyStep);
                     }
                 }
 
@@ -192,11 +192,11 @@ public class FistCollision : MonoBehaviour {
                 {
                     if (!Saver.isChampionship)
                     {
-                        BattleController.instance.L_BoxerHP -= BodyDamage * (1 + (float)Saver.KillStreak * DifficultyStep);
+                        BattleController.instance.L_BoxerHP -= BodyDamage * (1 + Saver.KillStreak * DifficultyStep);
                     }
                     else
                     {
-                        BattleController.instance.L_BoxerHP -= BodyDamage * (1 + (float)Saver.championCountKill * ChampDifficultyStep);
+                        BattleController.instance.L_BoxerHP -= BodyDamage * (1 + Saver.championCountKill * ChampDifficultyStep);
                     }
                 }
 

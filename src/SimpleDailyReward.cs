@@ -134,7 +134,7 @@ public class SimpleDailyReward : MonoBehaviour
                 ui.transform.localScale = Vector2.one;
                 uiCom.day = day;
                 // Money tiles display the amount multiplied by this factor.
-                uiCom.mult = (int)Saver.SpecX2Mult;
+                uiCom.mult = Saver.SpecX2Mult;
                 uiCom.reward = rew;
                 uiCom.id = id;
                 uiCom.Initialize();
@@ -314,7 +314,7 @@ public class SimpleDailyReward : MonoBehaviour
         if (currentRew.reward.unit.Length == 0)
         {
             // For money rewards, id is the coin amount, shown with the special multiplier applied.
-            textReward.text = (currentRew.id*(int)Saver.SpecX2Mult).ToString();
+            textReward.text = (currentRew.id*Saver.SpecX2Mult).ToString();
         }
         else
         {
@@ -407,7 +407,7 @@ public class SimpleDailyReward : MonoBehaviour
                 {
                     // Shown before indexReward is advanced, so the text reports the reward just
                     // claimed.
-                    textCongrats.text = (dailyRewardsUI[indexReward % Rewards.Count].id * mult * (int)Saver.SpecX2Mult).ToString();
+                    textCongrats.text = (dailyRewardsUI[indexReward % Rewards.Count].id * mult * Saver.SpecX2Mult).ToString();
                     Congrats.SetActive(true);
                 }
                 indexReward++;
@@ -483,7 +483,7 @@ public class SimpleDailyReward : MonoBehaviour
                 else
                 {
                     // Uses the tile id after UpdateRewardUI may have swapped it.
-                    textCongrats.text = (dailyRewardsUI[indexReward].id * (int)Saver.SpecX2Mult).ToString();
+                    textCongrats.text = (dailyRewardsUI[indexReward].id * Saver.SpecX2Mult).ToString();
                     Congrats.SetActive(true);
                 }
             }
