@@ -23,7 +23,7 @@ public class VideoLoader : MonoBehaviour
         // The file name uses the right skin after "p" and the left skin after "e".
         url = "http://videos.example/Videos/p" + BoxerSpriteInfo.instance.R_SkinNumber + 
             "e" + BoxerSpriteInfo.instance.L_SkinNumber + ".mp4";
-        DownloadFile(url, saveFolder + "/fatality.mp4");
+        DownloadFile(url, saveFolder + fileName);
     }
 
     private void DownloadFile(string link, string file)
