@@ -340,8 +340,7 @@ public class CharacterSelection : MonoBehaviour, IDragHandler, IEndDragHandler, 
             Saver.money -= charData.allCharacters[currentAvatarScript.skinNo - 1].CreditPrice;
         }
         FirebaseAnalytics.LogEvent("Открыл_персонажа_за_золото");
-        int MadeAvailableSkinNo = currentAvatarScript.skinNo;
-        Saver.MakeAvailable(MadeAvailableSkinNo,true);
+        Saver.MakeAvailable(currentAvatarScript.skinNo,true);
         AudioPlayer.Instance.PlayApplause();
         RebuildCharSelection();
     }

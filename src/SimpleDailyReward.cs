@@ -390,8 +390,7 @@ public class SimpleDailyReward : MonoBehaviour
                 
                 tookForTomorrow = false;
                 Saver.isTookForTomorrow = false;
-                DateTime oldDate = newTime;
-                DateTime newTime2 = minTakeTime(oldDate);
+                DateTime newTime2 = minTakeTime(newTime);
                 unlockTime = newTime2;
                 // Restarts the countdown from the claim moment to the next 4:00.
                 difference = newTime2.Subtract(newTime);
