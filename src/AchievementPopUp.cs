@@ -18,6 +18,6 @@ public class AchievementPopUp : MonoBehaviour
         Icon.sprite = Icons[(int)thisAchievement];
         LevelText.text = level + " / " + ach.Levels.Length;
         // Level n was paid Rewards[n - 1], times the x2 multiplier as AddMoney pays it.
-        RewardText.text = "+" + (ach.Rewards[Mathf.Max(level - 1, 0)] * (int)Saver.SpecX2Mult);
+        RewardText.text = "+" + (ach.Rewards[Mathf.Max(level - 1, 0)] * Saver.SpecX2Mult);
     }
 }

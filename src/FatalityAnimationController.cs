@@ -74,12 +74,12 @@ public class FatalityAnimationController : MonoBehaviour
         PrefatalityVariance = UnityEngine.Random.Range(1, 4);
 
         // Skin numbers are 1-based: skin 5 uses SoundAdds child 4 and FatalityAddsArray[4].
-        InitArmatures((int)(float)BoxerSpriteInfo.instance.R_SkinNumber);
+        InitArmatures(BoxerSpriteInfo.instance.R_SkinNumber);
         // Sound children exist only for some skins; the count check skips preloading rather than
         // throwing for a skin without one.
-        if (SoundAdds.childCount > ((int)(float)BoxerSpriteInfo.instance.R_SkinNumber - 1))
+        if (SoundAdds.childCount > (BoxerSpriteInfo.instance.R_SkinNumber - 1))
         {
-            SoundAdds.GetChild((int)(float)BoxerSpriteInfo.instance.R_SkinNumber - 1).GetComponent<SoundAdditions>().PreloadSounds();
+            SoundAdds.GetChild(BoxerSpriteInfo.instance.R_SkinNumber - 1).GetComponent<SoundAdditions>().PreloadSounds();
         }
 
         if (BoxerSpriteInfo.instance.SkipToFatality)
@@ -196,19 +196,19 @@ public class FatalityAnimationController : MonoBehaviour
                     FatalityAnimator.gameObject.SetActive(true);
                     FatalityAnimator.animation.Play("fatality", 1);
 
-                    FatalityAddons = FatalityAddsArray[(int)(float)BoxerSpriteInfo.instance.R_SkinNumber - 1];
+                    FatalityAddons = FatalityAddsArray[BoxerSpriteInfo.instance.R_SkinNumber - 1];
                     FatalityAddons.gameObject.SetActive(true);
                     FatalityAddons.InitAndStart();
                     
 
-                    if (SoundAdds.childCount > ((int)(float)BoxerSpriteInfo.instance.R_SkinNumber - 1))
+                    if (SoundAdds.childCount > (BoxerSpriteInfo.instance.R_SkinNumber - 1))
                     {
-                        SoundAdds.GetChild((int)(float)BoxerSpriteInfo.instance.R_SkinNumber - 1).GetComponent<SoundAdditions>().InitAndStart();
+                        SoundAdds.GetChild(BoxerSpriteInfo.instance.R_SkinNumber - 1).GetComponent<SoundAdditions>().InitAndStart();
                     }
 
                     // Skins 47 and 49 also build a separate text armature from the same bundle,
                     // choosing its "text1" or "text2" clip by which side won.
-                    if ((float)BoxerSpriteInfo.instance.R_SkinNumber == 49 || (float)BoxerSpriteInfo.instance.R_SkinNumber == 47)
+                    if (BoxerSpriteInfo.instance.R_SkinNumber == 49 || BoxerSpriteInfo.instance.R_SkinNumber == 47)
                     {
                         AssetBundle ADS;
                         if (BoxerSpriteInfo.instance.IsPlayerWon)

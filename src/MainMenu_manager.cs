@@ -153,7 +153,7 @@ public class MainMenu_manager : MonoBehaviour
         mainMenuPanel.SetActive(true);
 
         //setting the battle counters panel, daily missions tubs when its these are new day
-        if((int)Saver.LastDayPlayed != DateTime.Now.Day)
+        if(Saver.LastDayPlayed != DateTime.Now.Day)
         {
             PlayerPrefs.SetInt("MessageCount", 1);
         }
@@ -244,7 +244,7 @@ public class MainMenu_manager : MonoBehaviour
                     Saver.isChampionship = false;
 
                     ++Saver.championCountKill;
-                    championCurrentRewardIndex = (int)Saver.championSetNum;
+                    championCurrentRewardIndex = Saver.championSetNum;
                     // championSetLeght is the number of wins needed for the cup; reaching it
                     // completes the set and unlocks the reward button.
                     if (Saver.championCountKill >= Saver.championSetLeght)
@@ -252,7 +252,7 @@ public class MainMenu_manager : MonoBehaviour
                         //the last victory
                         FirebaseAnalytics.LogEvent("Выиграл_Турнир", "Номер_турнира", (int)Saver.championSetNum);
                         // championSetNum indexes cups directly, so it must be 0..3 here.
-                        cups[(int)Saver.championSetNum].GetComponent<Image>().color = Color.white;
+                        cups[Saver.championSetNum].GetComponent<Image>().color = Color.white;
 
                         switch ((int)Saver.championSetNum)
                         {
@@ -438,9 +438,9 @@ public class MainMenu_manager : MonoBehaviour
 
         // Shows the first-victory-of-the-day bonus: 150 times the SpecX2Mult multiplier, e.g. 300
         // with a multiplier of 2.
-        if((System.DateTime.Today.Subtract(System.DateTime.MinValue).Days != (int)Saver.LastDayWin) && firstVictoryMoney != null)
+        if((System.DateTime.Today.Subtract(System.DateTime.MinValue).Days != Saver.LastDayWin) && firstVictoryMoney != null)
         {
-            firstVictoryMoney.text = (150 * (int)Saver.SpecX2Mult).ToString();
+            firstVictoryMoney.text = (150 * Saver.SpecX2Mult).ToString();
             firstVictoryIcon.SetActive(true);
         }
 
@@ -497,7 +497,7 @@ public class MainMenu_manager : MonoBehaviour
     }
     private void ActiveChampionPanel()
     {
-        cups[(int)Saver.championSetNum].SetActive(true);
+        cups[Saver.championSetNum].SetActive(true);
 
         championPanel.SetActive(true);
         defoldPanel.SetActive(false);
@@ -686,7 +686,7 @@ public class MainMenu_manager : MonoBehaviour
 
         if(CharacterSelection.instance != null)
         {
-            CharacterSelection.instance.UpdateName((int)Saver.baseSkinNum);
+            CharacterSelection.instance.UpdateName(Saver.baseSkinNum);
         }
     }
 
@@ -701,7 +701,7 @@ public class MainMenu_manager : MonoBehaviour
         }
         if (CharacterSelection.instance != null)
         {
-            CharacterSelection.instance.UpdateName((int)Saver.baseSkinNum);
+            CharacterSelection.instance.UpdateName(Saver.baseSkinNum);
         }
     }
 
@@ -887,7 +887,7 @@ public class MainMenu_manager : MonoBehaviour
     {
         //set boxer
         Saver.baseSkinNum = id_char + 1;
-        Saver.RemoveNewSign((int)Saver.baseSkinNum);
+        Saver.RemoveNewSign(Saver.baseSkinNum);
 
         FirebaseAnalytics.LogEvent("Начал_бой_против_компьютера");
         Saver.isRandomEnemy = true;
@@ -899,7 +899,7 @@ public class MainMenu_manager : MonoBehaviour
     {
         //set boxer
         Saver.baseSkinNum = id_char + 1;
-        Saver.RemoveNewSign((int)Saver.baseSkinNum);
+        Saver.RemoveNewSign(Saver.baseSkinNum);
 
         FirebaseAnalytics.LogEvent("Начал_тренеровку");
         Saver.isRandomEnemy = false;
@@ -910,7 +910,7 @@ public class MainMenu_manager : MonoBehaviour
     {
         //set boxer
         Saver.baseSkinNum = id_char + 1;
-        Saver.RemoveNewSign((int)Saver.baseSkinNum);
+        Saver.RemoveNewSign(Saver.baseSkinNum);
 
         FirebaseAnalytics.LogEvent("Начал_бой_в_Онлайн_ПВП");
         Saver.isRandomEnemy = true;
@@ -938,7 +938,7 @@ public class MainMenu_manager : MonoBehaviour
         if (Saver.championSkinNum == -1)
         {
             Saver.championSkinNum = id_char + 1;
-            Saver.RemoveNewSign((int)Saver.championSkinNum);
+            Saver.RemoveNewSign(Saver.championSkinNum);
         }
 
         // The delay lets the glove animation settle before the tournament scene loads.

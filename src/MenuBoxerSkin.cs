@@ -30,7 +30,7 @@ public class MenuBoxerSkin : MonoBehaviour
         go.SetActive(true);
         PopUpBoxer.instance = popUp;
         thisAnimator = boxer.thisAnimator;
-        SetSkin((int)Saver.baseSkinNum);
+        SetSkin(Saver.baseSkinNum);
     }
 
     public void SetSkin(int skinNo)
