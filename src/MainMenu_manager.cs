@@ -488,8 +488,7 @@ public class MainMenu_manager : MonoBehaviour
 
         // availableCup only grows: the next cup is unlocked only when the current cup is at or
         // above the highest open one.
-        int tmpInd = (int)Saver.availableCup;
-        if (championCurrentRewardIndex >= tmpInd)
+        if (championCurrentRewardIndex >= Saver.availableCup)
             Saver.availableCup = championCurrentRewardIndex + 1;
 
         EnableTitleScreen();
@@ -777,9 +776,9 @@ public class MainMenu_manager : MonoBehaviour
         leftHand.DOAnchorPosX(0, handAnimTime);
         rightHand.DOAnchorPosX(0, handAnimTime);
 
-        Sequence tmpSeq1 = DOTween.Sequence();
-        tmpSeq1.AppendInterval(handAnimTime);
-        tmpSeq1.AppendCallback(() =>
+        Sequence seq = DOTween.Sequence();
+        seq.AppendInterval(handAnimTime);
+        seq.AppendCallback(() =>
         {
             switch (currentMode)
             {
