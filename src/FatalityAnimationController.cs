@@ -62,10 +62,6 @@ public class FatalityAnimationController : MonoBehaviour
 
     public static FatalityAnimationController instance;
 
-    public FatalityAnimationController()
-    {
-    }
-    
     void Start()
     {
         instance = this;
@@ -210,18 +206,18 @@ public class FatalityAnimationController : MonoBehaviour
                     // choosing its "text1" or "text2" clip by which side won.
                     if (BoxerSpriteInfo.instance.R_SkinNumber == 49 || BoxerSpriteInfo.instance.R_SkinNumber == 47)
                     {
-                        AssetBundle ADS;
+                        AssetBundle adds;
                         if (BoxerSpriteInfo.instance.IsPlayerWon)
                         {
-                            ADS = BattleInfo.instance.PlayerSkinAdds;
+                            adds = BattleInfo.instance.PlayerSkinAdds;
                         }
                         else
                         {
-                            ADS = BattleInfo.instance.EnemySkinAdds;
+                            adds = BattleInfo.instance.EnemySkinAdds;
                         }
 
-                        UnityDragonBonesData TrickyConfig = ADS.LoadAsset<UnityDragonBonesData>("Assets/InBundles/boxer" + BoxerSpriteInfo.instance.R_SkinNumber.ToString() + "/BMfatalityF" + BoxerSpriteInfo.instance.R_SkinNumber.ToString() + "bake_Data.asset");
-                        TrickyConfig.textureAtlas = ADS.LoadAsset<DragonBonesAtlas>("Assets/InBundles/boxer" + BoxerSpriteInfo.instance.R_SkinNumber.ToString() + "/atlasAsset.asset").thisAtlases;
+                        UnityDragonBonesData TrickyConfig = adds.LoadAsset<UnityDragonBonesData>("Assets/InBundles/boxer" + BoxerSpriteInfo.instance.R_SkinNumber.ToString() + "/BMfatalityF" + BoxerSpriteInfo.instance.R_SkinNumber.ToString() + "bake_Data.asset");
+                        TrickyConfig.textureAtlas = adds.LoadAsset<DragonBonesAtlas>("Assets/InBundles/boxer" + BoxerSpriteInfo.instance.R_SkinNumber.ToString() + "/atlasAsset.asset").thisAtlases;
                         // Data is loaded and the factory cleared right after building, matching
                         // InitArmatures, so each armature is built from only its own data.
                         UnityFactory.factory.LoadData(TrickyConfig, false, 0.01f, 1);
@@ -358,11 +354,11 @@ public class FatalityAnimationController : MonoBehaviour
         else if (Saver.winFailStatus == WinFailStatus.Win && Saver.Ads15SkippedAfterFight >= 3 && UnityEngine.Advertisements.Advertisement.IsReady("video15"))
         {
             Saver.Ads15SkippedAfterFight = 0;
-            UnityEngine.Events.UnityEvent win30Video = new UnityEngine.Events.UnityEvent();
-            win30Video.AddListener(LoadNextScene);
+            UnityEngine.Events.UnityEvent win15Video = new UnityEngine.Events.UnityEvent();
+            win15Video.AddListener(LoadNextScene);
             UnityEngine.Events.UnityEvent giveReward = new UnityEngine.Events.UnityEvent();
             giveReward.AddListener(LoadNextScene);
-            AdsManager.instance.ShowRewardedAd(win30Video, "video15", null, giveReward);
+            AdsManager.instance.ShowRewardedAd(win15Video, "video15", null, giveReward);
         }
         else
         {
@@ -429,18 +425,18 @@ public class FatalityAnimationController : MonoBehaviour
         UnityFactory.factory.Clear(false);
 
 
-        AssetBundle ADS;
+        AssetBundle adds;
         if (BoxerSpriteInfo.instance.IsPlayerWon)
         {
-            ADS = BattleInfo.instance.PlayerSkinAdds;
+            adds = BattleInfo.instance.PlayerSkinAdds;
         }
         else
         {
-            ADS = BattleInfo.instance.EnemySkinAdds;
+            adds = BattleInfo.instance.EnemySkinAdds;
         }
 
-        UnityDragonBonesData Fatality = ADS.LoadAsset<UnityDragonBonesData>("Assets/InBundles/boxer" + WinSkin.ToString() + "/BMfatalityF" + WinSkin.ToString() + "bake_Data.asset");
-        Fatality.textureAtlas = ADS.LoadAsset<DragonBonesAtlas>("Assets/InBundles/boxer" + WinSkin.ToString() + "/atlasAsset.asset").thisAtlases;
+        UnityDragonBonesData Fatality = adds.LoadAsset<UnityDragonBonesData>("Assets/InBundles/boxer" + WinSkin.ToString() + "/BMfatalityF" + WinSkin.ToString() + "bake_Data.asset");
+        Fatality.textureAtlas = adds.LoadAsset<DragonBonesAtlas>("Assets/InBundles/boxer" + WinSkin.ToString() + "/atlasAsset.asset").thisAtlases;
         UnityFactory.factory.LoadData(Fatality, false, 0.01f, 1);
         FatalityAnimator = UnityFactory.factory.BuildArmatureComponent("fatality", string.Empty, string.Empty, string.Empty, null, false);
         FatalityAnimator.CloseCombineMeshs();
