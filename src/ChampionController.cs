@@ -147,7 +147,7 @@ public class ChampionController : MonoBehaviour
 		seq.AppendInterval(startDelay);
 		// The scroll is skipped once every opponent is beaten, and the fight callback then reads
 		// past the end of the set.
-		if (countKill<=length-1) {seq.Append(parent.DOAnchorPosY(-(countKill)*height,countKill==0 ? ((float)length-1f)*timePerPoint : timePerOnePoint).SetEase(curve));}
+		if (countKill<=length-1) {seq.Append(parent.DOAnchorPosY(-(countKill)*height,countKill==0 ? (length-1f)*timePerPoint : timePerOnePoint).SetEase(curve));}
 		seq.AppendInterval(startDelay);
 		seq.AppendCallback(()=>{
             if (countKill > championSets[currentSet].set.Length - 1)
@@ -202,7 +202,7 @@ public class ChampionController : MonoBehaviour
 	public int getCurrentSetLength()
 	{
 		if (Saver.championSetNum!=-1) {
-			return championSets[(int)Saver.championSetNum].set.Length;
+			return championSets[Saver.championSetNum].set.Length;
 		} else {
 			return -1;
 		}

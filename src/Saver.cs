@@ -51,7 +51,7 @@ public static class Saver
     {
         // Only the added amount is multiplied, not the existing balance. With SpecX2Mult at 2 and
         // value 30 on a balance of 100, the new balance is 160.
-        int newMonValue = (int)Saver.SpecX2Mult * value + money;
+        int newMonValue = Saver.SpecX2Mult * value + money;
         // AddMoney may run before the money UI exists, so the controller is optional here. The
         // pref is written either way.
         if (MoneyController.instance != null)
@@ -694,7 +694,7 @@ public static class Saver
         {
             // For skinNo 30 this tests bit 4 of availableSkins2. Because the stored value is
             // non-negative, % 2 == 1 is true exactly when the bit is set.
-            if (((long)Saver.availableSkins2 >> (skinNo - 1 - 25)) % 2 == 1)
+            if ((Saver.availableSkins2 >> (skinNo - 1 - 25)) % 2 == 1)
             {
                 return true;
             }
@@ -703,7 +703,7 @@ public static class Saver
         }
         else
         {
-            if (((long)Saver.availableSkins >> (skinNo - 1)) % 2 == 1)
+            if ((Saver.availableSkins >> (skinNo - 1)) % 2 == 1)
             {
                 return true;
             }
@@ -773,7 +773,7 @@ public static class Saver
         int sortingPosition = Saver.GetSortingPositionForChar(skinNo);
         if (skinNo > 25)
         {
-            if (((long)Saver.availableSkins2 >> (skinNo - 1 - 25)) % 2 == 0)
+            if ((Saver.availableSkins2 >> (skinNo - 1 - 25)) % 2 == 0)
             {
                 string charSortingStr = charSorting;
 
@@ -813,7 +813,7 @@ public static class Saver
 
 
         }
-        else if (((long)Saver.availableSkins >> (skinNo - 1)) % 2 == 0)
+        else if ((Saver.availableSkins >> (skinNo - 1)) % 2 == 0)
         {
             string charSortingStr = charSorting;
 
