@@ -198,7 +198,7 @@ public class RouletteController : MonoBehaviour
 
     private void Create()
     {
-        RandomInfo tmp;
+        RandomInfo chosen;
         List<RandomInfo> allList = new List<RandomInfo>();
         List<RandomInfo> removeList = new List<RandomInfo>();
         int charprobability = 0;
@@ -219,7 +219,7 @@ public class RouletteController : MonoBehaviour
             }
         }
 
-        int champ = 0;
+        int forcedCount = 0;
         // When every missing character has weight 0, a lootbox forces weight 1000 each, so
         // remaining characters can still drop.
         if (charprobability == 0 && lootBox)
@@ -229,11 +229,11 @@ public class RouletteController : MonoBehaviour
                 var el = allList[i];
                 el.probability = 1000;
                 allList[i] = el;
-                champ++;
+                forcedCount++;
             }
         }
 
-        int prev = allList.Count;
+        int missingCount = allList.Count;
         // Strip length: all avatars plus coins, minus half of the owned ones. E.g. 10 avatars, 4
         // coins, 6 owned: 10+4-3 = 11 tiles.
         length = avatars.Length + coins.Length - (avatars.Length - allList.Count) / 2;
@@ -275,49 +275,48 @@ public class RouletteController : MonoBehaviour
 
         if (lootBox)
         {
-            var sup = 0f;
-            if (champ > 0)
+            var roll = 0f;
+            if (forcedCount > 0)
             {
-                // The upper bound 1040 makes coins (sup ≤ 40) about 4% likely when weights were
+                // The upper bound 1040 makes coins (roll ≤ 40) about 4% likely when weights were
                 // forced, versus 40% otherwise.
-                sup = UnityEngine.Random.Range(0, 100f + 60 + 880f);
+                roll = UnityEngine.Random.Range(0, 100f + 60 + 880f);
             }
             else
             {
-                sup = UnityEngine.Random.Range(0, 100f);
+                roll = UnityEngine.Random.Range(0, 100f);
             }
 
             // With no missing characters, the lootbox falls back to coins.
-            if (sup <= 40f || prev == 0)
+            if (roll <= 40f || missingCount == 0)
             {
-                tmp = WeightedRandomization.Choose(
+                chosen = WeightedRandomization.Choose(
                     allList.FindAll(coinFilter));
             }
             else
             {
-                tmp = WeightedRandomization.Choose(
+                chosen = WeightedRandomization.Choose(
                     allList.FindAll(characterFilter));
             }
         }
         else
         {
-            tmp = WeightedRandomization.Choose(allList);
+            chosen = WeightedRandomization.Choose(allList);
         }
 
         // The chosen reward is swapped into slot length-5, where the animation stops, so the strip
         // always lands on the real reward.
-        var ind2 = mixLists.FindIndex(el => el.num == tmp.num && el.type == tmp.type);
+        var ind2 = mixLists.FindIndex(el => el.num == chosen.num && el.type == chosen.type);
         mixLists[ind2] = mixLists[length - 5];
-        mixLists[length - 5] = tmp;
-        currentReward = tmp;
+        mixLists[length - 5] = chosen;
+        currentReward = chosen;
         for (int i = 0; i < len2; i++)
         {
-            var j = i;
-            var el1 = mixLists[j];
+            var el1 = mixLists[i];
             if (el1.type == PointType.Coin)
             {
                 GameObject back = Instantiate(redBack, parent);
-                GameObject instCoin = Instantiate(el1.prefab, back.transform);
+                Instantiate(el1.prefab, back.transform);
                 back.GetComponent<RectTransform>().anchoredPosition = new Vector2(step, 0);
                 step += distance;
             }
