@@ -72,12 +72,12 @@ public class ChampionController : MonoBehaviour
     {
         // Draws from 1–50 until the skin is neither the player's nor already in the set; this
         // recurses, so a set that uses up every skin would never end.
-        int buf = Random.Range(1, 51);
-        if (buf == playerSkin || ContainsSkin(buf))
+        int skin = Random.Range(1, 51);
+        if (skin == playerSkin || ContainsSkin(skin))
         {
-            buf = ChooseRandomSkin(playerSkin);
+            skin = ChooseRandomSkin(playerSkin);
         }
-        return buf;
+        return skin;
     }
 
     public bool ContainsSkin(int skin)
@@ -102,10 +102,10 @@ public class ChampionController : MonoBehaviour
             // restored afterwards so other random calls are not affected.
             if (skin == currentSkin || skin == -1)
             {
-                Random.State tmp = Random.state;
+                Random.State savedState = Random.state;
                 Random.InitState(currentSkin);
                 skin = ChooseRandomSkin(currentSkin);
-                Random.state = tmp;
+                Random.state = savedState;
                 randomEnemySkin = skin;
             }
             // Writes the replacement back into the shared set asset so the later fight callback
